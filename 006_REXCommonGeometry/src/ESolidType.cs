@@ -1,0 +1,10 @@
+namespace REX.Common.Geometry
+{
+    public enum ESolidType
+    {
+        extrusion,
+        sweep,
+        blend,
+        compound,
+    }
+}

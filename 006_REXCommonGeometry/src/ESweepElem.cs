@@ -1,0 +1,11 @@
+namespace REX.Common.Geometry
+{
+    /// <summary>
+    /// Represent an extrusion sweep element
+    /// </summary>
+    public enum ESweepElem
+    {
+        profile,
+        path,
+    }
+}

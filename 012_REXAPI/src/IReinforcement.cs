@@ -1,0 +1,9 @@
+  using System;
+
+namespace REX.API
+{
+  public interface IReinforcement
+  {
+    Object Definition { get; }
+  }
+}

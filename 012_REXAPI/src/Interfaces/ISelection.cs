@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace REX.API.Interfaces
+{
+  public interface ISelection
+  {
+    List<object> Objects { get; set; }
+  }
+}

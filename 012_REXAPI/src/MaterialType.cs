@@ -1,0 +1,10 @@
+namespace REX.API
+{
+  public enum MaterialType
+  {
+    Other,
+    Steel,
+    Concrete,
+    Wood
+  }
+}

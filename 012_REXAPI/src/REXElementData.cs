@@ -1,0 +1,10 @@
+namespace REX.API
+{
+    public class REXElementData
+    {
+        public virtual string GetShortDescription()
+        {
+            return "";
+        }
+    }
+}

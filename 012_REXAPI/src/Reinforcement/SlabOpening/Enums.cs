@@ -1,0 +1,16 @@
+using System;
+
+namespace REX.API.Reinforcement.SlabOpening
+{
+  public enum ConstructBarType
+  {
+    Opened,
+    Closed
+  }
+
+  public enum CornerBarType
+  {
+    Single,
+    LShape
+  }
+}

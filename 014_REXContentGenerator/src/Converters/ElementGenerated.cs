@@ -1,0 +1,6 @@
+using System;
+
+namespace REX.ContentGenerator.Converters
+{
+    public delegate void ElementGenerated(String id);
+}

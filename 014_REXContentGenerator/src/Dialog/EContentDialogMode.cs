@@ -1,0 +1,8 @@
+namespace REX.ContentGenerator.Dialog
+{
+    public enum EContentDialogMode
+    {
+        Selection,
+        MultiSelection
+    };
+}

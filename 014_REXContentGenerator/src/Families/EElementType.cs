@@ -1,0 +1,9 @@
+namespace REX.ContentGenerator.Families
+{
+    public enum EElementType
+    {
+        UNKNOWN,
+        BEAM,
+        COLUMN
+    }
+}

@@ -1,0 +1,10 @@
+using Autodesk.Revit.DB;
+
+namespace REX.ContentGenerator.Geometry
+{
+    public enum EArcDir
+    {
+        CCW,
+        CW        
+    }
+}

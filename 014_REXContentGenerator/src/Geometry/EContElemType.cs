@@ -1,0 +1,10 @@
+namespace REX.ContentGenerator.Geometry
+{
+    public enum EContElemType
+    {
+        contour,
+        line,
+        arc,
+        circle
+    }
+}

@@ -1,0 +1,11 @@
+namespace REX.ContentGenerator.Geometry
+{
+    public enum ECoords
+    {
+        XY,
+        XZ,
+        YZ,
+        XYZ,
+        USER
+    }
+}

@@ -1,0 +1,136 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using Autodesk;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy;
+using Autodesk.Revit.Proxy.Exceptions;
+
+namespace Autodesk.Revit.Proxy.DB.IFC
+{
+    //RVT_INTF_IFCAPI_DATAPROXY_IFCFILEWRITEOPTIONSPROXY_BEGIN
+#region IFCFileWriteOptionsProxy
+
+    internal class IFCFileWriteOptionsProxy : IDisposable
+    {
+        /// <summary>
+        /// Owned native write options; freed as a 16-byte allocation.
+        /// </summary>
+        protected unsafe IFCFileWriteOptions* m_pOwnedObject;
+
+        internal unsafe IFCFileWriteOptionsProxy(IFCFileWriteOptions* 
+      @object)
+        {
+            // Assigned before the check, so a null argument leaves a null field and releasing it
+            // later does nothing.
+            m_pOwnedObject = 
+      @object;
+
+            if (
+      @object == null)
+            {
+                throw new ArgumentNullExceptionProxy(new FunctionIdProxy("E:\\Ship24.0.2\\2024_px64\\Source\\Interface\\IntfIFCAPI\\gensrc\\APIIFCToolkitWrapperProxy.cpp", 1644, "Autodesk::Revit::Proxy::DB::IFC::IFCFileWriteOptionsProxy::IFCFileWriteOptionsProxy"), "object");
+            }
+        }
+        /// <summary>
+        /// Creates a new native write-options object through Module1.lii; this wrapper owns it.
+        /// </summary>
+        internal unsafe IFCFileWriteOptionsProxy()
+        {
+      m_pOwnedObject = Module1.lii();
+      // Keeps the instance alive through the assignment so it cannot be finalized early.
+      GC.KeepAlive(this);
+    }
+
+        ~IFCFileWriteOptionsProxy()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Runs at most once per native object because of the null check and the reset at the end.
+        /// </summary>
+        internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool 
+      disposing)
+        {
+            if (m_pOwnedObject != null)
+            {
+                if (disposing)
+                {
+                        // Disposing: destroy through Module1.ppa, then free 16 bytes at once.
+                        Module1.ppa(m_pOwnedObject);
+                        Module1.delete((void*)m_pOwnedObject, 16ul);
+                }
+                else if (Module1.qdp() != null)
+                {
+                    // Finalizer with a queue: the object is deferred through Module1.mmw rather
+                    // than destroyed on the finalizer thread.
+                    Module1.mmw(Module1.pod(Module1.qdp()), m_pOwnedObject);
+                }
+                else if (Module1.qdo())
+                {
+                    {
+                        // No queue: the object is freed inline only if Module1.qdo allows it.
+                        IFCFileWriteOptions* 
+            intPtr = m_pOwnedObject;
+                        IFCFileWriteOptions* 
+            value = intPtr;
+                        if (value != null)
+                        {
+                            Module1.ppa(value);
+                            Module1.delete((void*)value, 16ul);
+                        }
+                    }
+                }
+
+                // Always cleared so that Dispose after finalization does nothing.
+                m_pOwnedObject = null;
+            }
+        }
+
+        protected unsafe IFCFileWriteOptions* getNativeObject()
+        {
+            return m_pOwnedObject;
+        }
+
+        internal unsafe IFCFileWriteOptions* getNativeObjectAsIFCFileWriteOptions()
+        {
+            return m_pOwnedObject;
+        }
+        /// <summary>
+        /// Serves to destroy an instance of the Autodesk.Revit.Proxy.DB.IFC.IFCFileWriteOptionsProxy class.
+        /// </summary>
+        /// <param name="A_0">True for normal disposing or False if called from Destructor (finalizer).</param>
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        {
+            if (A_0)
+            {
+                // Explicit Dispose case
+                // managed objects are safe to access here
+                // here it is safe to walk other managed objects and call their Dispose if they hold unmanaged resources is safe
+                // because we are sure that these managed objects are alive now.
+                ReleaseUnmanagedResources(true);
+            }
+            else
+            {
+                // Finalizer case; we are not sure that if the managed objects in this class are still alive now
+                // because Finalizer was called for all objects in random order.
+                // The Dispose for parent object might be called before or after the finalizer of this class/member
+                // and thus all managed objects may come to the point where their respective Finalizer method
+                // is called while the managed objects they may have were garbage collected already!
+                // DO NOT touch any managed objects in the above case.
+                ReleaseUnmanagedResources(false);
+            }
+        }
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+    }
+#endregion
+    //RVT_INTF_IFCAPI_DATAPROXY_IFCFILEWRITEOPTIONSPROXY_END
+}

@@ -1,0 +1,5 @@
+namespace REX.Common.Parameters
+{
+	public delegate string DelegateGetExtensionName(REXExtensionNameContext nameContext);
+
+}

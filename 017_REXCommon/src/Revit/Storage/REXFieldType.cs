@@ -1,0 +1,9 @@
+namespace REX.Common.Revit.Storage
+{
+    public enum REXFieldType
+    {
+        Simple,
+        List,
+        Dictionary
+    }
+}
