@@ -24,7 +24,7 @@ namespace REX.Controls.Forms
     /// </summary>
     [System.ComponentModel.ToolboxItem(true), System.Drawing.ToolboxBitmap(typeof(REXEditBox), "REXEditBox.Icon.bmp")]
 
-    public class REXEditBox : TextBox, IUnitObject3
+    public class REXEditBox : TextBox, IUnitObject3, IEditControl
     {
         /// <summary>
         /// The constructor sets this once, and SetEditControlEngine can replace it. Every

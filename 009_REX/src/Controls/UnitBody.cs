@@ -88,7 +88,7 @@ namespace REX.Controls
                 try
                 {
                     State = Common.EControlState.eOK;
-                    return REXCalculator.Calculator.CountExpression(expression, Separator);
+                    return REX.Mathematics.REXCalculator.Calculator.CountExpression(expression, Separator);
                 }
                 catch (Exception)
                 {

@@ -11,7 +11,7 @@ namespace REX.Controls
 
 		public override double Validate(string str,bool checkRange)
 		{						
-			double a = CountExpression(REXFormat.Imperial.GetStringInInches(str));		
+			double a = CountExpression(REX.Mathematics.REXFormat.Imperial.GetStringInInches(str));		
 
 			if (checkRange)
 				CheckRange(a);
@@ -45,7 +45,7 @@ namespace REX.Controls
 			    Design.Inches = val - ((double)12 * Design.Feet);
 				return val;
 			}
-			val = REXCalculator.Rounding.RoundDecimal(val,RoundingIncrement);
+			val = REX.Mathematics.REXCalculator.Rounding.RoundDecimal(val,RoundingIncrement);
 			Design.Feet = (long)(val / 12.0);
 			Design.Inches = val - ((double)12 * Design.Feet);
 			return val;

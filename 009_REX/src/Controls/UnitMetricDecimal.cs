@@ -86,7 +86,7 @@ namespace REX.Controls
 			if (UnitSymbol.Length > 0 && unit)
 				text += (" " + UnitSymbol);
 
-			State = EControlState.eOK;
+			State = Common.EControlState.eOK;
 
 			return text;
 		}
@@ -101,7 +101,7 @@ namespace REX.Controls
 
 			if (RoundingIncrement != 0.0)
 			{
-				val = REXCalculator.Rounding.RoundDecimal(val,RoundingIncrement);				
+				val = REX.Mathematics.REXCalculator.Rounding.RoundDecimal(val,RoundingIncrement);				
 			}
 			return val;
 		}

@@ -12,6 +12,14 @@ namespace REX.Controls.Common
     /// <summary>
     /// Form will be made hidden on disable
     /// </summary>
-    eHIDE_FOREGROUND
+    eHIDE_FOREGROUND,
+    /// <summary>
+    /// Same as eHIDE_FOREGROUND
+    /// </summary>
+    Hide = eHIDE_FOREGROUND,
+    /// <summary>
+    /// Text is kept and drawn on the standard disabled background
+    /// </summary>
+    eHIDE_WITH_STANDARDBACKGROUND
   }
 }

@@ -1,4 +1,3 @@
-using REX.Mathematics.Tokenizer;
 using System;
 using System.Collections.Generic;
 

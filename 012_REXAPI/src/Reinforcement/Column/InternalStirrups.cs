@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using REX.API.Geometry2D;
 
 namespace REX.API.Reinforcement.Column
 {

@@ -1,4 +1,3 @@
-using REX.API.Geometry2D;
 
 namespace REX.API.Reinforcement.FootingCont
 {

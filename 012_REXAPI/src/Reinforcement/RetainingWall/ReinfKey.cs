@@ -1,5 +1,4 @@
 using Autodesk.REX.Framework;
-using Autodesk.REX.Framework.BaseTypes;
 
 namespace REX.API.Reinforcement.RetainingWall
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Autodesk.REX.Framework;
-using Autodesk.REX.Framework.BaseTypes;
 
 namespace REX.API.Reinforcement.Wall
 {
