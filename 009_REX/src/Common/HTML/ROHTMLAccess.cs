@@ -65,7 +65,8 @@ namespace REX.Common.HTML
             if (ROHTMLDocument != null)
             {
                 //  Release ROHTMLDocument
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(ROHTMLDocument);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(ROHTMLDocument))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(ROHTMLDocument);
                 ROHTMLDocument = null;
             }
         }
