@@ -1,7 +1,6 @@
 // Stand-in for the outside resource loader Autodesk.Common.AResourcesControl, written from its
 // callers: it finds the resources of an assembly for a language, in the assembly's satellite
 // assemblies (beside it, or under a sub-folder) or, for the default language, in the assembly itself.
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 
@@ -40,9 +39,9 @@ namespace Autodesk.Common.AResourcesControl
                 return null;
             string name = mainAssembly.GetName().Name + ".resources.dll";
             string folder = Path.GetDirectoryName(mainAssembly.Location);
-            for (CultureInfo culture = new CultureInfo(cultureName); culture.Name != ""; culture = culture.Parent)
+            foreach (string culture in new[] { cultureName, cultureName.Split('-')[0] })
             {
-                foreach (string path in new[] { Path.Combine(folder, culture.Name, name), Path.Combine(folder, subPath, culture.Name, name) })
+                foreach (string path in new[] { Path.Combine(folder, culture, name), Path.Combine(folder, subPath, culture, name) })
                 {
                     if (File.Exists(path))
                         return Assembly.LoadFrom(path);

@@ -108,7 +108,7 @@ namespace REX.Mathematics.REXFormat
 			if (str[0] == '=')
 				return Calculator.CountExpression(GetStringInInches(str), ".");
 	
-			string NuDm = "(.\\d*|)"; //0.64
+			string NuDm = "(\\.\\d*|)"; //0.64
 			string feet = "(\\d+)" + NuDm;
 	
 			Regex rex_feetsinotarch = new Regex("^-?" + feet + "'" + "\\s" +
@@ -316,7 +316,7 @@ namespace REX.Mathematics.REXFormat
 			if (str[0] == '=')
 				return Calculator.CountExpression(GetStringInFeet(str), ".") * 12;
 	
-			string NuDm = "(.\\d*|)"; //0.64
+			string NuDm = "(\\.\\d*|)"; //0.64
 			string feet = "(\\d+)" + NuDm;
 	
 			// Feet, Inch, and Numerator, all, are given

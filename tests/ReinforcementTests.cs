@@ -1,0 +1,49 @@
+using System.IO;
+using Autodesk.REX.Framework;
+using REX.API.Reinforcement;
+using Xunit;
+
+namespace REX.Tests
+{
+    // 012: J18 reinforcement settings written to a stream and read back, also through a context.
+    public class ReinforcementTests
+    {
+        static ReinforcementSettings Sample()
+        {
+            var settings = new ReinforcementSettings { ReinfCode = "EN1992", LongSteelName = "B500B", LongSteelStrength = 500, TranSteelName = "B500A", FormworkOnly = true };
+            settings.Levels.Add("Level 1");
+            settings.REXdiams.AddRange(new[] { 8.0, 12.0 });
+            settings.RsaBarSteel.Add("B500");
+            return settings;
+        }
+
+        [Fact]
+        public void SettingsTravelThroughAContext()
+        {
+            var context = new REXContext();
+            Assert.True(Sample().Write(ref context));
+            Assert.True(Sample().Write(ref context));
+            var read = new ReinforcementSettings();
+            Assert.True(read.Read(ref context));
+            Assert.Equal("EN1992", read.ReinfCode);
+            Assert.Equal(new[] { "Level 1" }, read.Levels);
+            Assert.Equal(new[] { 8.0, 12.0 }, read.REXdiams);
+            Assert.Equal(new[] { "B500" }, read.RsaBarSteel);
+            Assert.True(read.FormworkOnly);
+        }
+
+        [Fact]
+        public void SetCopiesAndMissingOrShortDataIsRefused()
+        {
+            var copy = new ReinforcementSettings();
+            copy.Set(Sample());
+            Assert.Equal("B500B", copy.LongSteelName);
+            Assert.Equal(500, copy.LongSteelStrength);
+
+            var context = new REXContext();
+            Assert.False(new ReinforcementSettings().Read(ref context));
+            var shortStream = new MemoryStream(new byte[] { 3, 0, 0, 0 });
+            Assert.False(new ReinforcementSettings().Read(ref shortStream));
+        }
+    }
+}
