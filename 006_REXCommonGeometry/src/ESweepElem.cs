@@ -7,5 +7,6 @@ namespace REX.Common.Geometry
     {
         profile,
         path,
+        shape = profile,
     }
 }

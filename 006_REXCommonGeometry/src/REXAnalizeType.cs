@@ -12,6 +12,14 @@ namespace REX.Common.Geometry
         /// <summary>
         /// Analizing geometry by generalizing the arc part of geometry, if any.
         /// </summary>
-        WITH_PROBABLE_ARC
+        WITH_PROBABLE_ARC,
+        /// <summary>
+        /// Analysis of a steel element: its profile by points only.
+        /// </summary>
+        STEEL = ONLY_LINE,
+        /// <summary>
+        /// Analysis of a concrete or linear element: round parts are recognised as arcs.
+        /// </summary>
+        CONCRETE = WITH_PROBABLE_ARC, AS_LINEARELEMENT = WITH_PROBABLE_ARC
     }
 }

@@ -1063,7 +1063,7 @@ namespace REX.Common.Geometry
                             if (Math.Abs(REXGeometry.DotProduct(current_next, prev_current)) < REXGeometry.EpsilonDouble) // 垂直
                             {
                                 REXxyz tmpInter = new REXxyz();
-                                REXGeometry.IsIntersectionLine2D(contour[i_prev], contour[next_i], contour[next_j], contour[i_next], false, ref tmpInter);//看看交点
+                                REXGeometry.IsIntersectionLine2D(contour[i_prev], contour[next_i], contour[next_j], contour[i_next], false, out tmpInter);//看看交点
 
                                 if (AddContour(vContour, tmpInter))
                                 {
@@ -1134,7 +1134,7 @@ namespace REX.Common.Geometry
             REXxyz mSecPtAdd = REXGeometry.Add(mSecPt, mVect2);
 
             REXxyz mInter = new REXxyz();
-            REXGeometry.IsIntersectionLine2D(mCenter, mCenterAdd, mSecPt, mSecPtAdd, false, ref mInter);
+            REXGeometry.IsIntersectionLine2D(mCenter, mCenterAdd, mSecPt, mSecPtAdd, false, out mInter);
 
             return REXGeometry.GetDistance(mInter, pt2);
         }

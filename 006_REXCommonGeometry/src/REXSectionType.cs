@@ -76,5 +76,11 @@ namespace REX.Common.Geometry
         /// </summary>
         C4_SECTION,
 
+        /// <summary>
+        /// Names of the same types in other parts
+        /// </summary>
+        NOT_DEFINED = NULL, POLYGON = OTHER, Rectangular = RECTANGLE, RoundBar = CIRCLE,
+        Ishape = I_SECTION, Lshape = L_SECTION, Tshape = T_SECTION, Cshape = C_SECTION,
+
     }
 }

@@ -6,7 +6,7 @@ namespace REX.Common.Geometry
     /// <summary>
     /// Defines the type of Vertices that builds a <see cref="REXSlabContour"/>.
     /// </summary>
-    public enum EContourType { Contour, Hole, Main, Segment };
+    public enum EContourType { Contour, Hole, Main, Segment, Support };
     /// <summary>
     /// Defines a series of nodes and edges building a porch that can to delimit a <see cref="REXSlabContour"/> or Hole in a <see cref="REXSlabContour"/>.
     /// If it is a <see cref="REXSlabContour"/> the contour have to be defined in clockwise sense.

@@ -140,7 +140,7 @@ namespace REX.Common.Geometry
             double[] pointCross = new double[3];
             for (int cont = 0; cont < NodesList.Count - 1; cont++)
             {
-                if (REXGeometry.IsIntersectionLine3D(NodesList[cont].Coords2D.getDblArray(), NodesList[cont + 1].Coords2D.getDblArray(), point1.getDblArray(), point2.getDblArray(), true, ref pointCross))
+                if (REXGeometry.IsIntersectionLine3D(NodesList[cont].Coords2D.getDblArray(), NodesList[cont + 1].Coords2D.getDblArray(), point1.getDblArray(), point2.getDblArray(), true, out pointCross))
                 {
                     crossPoint = new REXxyz(pointCross[0], pointCross[1]);
                     return true;
@@ -161,7 +161,7 @@ namespace REX.Common.Geometry
             double[] pointCross = new double[3];
             for (int cont = 0; cont < NodesList.Count - 1; cont++)
             {
-                if (REXGeometry.IsIntersectionLine3D(NodesList[cont].CoverCoords.getDblArray(), NodesList[cont + 1].CoverCoords.getDblArray(), point1.getDblArray(), point2.getDblArray(), true, ref pointCross))
+                if (REXGeometry.IsIntersectionLine3D(NodesList[cont].CoverCoords.getDblArray(), NodesList[cont + 1].CoverCoords.getDblArray(), point1.getDblArray(), point2.getDblArray(), true, out pointCross))
                 {
                     crossPoint = new REXxyz(pointCross[0], pointCross[1]);
                     return true;
@@ -183,7 +183,7 @@ namespace REX.Common.Geometry
             List<InterSectXYZ> returnList = new List<InterSectXYZ>();
             for (int cont = 0; cont < NodesList.Count - 1; cont++)
             {
-                if (REXGeometry.IsIntersectionLine3D(NodesList[cont].Coords2D.getDblArray(), NodesList[cont + 1].Coords2D.getDblArray(), point1.getDblArray(), point2.getDblArray(), true, ref pointCross))
+                if (REXGeometry.IsIntersectionLine3D(NodesList[cont].Coords2D.getDblArray(), NodesList[cont + 1].Coords2D.getDblArray(), point1.getDblArray(), point2.getDblArray(), true, out pointCross))
                 {
                     REXxyz pointC = new REXxyz(pointCross[0], pointCross[1]);
                     REXxyz point1Out = new REXxyz(NodesList[cont].Coords2D);
@@ -207,7 +207,7 @@ namespace REX.Common.Geometry
             List<InterSectXYZ> returnList = new List<InterSectXYZ>();
             for (int cont = 0; cont < NodesList.Count - 1; cont++)
             {
-                if (REXGeometry.IsIntersectionLine3D(NodesList[cont].CoverCoords.getDblArray(), NodesList[cont + 1].CoverCoords.getDblArray(), point1.getDblArray(), point2.getDblArray(), true, ref pointCross))
+                if (REXGeometry.IsIntersectionLine3D(NodesList[cont].CoverCoords.getDblArray(), NodesList[cont + 1].CoverCoords.getDblArray(), point1.getDblArray(), point2.getDblArray(), true, out pointCross))
                 {
                     REXxyz pointC = new REXxyz(pointCross[0], pointCross[1]);
                     REXxyz point1Out = new REXxyz(NodesList[cont].CoverCoords);

@@ -71,6 +71,16 @@ namespace REX.Common.Revit.Geometry
             return GetAnyFaceWithNormalOrthogonalToZ(fi, new XYZ(0.0, 0.0, 1.0));
         }
 
+        public static PlanarFace GetAnyFaceWithNormalOrthogonalToZ(FamilyInstance fi, XYZ z)
+        {
+            foreach (GeometryObject obj in fi.get_Geometry(new Options()))
+                if (obj is Solid solid)
+                    foreach (Face face in solid.Faces)
+                        if (face is PlanarFace planar && IsZero(DotProduct(planar.FaceNormal, z)))
+                            return planar;
+            return null;
+        }
+
         public static XYZArray TransformManyPt2Global(IList<XYZ> points, TransformRvt transform)
         {
             if (transform == null)

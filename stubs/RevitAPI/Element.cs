@@ -1,0 +1,122 @@
+// Stand-in for the CAD host's API (Autodesk.Revit.DB): elements, their ids and parameters. An element keeps
+// its own data in Values and its parameters in a list; the document saves both in its text format.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class ElementId : IEquatable<ElementId>
+    {
+        public ElementId(int id) { IntegerValue = id; }
+        public ElementId(BuiltInCategory category) : this((int)category) { }
+
+        public int IntegerValue { get; }
+        public static ElementId InvalidElementId => new ElementId(-1);
+
+        public bool Equals(ElementId other) => !(other is null) && other.IntegerValue == IntegerValue;
+        public override bool Equals(object obj) => Equals(obj as ElementId);
+        public override int GetHashCode() => IntegerValue;
+        public static bool operator ==(ElementId a, ElementId b) => a is null ? b is null : a.Equals(b);
+        public static bool operator !=(ElementId a, ElementId b) => !(a == b);
+        public override string ToString() => IntegerValue.ToString();
+    }
+
+    public class Category
+    {
+        internal Category(BuiltInCategory category) { Id = new ElementId(category); Name = category.ToString().Replace("OST_", ""); }
+        public ElementId Id { get; }
+        public string Name { get; }
+    }
+
+    public class Element
+    {
+        internal readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+        internal readonly List<Parameter> ParameterList = new List<Parameter>();
+
+        public Document Document { get; internal set; }
+        public ElementId Id { get; internal set; }
+        public virtual string Name { get => Get<string>("Name") ?? ""; set => Values["Name"] = value; }
+        public Category Category => Values.TryGetValue("Category", out object c) ? new Category((BuiltInCategory)c) : null;
+        public ParameterSet Parameters => new ParameterSet(ParameterList);
+
+        public Parameter get_Parameter(BuiltInParameter parameter) => ParameterList.FirstOrDefault(p => p.BuiltIn == parameter);
+        public Parameter LookupParameter(string name) => ParameterList.FirstOrDefault(p => p.Definition.Name == name);
+        public ElementId GetTypeId() => Get<ElementId>("Type") ?? ElementId.InvalidElementId;
+
+        internal T Get<T>(string key) => Values.TryGetValue(key, out object v) && v is T t ? t : default(T);
+
+        internal Parameter AddParameter(string name, object value, ParameterType type = ParameterType.Invalid, bool readOnly = false)
+        {
+            var parameter = new Parameter(this, name, type, value, readOnly);
+            ParameterList.RemoveAll(p => p.Definition.Name == name);
+            ParameterList.Add(parameter);
+            return parameter;
+        }
+    }
+
+    public class ParameterSet : IEnumerable
+    {
+        private readonly List<Parameter> parameters;
+        internal ParameterSet(List<Parameter> parameters) { this.parameters = parameters; }
+        public int Size => parameters.Count;
+        public IEnumerator GetEnumerator() => parameters.ToList().GetEnumerator();
+    }
+
+    public enum StorageType { None, Integer, Double, String, ElementId }
+
+    public class Definition
+    {
+        internal Definition(string name, ParameterType type) { Name = name; ParameterType = type; }
+        public string Name { get; }
+        public ParameterType ParameterType { get; }
+    }
+
+    /// <summary>
+    /// A value of an element: built in (its name is a BuiltInParameter member) or named. Its storage type
+    /// follows the value it was made with.
+    /// </summary>
+    public class Parameter
+    {
+        private object value;
+
+        internal Parameter(Element element, string name, ParameterType type, object value, bool readOnly)
+        {
+            Element = element;
+            Definition = new Definition(name, type);
+            BuiltIn = Enum.TryParse(name, out BuiltInParameter bip) ? bip : BuiltInParameter.INVALID;
+            IsReadOnly = readOnly;
+            this.value = value;
+            StorageType = value is int ? StorageType.Integer : value is double ? StorageType.Double
+                : value is string ? StorageType.String : value is ElementId ? StorageType.ElementId : StorageType.None;
+        }
+
+        internal BuiltInParameter BuiltIn { get; }
+        internal object Value => value;
+        public Element Element { get; }
+        public Definition Definition { get; }
+        public StorageType StorageType { get; }
+        public bool IsReadOnly { get; }
+        public bool HasValue => value != null;
+
+        public double AsDouble() => value is double d ? d : 0.0;
+        public int AsInteger() => value is int i ? i : 0;
+        public string AsString() => value as string;
+        public ElementId AsElementId() => value as ElementId ?? ElementId.InvalidElementId;
+        public string AsValueString() => StorageType == StorageType.ElementId ? Element.Document.GetElement(AsElementId())?.Name : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+
+        public bool Set(double v) => Store(StorageType.Double, v);
+        public bool Set(int v) => Store(StorageType.Integer, v);
+        public bool Set(string v) => Store(StorageType.String, v);
+        public bool Set(ElementId v) => Store(StorageType.ElementId, v);
+
+        private bool Store(StorageType type, object v)
+        {
+            if (IsReadOnly || type != StorageType)
+                return false;
+            value = v;
+            return true;
+        }
+    }
+}
