@@ -26,8 +26,14 @@ namespace Autodesk.Revit.DB
     public class Category
     {
         internal Category(BuiltInCategory category) { Id = new ElementId(category); Name = category.ToString().Replace("OST_", ""); }
+        internal Document Document { get; set; }
         public ElementId Id { get; }
         public string Name { get; }
+
+        /// <summary>
+        /// The category's material: a document keeps it as the Values "Material.<category>" of its ProjectInfo.
+        /// </summary>
+        public Material Material => Document?.GetElement(Document.Elements.OfType<ProjectInfo>().FirstOrDefault()?.Get<ElementId>("Material." + Name)) as Material;
     }
 
     public class Element
@@ -38,12 +44,27 @@ namespace Autodesk.Revit.DB
         public Document Document { get; internal set; }
         public ElementId Id { get; internal set; }
         public virtual string Name { get => Get<string>("Name") ?? ""; set => Values["Name"] = value; }
-        public Category Category => Values.TryGetValue("Category", out object c) ? new Category((BuiltInCategory)c) : null;
+        public Category Category => Values.TryGetValue("Category", out object c) ? new Category((BuiltInCategory)c) { Document = Document } : null;
+        public virtual GeometryElement get_Geometry(Options options) => new GeometryElement();
+        public BoundingBoxXYZ get_BoundingBox(View view) => get_Geometry(new Options()).GetBoundingBox();
         public ParameterSet Parameters => new ParameterSet(ParameterList);
 
         public Parameter get_Parameter(BuiltInParameter parameter) => ParameterList.FirstOrDefault(p => p.BuiltIn == parameter);
         public Parameter LookupParameter(string name) => ParameterList.FirstOrDefault(p => p.Definition.Name == name);
         public ElementId GetTypeId() => Get<ElementId>("Type") ?? ElementId.InvalidElementId;
+        public ParameterMap ParametersMap => new ParameterMap(ParameterList);
+        public Location Location => Values.TryGetValue("Location", out object l) ? (l is Curve c ? (Location)new LocationCurve(c) : new LocationPoint((XYZ)l)) : null;
+
+        /// <summary>
+        /// The materials of the element's parameters and of its type's layers.
+        /// </summary>
+        public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials)
+        {
+            var ids = ParameterList.Where(p => p.Definition.ParameterType == ParameterType.Material).Select(p => p.AsElementId()).ToList();
+            if (Document.GetElement(GetTypeId()) is HostObjAttributes type)
+                ids.AddRange(type.GetCompoundStructure().GetLayers().Select(l => l.MaterialId));
+            return ids.Where(id => Document.GetElement(id) is Material).Distinct().ToList();
+        }
 
         internal T Get<T>(string key) => Values.TryGetValue(key, out object v) && v is T t ? t : default(T);
 
@@ -54,6 +75,14 @@ namespace Autodesk.Revit.DB
             ParameterList.Add(parameter);
             return parameter;
         }
+    }
+
+    public class ParameterMap : IEnumerable
+    {
+        private readonly List<Parameter> parameters;
+        internal ParameterMap(List<Parameter> parameters) { this.parameters = parameters; }
+        public Parameter this[string name] => parameters.FirstOrDefault(p => p.Definition.Name == name);
+        public IEnumerator GetEnumerator() => parameters.ToList().GetEnumerator();
     }
 
     public class ParameterSet : IEnumerable
@@ -71,6 +100,14 @@ namespace Autodesk.Revit.DB
         internal Definition(string name, ParameterType type) { Name = name; ParameterType = type; }
         public string Name { get; }
         public ParameterType ParameterType { get; }
+        public BuiltInParameterGroup ParameterGroup => ParameterType == ParameterType.Material ? BuiltInParameterGroup.PG_MATERIALS : BuiltInParameterGroup.INVALID;
+        public ForgeTypeId GetDataType() => ParameterType == ParameterType.Material ? SpecTypeId.Reference.Material : new ForgeTypeId(ParameterType.ToString());
+    }
+
+    public class InternalDefinition : Definition
+    {
+        internal InternalDefinition(string name, ParameterType type) : base(name, type) { BuiltInParameter = (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), name); }
+        public BuiltInParameter BuiltInParameter { get; }
     }
 
     /// <summary>
@@ -84,8 +121,8 @@ namespace Autodesk.Revit.DB
         internal Parameter(Element element, string name, ParameterType type, object value, bool readOnly)
         {
             Element = element;
-            Definition = new Definition(name, type);
             BuiltIn = Enum.TryParse(name, out BuiltInParameter bip) ? bip : BuiltInParameter.INVALID;
+            Definition = BuiltIn == BuiltInParameter.INVALID ? new Definition(name, type) : new InternalDefinition(name, type);
             IsReadOnly = readOnly;
             this.value = value;
             StorageType = value is int ? StorageType.Integer : value is double ? StorageType.Double
@@ -105,6 +142,14 @@ namespace Autodesk.Revit.DB
         public string AsString() => value as string;
         public ElementId AsElementId() => value as ElementId ?? ElementId.InvalidElementId;
         public string AsValueString() => StorageType == StorageType.ElementId ? Element.Document.GetElement(AsElementId())?.Name : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+
+        /// <summary>
+        /// The unit the document shows the value in: lengths and forces follow the document's unit system.
+        /// </summary>
+        public ForgeTypeId GetUnitTypeId() => BuiltIn == BuiltInParameter.FORCE_UNIT ? (Element.Document.IsMetric ? UnitTypeId.Kilonewtons : UnitTypeId.Kips)
+            : (Element.Document.IsMetric ? UnitTypeId.Millimeters : UnitTypeId.Feet);
+
+        internal void Restore(object v) { value = v; }
 
         public bool Set(double v) => Store(StorageType.Double, v);
         public bool Set(int v) => Store(StorageType.Integer, v);

@@ -1,32 +1,51 @@
 // Stand-in for the CAD host's API (Autodesk.Revit.DB): the kinds of elements; each reads its data from the
 // element's Values, so that what the document opens is what it saved.
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB.Structure;
 
 namespace Autodesk.Revit.DB
 {
+    public class ProjectInfo : Element
+    {
+    }
+
     public class ElementType : Element
     {
+        public virtual ElementType Duplicate(string name)
+        {
+            ElementType copy = (ElementType)Document.Copy(this);
+            copy.Name = name;
+            return copy;
+        }
     }
 
     public class Family : Element
     {
+        public Category FamilyCategory => Values.TryGetValue("Category", out object c) ? new Category((BuiltInCategory)c) : null;
+        public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>(Document.Elements.OfType<FamilySymbol>().Where(s => s.Get<ElementId>("Family") == Id).Select(s => s.Id));
     }
 
     public class FamilySymbol : ElementType
     {
         public Family Family => Document.GetElement(Get<ElementId>("Family")) as Family;
+        public string FamilyName => Family?.Name ?? "";
+        public bool IsActive => Get<int>("Active") != 0;
+        public void Activate() => Values["Active"] = 1;
     }
 
     public class FamilyInstance : Element
     {
-        public FamilySymbol Symbol => Document.GetElement(GetTypeId()) as FamilySymbol;
-        public Location Location => Values.TryGetValue("Location", out object l) ? (l is Curve c ? (Location)new LocationCurve(c) : new LocationPoint((XYZ)l)) : null;
+        public FamilySymbol Symbol { get => Document.GetElement(GetTypeId()) as FamilySymbol; set => Values["Type"] = value.Id; }
+        public StructuralType StructuralType => (StructuralType)Get<int>("StructuralType");
+        public ElementId StructuralMaterialId => get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
 
         /// <summary>
         /// The instance's solid: the symbol's profile (points u, v of its section) swept along the instance's
         /// line, or up from its point by its Height.
         /// </summary>
-        public GeometryElement get_Geometry(Options options)
+        public override GeometryElement get_Geometry(Options options)
         {
             var geometry = new GeometryElement();
             List<XYZ> profile = Symbol?.Get<List<XYZ>>("Profile");
@@ -54,21 +73,125 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    public class Color
+    {
+        public Color(byte red, byte green, byte blue) { Red = red; Green = green; Blue = blue; }
+        public byte Red { get; }
+        public byte Green { get; }
+        public byte Blue { get; }
+    }
+
+    public enum MaterialAspect { Appearance, Structural, Thermal }
+
     public class Material : Element
     {
         public ElementId StructuralAssetId => Get<ElementId>("StructuralAsset") ?? ElementId.InvalidElementId;
+        public ElementId ThermalAssetId => Get<ElementId>("ThermalAsset") ?? ElementId.InvalidElementId;
+        public string MaterialClass { get => Get<string>("MaterialClass") ?? ""; set => Values["MaterialClass"] = value; }
+        public string MaterialCategory { get => Get<string>("MaterialCategory") ?? ""; set => Values["MaterialCategory"] = value; }
+        public Color Color
+        {
+            get { var c = Get<XYZ>("Color") ?? new XYZ(128, 128, 128); return new Color((byte)c.X, (byte)c.Y, (byte)c.Z); }
+            set { Values["Color"] = new XYZ(value.Red, value.Green, value.Blue); }
+        }
+        public ElementId CutForegroundPatternId { get => Get<ElementId>("CutPattern") ?? ElementId.InvalidElementId; set => Values["CutPattern"] = value; }
+        public ElementId SurfaceForegroundPatternId { get => Get<ElementId>("SurfacePattern") ?? ElementId.InvalidElementId; set => Values["SurfacePattern"] = value; }
+
+        public static ElementId Create(Document document, string name)
+        {
+            if (document.Elements.OfType<Material>().Any(m => m.Name == name))
+                throw new ArgumentException("The name is already used by a material: " + name);
+            var material = document.Add(new Material());
+            material.Name = name;
+            material.Values["Category"] = BuiltInCategory.OST_Materials;
+            return material.Id;
+        }
+
+        public void SetMaterialAspectByPropertySet(MaterialAspect aspect, ElementId propertySetId)
+        {
+            Values[aspect == MaterialAspect.Thermal ? "ThermalAsset" : "StructuralAsset"] = propertySetId;
+        }
     }
 
-    public class PropertySetElement : Element
-    {
-        public StructuralAsset GetStructuralAsset() => Values.ContainsKey("StructuralAssetClass") ? new StructuralAsset(Name, (StructuralAssetClass)Get<int>("StructuralAssetClass")) : null;
-    }
+    public enum StructuralBehavior { Isotropic, Orthotropic, TransverseIsotropic }
 
+    /// <summary>
+    /// The structural values of a material; a property set element keeps them in its Values under "Asset.".
+    /// </summary>
     public class StructuralAsset
     {
         public StructuralAsset(string name, StructuralAssetClass assetClass) { Name = name; StructuralAssetClass = assetClass; }
         public string Name { get; set; }
         public StructuralAssetClass StructuralAssetClass { get; }
+        public StructuralBehavior Behavior { get; set; }
+        public XYZ YoungModulus { get; set; } = XYZ.Zero;
+        public XYZ PoissonRatio { get; set; } = XYZ.Zero;
+        public XYZ ShearModulus { get; set; } = XYZ.Zero;
+        public XYZ ThermalExpansionCoefficient { get; set; } = XYZ.Zero;
+        public double Density { get; set; }
+        public double ConcreteCompression { get; set; }
+        public double MinimumYieldStress { get; set; }
+        public double MinimumTensileStrength { get; set; }
+
+        public void SetYoungModulus(double value) => YoungModulus = new XYZ(value, value, value);
+        public void SetPoissonRatio(double value) => PoissonRatio = new XYZ(value, value, value);
+        public void SetThermalExpansionCoefficient(double value) => ThermalExpansionCoefficient = new XYZ(value, value, value);
+    }
+
+    public class ThermalAsset
+    {
+        public double SpecificHeat { get; set; }
+        public double ThermalConductivity { get; set; }
+    }
+
+    public class PropertySetElement : Element
+    {
+        private static readonly string[] AssetValues = { "Behavior", "YoungModulus", "PoissonRatio", "ShearModulus", "ThermalExpansionCoefficient", "Density", "ConcreteCompression", "MinimumYieldStress", "MinimumTensileStrength" };
+
+        public static PropertySetElement Create(Document document, StructuralAsset asset)
+        {
+            var set = document.Add(new PropertySetElement());
+            set.Name = asset.Name;
+            set.Values["StructuralAssetClass"] = (int)asset.StructuralAssetClass;
+            foreach (string name in AssetValues)
+            {
+                object value = typeof(StructuralAsset).GetProperty(name).GetValue(asset);
+                set.Values["Asset." + name] = value is StructuralBehavior b ? (object)(int)b : value;
+            }
+            return set;
+        }
+
+        public StructuralAsset GetStructuralAsset()
+        {
+            if (!Values.ContainsKey("StructuralAssetClass"))
+                return null;
+            var asset = new StructuralAsset(Name, (StructuralAssetClass)Get<int>("StructuralAssetClass"));
+            foreach (string name in AssetValues.Where(n => Values.ContainsKey("Asset." + n)))
+            {
+                object value = Values["Asset." + name];
+                typeof(StructuralAsset).GetProperty(name).SetValue(asset, name == "Behavior" ? (StructuralBehavior)(int)value : value);
+            }
+            return asset;
+        }
+
+        public ThermalAsset GetThermalAsset() => Values.ContainsKey("Thermal.SpecificHeat")
+            ? new ThermalAsset { SpecificHeat = Get<double>("Thermal.SpecificHeat"), ThermalConductivity = Get<double>("Thermal.ThermalConductivity") } : null;
+    }
+
+    public class FillPatternElement : Element
+    {
+        public FillPattern GetFillPattern() => new FillPattern(Get<int>("Solid") != 0);
+    }
+
+    public class FillPattern
+    {
+        internal FillPattern(bool solid) { IsSolidFill = solid; }
+        public bool IsSolidFill { get; }
+    }
+
+    public class GraphicsStyle : Element
+    {
+        public Category GraphicsStyleCategory => Category;
     }
 
     public abstract class Location
@@ -85,16 +208,5 @@ namespace Autodesk.Revit.DB
     {
         internal LocationCurve(Curve curve) { Curve = curve; }
         public Curve Curve { get; }
-    }
-}
-
-namespace Autodesk.Revit.DB.Structure
-{
-    public class RebarBarType : ElementType
-    {
-    }
-
-    public class Rebar : Element
-    {
     }
 }

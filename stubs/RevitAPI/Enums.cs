@@ -6,8 +6,40 @@ namespace Autodesk.Revit.DB
         INVALID = -1,
         FAMILY_STRUCT_MATERIAL_TYPE = -1001000,
         REBAR_ELEM_BAR_TYPE,
+        REBAR_ELEM_HOOK_START_TYPE,
+        REBAR_ELEM_HOOK_END_TYPE,
+        REBAR_ELEM_HOOK_START_ROTATION,
+        REBAR_ELEM_HOOK_END_ROTATION,
+        REBAR_SHAPE_HOOK_ANGLE,
         STRUCTURAL_ASSET_CLASS,
         STRUCTURAL_MATERIAL_PARAM,
+        STRUCTURAL_BEND_DIR_ANGLE,
+        STRUCTURAL_BEAM_END0_ELEVATION,
+        STRUCTURAL_BEAM_END1_ELEVATION,
+        Y_JUSTIFICATION,
+        Z_JUSTIFICATION,
+        YZ_JUSTIFICATION,
+        Y_OFFSET_VALUE,
+        Z_OFFSET_VALUE,
+        CLEAR_COVER_TOP,
+        CLEAR_COVER_BOTTOM,
+        CLEAR_COVER_OTHER,
+        CLEAR_COVER_EXTERIOR,
+        CLEAR_COVER_INTERIOR,
+        DATUM_TEXT,
+        LEVEL_ELEV,
+        LEVEL_PARAM,
+        FAMILY_BASE_LEVEL_PARAM,
+        FAMILY_BASE_LEVEL_OFFSET_PARAM,
+        FAMILY_TOP_LEVEL_PARAM,
+        FAMILY_TOP_LEVEL_OFFSET_PARAM,
+        INSTANCE_REFERENCE_LEVEL_PARAM,
+        FLOOR_HEIGHTABOVELEVEL_PARAM,
+        WALL_BASE_CONSTRAINT,
+        WALL_HEIGHT_TYPE,
+        WALL_USER_HEIGHT_PARAM,
+        WALL_KEY_REF_PARAM,
+        FORCE_UNIT,
     }
 
     public enum BuiltInCategory
@@ -17,10 +49,26 @@ namespace Autodesk.Revit.DB
         OST_Grids,
         OST_Materials,
         OST_Walls,
+        OST_WallsStructure,
+        OST_WallsSubstrate,
+        OST_WallsInsulation,
+        OST_WallsFinish1,
+        OST_WallsFinish2,
+        OST_WallsMembrane,
         OST_Floors,
         OST_StructuralColumns,
         OST_StructuralFraming,
+        OST_StructuralFoundation,
         OST_Rebar,
+        OST_AnalyticalNodes,
+        OST_FloorAnalytical,
+        OST_FoundationSlabAnalytical,
+    }
+
+    public enum BuiltInParameterGroup
+    {
+        INVALID = -1,
+        PG_MATERIALS = -5000000,
     }
 
     public enum ParameterType
@@ -46,6 +94,10 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.DB.Structure
 {
+    public enum YJustification { Left, Center, Origin, Right }
+
+    public enum ZJustification { Top, Center, Origin, Bottom }
+
     public enum StructuralMaterialType
     {
         Undefined,

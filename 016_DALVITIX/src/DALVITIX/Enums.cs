@@ -15,6 +15,7 @@ namespace DALVITIX
         kN = 3,
         N = 4,
         kgf = 5,
+        NONE = -1,
     }
 
     public enum LengthUnitItems

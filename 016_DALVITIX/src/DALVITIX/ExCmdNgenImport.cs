@@ -18,14 +18,9 @@ using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.DB.Structure.StructuralElement;
 using Autodesk.Revit.UI;
 using DALVITIX.G2R;
-using REX.ContentGenerator;
-using REX_AFX;
 using Rvt;
-using REX.ContentGeneratorLT;
-using LanguageResourceUtility;
 using System.Security.Cryptography;
 using System.IO;
 

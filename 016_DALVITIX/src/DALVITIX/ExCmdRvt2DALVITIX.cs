@@ -9,8 +9,6 @@ using DALVITIX.R2G;
 using DALVITIX.DB;
 using Rvt;
 using Autodesk.Revit.DB.Structure;
-using Utilities;
-using R2gEventArgs = DALVITIX.R2G.R2gEventArgs;
 using Autodesk.REX.Framework;
 using Application = System.Windows.Forms.Application;
 using System.Reflection;

@@ -5,9 +5,7 @@ using System.Text;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.Attributes;
-using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 
 using System.IO;

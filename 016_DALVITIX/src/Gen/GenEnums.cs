@@ -3,6 +3,7 @@ namespace Gen
     public enum MaterialType
     {
         STEEL = 0,
+        METAL = STEEL,
         CONC = 1,
         SRC = 2,
         USER = 3,
@@ -11,6 +12,7 @@ namespace Gen
     public enum SectionType
     {
         DBUSER = 0,
+        DATABASE = DBUSER,
         VALUE = 1,
         SRC = 2,
         COMBINED = 3,

@@ -10,7 +10,6 @@ using Gen.Properties;
 using System.Windows.Forms;
 using Autodesk.Revit.DB.IFC;
 using DALVITIX;
-using MStructureTool;
 
 namespace Gen
 {

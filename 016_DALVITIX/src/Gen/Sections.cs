@@ -5,7 +5,6 @@ using System.Drawing;
 
 using DALVITIX;
 using DB = DALVITIX.DB;
-using DALVITIX.User;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -11,7 +11,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
 using Autodesk.Revit.ApplicationServices;
-using Autodesk.Revit.DB.Analysis;
 
 using DALVITIX.DB;
 

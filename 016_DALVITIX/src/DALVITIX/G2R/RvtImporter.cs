@@ -9,13 +9,11 @@ using Gen;
 
 using DALVITIX.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.DB.Mechanical;
 using System.Linq;
 using System.Collections;
 using System.Windows.Forms;
-using GeometricFunctionLibrary;
 using System.Windows;
-using static ExCmdRvt2DALVITIX;
+using static DALVITIX.ExCmdRvt2DALVITIX;
 using Material = Autodesk.Revit.DB.Material;
 
 namespace DALVITIX.G2R
@@ -130,7 +128,7 @@ namespace DALVITIX.G2R
                     double hookStartAngle = rebarInfo.hookStartAngleCoorI;
                     double hookEndAngle = rebarInfo.hookStartAngleCoorJ;
                     XYZ rebarNormal = new XYZ(rebarInfo.normal[0], rebarInfo.normal[1], rebarInfo.normal[2]);
-                    if (rebarInfo.rebarStyle == RebarStyle.Standard) {
+                    if (rebarInfo.rebarStyle == Rebar_Style.Rebar_Style_Standard) {
                         hookStartAngle -= 90;
                         hookEndAngle -= 90;
                     }
@@ -2309,7 +2307,7 @@ namespace DALVITIX.G2R
             }
 
             Gen.Section sec = ImptDatabase.RevisedSections[iSec];
-            if (sec.type != Gen.Section.SectionType.R || sec.shape != "SB") { //'type=0 when BEAM and COLUMN defnition is same
+            if (sec.type != Gen.SectionType.DBUSER || sec.shape != "SB") { //'type=0 when BEAM and COLUMN defnition is same
                 return null;    // revit 라이브러리 내의 기존 column section으로 변개하기 위하여 Point는 제외 2016.12.01
             }
 
@@ -2370,7 +2368,7 @@ namespace DALVITIX.G2R
             }
 
             Gen.Section sec = ImptDatabase.RevisedSections[iSec];
-            if (sec.type != Gen.Section.SectionType.R || sec.shape != "SB")
+            if (sec.type != Gen.SectionType.DBUSER || sec.shape != "SB")
             { //'type=0 when BEAM and COLUMN defnition is same
                 return null;    // revit 라이브러리 내의 기존 column section으로 변개하기 위하여 Point는 제외 2016.12.01
             }

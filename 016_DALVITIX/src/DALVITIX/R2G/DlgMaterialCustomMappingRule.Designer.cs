@@ -2,7 +2,6 @@ namespace DALVITIX.R2G
 {
     using System.Collections.Generic;
     using Autodesk.Revit.DB;
-    using MBGRAPHICSengine;
     using DALVITIX.UI.Forms;
 
     partial class DlgMaterialCustomMappingRule : MForm

@@ -8,10 +8,8 @@ using System.Linq;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Grid;
 using Autodesk.Revit.DB;
-using MBUtility;
 using DALVITIX.UI.Forms;
 using DALVITIX.Common;
-using MBGRAPHICSengine;
 using DALVITIX.UI.Controls;
 
 namespace DALVITIX.R2G

@@ -67,7 +67,7 @@ namespace Rvt.Query
             double[] minmax = new double[6] { double.MaxValue, double.MaxValue, double.MaxValue, double.MinValue, double.MinValue, double.MinValue };
             foreach (var member in ListMember)
             {
-                BoundingBoxXYZ bb = member.get_BoundingBox(view);
+                BoundingBoxXYZ bb = member.pe.get_BoundingBox(view);
                 if (bb != null)
                 {
                     if (bb.Min.X < minmax[0])
