@@ -353,7 +353,7 @@ namespace DALVITIX
             {
                 string sourPath = NorbeviaCommonAppDataPath.Location + "\\nGenDB\\Mapping\\SectionMap.smap";
 
-                string commonDocPath = "C:\\NORBEVIA\\nGen Link for Revit 2023\\Property mapping";
+                string commonDocPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "NORBEVIA", "nGen Link for Revit 2023", "Property mapping");
                 if (!System.IO.Directory.Exists(commonDocPath))
                 {
                     System.IO.Directory.CreateDirectory(commonDocPath);
@@ -392,7 +392,7 @@ namespace DALVITIX
             else
             {
                 string sourPath = NorbeviaCommonAppDataPath.Location + "\\nGenDB\\Mapping\\MaterialMap.mmap";
-                string commonDocPath = "C:\\NORBEVIA\\nGen Link for Revit 2023\\Property mapping";
+                string commonDocPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "NORBEVIA", "nGen Link for Revit 2023", "Property mapping");
                 if (!System.IO.Directory.Exists(commonDocPath))
                 {
                     System.IO.Directory.CreateDirectory(commonDocPath);

@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.IFC;
 using Autodesk.Revit.UI;
-using Gen.Properties;
 using DALVITIX;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

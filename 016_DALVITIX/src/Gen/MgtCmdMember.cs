@@ -6,7 +6,6 @@ using Autodesk.Revit.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Windows.Forms.Grid;
-using Gen.Properties;
 using System.Windows.Forms;
 using Autodesk.Revit.DB.IFC;
 using DALVITIX;

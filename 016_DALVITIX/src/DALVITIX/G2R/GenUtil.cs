@@ -56,6 +56,7 @@ namespace DALVITIX.G2R
   [Serializable]
   public class SectionMappingResult
   {
+    internal const MappedBy eMapImpossible = MappedBy.Unmapped;
     internal MappedBy eMappedBy = MappedBy.Unmapped;
     internal GenExpt.GenSectEntry GenSection = null;
     internal ArrayList members = new ArrayList();

@@ -11,6 +11,7 @@ using Autodesk.Revit.DB;
 using DALVITIX.UI.Forms;
 using DALVITIX.Common;
 using DALVITIX.UI.Controls;
+using Color = System.Drawing.Color;
 
 namespace DALVITIX.R2G
 {
@@ -500,7 +501,7 @@ namespace DALVITIX.R2G
 
         private void btnModMappingFile_Click(object sender, EventArgs e)
         {
-            DALVITIX.Common.DlgMaterialModifyMappingFile mappingFile = new DALVITIX.Common.DlgMaterialModifyMappingFile(DlgMappingFile.MAPPING_FILE_TYPE.MATERIAL_MAPPING_FILE);
+            DALVITIX.Common.DlgMaterialModifyMappingFile mappingFile = new DALVITIX.Common.DlgMaterialModifyMappingFile(0);
             mappingFile.ShowDialog();
         }
 

@@ -10,6 +10,7 @@ using Autodesk.Revit.DB;
 using Grid = Syncfusion.Windows.Forms.Grid;
 using DALVITIX.UI.Forms;
 using GenExpt;
+using Color = System.Drawing.Color;
 
 namespace DALVITIX.R2G
 {
@@ -504,7 +505,7 @@ namespace DALVITIX.R2G
 			MappingRule.autoSectConfig.ignoreHyphen = chkIgnoreHyphen.Checked;
 
 			ExCmdRvt2DALVITIX.myMappingRule.MakeAutomaticRule();
-            ExCmdRvt2DALVITIX.Instance.FindSectionMapping(bAuto: true);
+            ExCmdRvt2DALVITIX.Instance.FindSectionMapping(true);
 			_sections = ExCmdRvt2DALVITIX.Instance.usedSections;
 			UpdateGrid();
 		}
