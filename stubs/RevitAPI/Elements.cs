@@ -42,8 +42,20 @@ namespace Autodesk.Revit.DB
         public ElementId StructuralMaterialId => get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
 
         /// <summary>
-        /// The instance's solid: the symbol's profile (points u, v of its section) swept along the instance's
-        /// line, or up from its point by its Height.
+        /// The instance's axis: its line, or for a column placed at a point, up from the point to its top level and offset.
+        /// </summary>
+        internal Curve Axis()
+        {
+            if (Location is LocationCurve lc)
+                return lc.Curve;
+            XYZ bottom = ((LocationPoint)Location).Point;
+            var top = Document.GetElement(get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM)?.AsElementId() ?? ElementId.InvalidElementId) as Level;
+            double height = (top?.Elevation ?? bottom.Z) + (get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM)?.AsDouble() ?? 0) - bottom.Z;
+            return Line.CreateBound(bottom, bottom + XYZ.BasisZ * height);
+        }
+
+        /// <summary>
+        /// The instance's solid: the symbol's profile (points u, v of its section) swept along the instance's axis.
         /// </summary>
         public override GeometryElement get_Geometry(Options options)
         {
@@ -51,22 +63,9 @@ namespace Autodesk.Revit.DB
             List<XYZ> profile = Symbol?.Get<List<XYZ>>("Profile");
             if (profile == null || Location == null)
                 return geometry;
-            XYZ origin, u, v, path;
-            if (Location is LocationCurve lc)
-            {
-                origin = lc.Curve.GetEndPoint(0);
-                path = lc.Curve.GetEndPoint(1) - origin;
-                XYZ x = path.Normalize();
-                u = (System.Math.Abs(x.Z) > 0.999 ? XYZ.BasisX : XYZ.BasisZ.CrossProduct(x)).Normalize();
-                v = x.CrossProduct(u);
-            }
-            else
-            {
-                origin = ((LocationPoint)Location).Point;
-                path = XYZ.BasisZ * Get<double>("Height");
-                u = XYZ.BasisX;
-                v = XYZ.BasisY;
-            }
+            Curve axis = Axis();
+            XYZ origin = axis.GetEndPoint(0), path = axis.GetEndPoint(1) - origin, x = path.Normalize();
+            XYZ u = (Math.Abs(x.Z) > 0.999 ? XYZ.BasisX : XYZ.BasisZ.CrossProduct(x)).Normalize(), v = x.CrossProduct(u);
             var section = profile.ConvertAll(p => origin + u * p.X + v * p.Y);
             geometry.Objects.Add(Solid.Extrusion(section, path));
             return geometry;

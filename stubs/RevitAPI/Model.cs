@@ -341,16 +341,7 @@ namespace Autodesk.Revit.DB.Structure
         public AnalyticalStructuralRole StructuralRole => (AnalyticalStructuralRole)Get<int>("Role");
         public virtual ElementId MaterialId => Physical?.get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
 
-        public Curve GetCurve()
-        {
-            Location location = Physical?.Location;
-            if (location is LocationCurve lc)
-                return lc.Curve;
-            XYZ bottom = ((LocationPoint)location).Point;
-            var top = Document.GetElement(Physical.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM)?.AsElementId()) as Level;
-            double height = (top?.Elevation ?? bottom.Z + 10) + (Physical.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM)?.AsDouble() ?? 0) - bottom.Z;
-            return Line.CreateBound(bottom, bottom + XYZ.BasisZ * height);
-        }
+        public Curve GetCurve() => (Physical as FamilyInstance)?.Axis();
 
         internal static void Attach(Element physical, AnalyticalElement analytical, AnalyticalStructuralRole role)
         {

@@ -3,7 +3,6 @@ namespace Gen
     public enum MaterialType
     {
         STEEL = 0,
-        METAL = STEEL,
         CONC = 1,
         SRC = 2,
         USER = 3,
@@ -12,7 +11,6 @@ namespace Gen
     public enum SectionType
     {
         DBUSER = 0,
-        DATABASE = DBUSER,
         VALUE = 1,
         SRC = 2,
         COMBINED = 3,

@@ -429,7 +429,7 @@ namespace Gen
           #region DATA1 - code case
           string standard = m.DB;
           standard = standard.Replace(" ", string.Empty);
-          if(m.type == MaterialType.METAL)
+          if(m.type == MaterialType.STEEL)
           {
             if(!standard.Contains("(S)"))
             {
@@ -598,7 +598,7 @@ namespace Gen
       for(int i = 0; i < list.Count; ++i)
       {
         Material m = (Material)list[i];
-        if(m.type == MaterialType.METAL)
+        if(m.type == MaterialType.STEEL)
         {
           convertRevitMaterialToDisplayUnit(ref m);
           sw.WriteLine(" {0},  {1},  {2}, 1, {3}, {4}, {5}",

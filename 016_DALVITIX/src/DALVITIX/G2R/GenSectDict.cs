@@ -36,7 +36,7 @@ namespace DALVITIX.G2R
             section.shape = token.Value<string>("SHAPE");
 
             // Type of section value 
-            if(section.type== SectionType.DATABASE|| section.type==Gen.SectionType.VALUE)
+            if(section.type== SectionType.DBUSER|| section.type==Gen.SectionType.VALUE)
             {
                 int tmp = int.Parse(token.Value<string>("DATATYPE")??"0");
                 section.DB = token.Value<string>("CODENAME") ?? string.Empty;
