@@ -45,6 +45,8 @@ namespace Autodesk.Revit.Creation
             instance.AddParameter("Y_JUSTIFICATION", (int)YJustification.Center);
             instance.AddParameter("Z_JUSTIFICATION", (int)ZJustification.Top);
             instance.AddParameter("YZ_JUSTIFICATION", 0);
+            foreach (string cover in new[] { "CLEAR_COVER_TOP", "CLEAR_COVER_BOTTOM", "CLEAR_COVER_OTHER" })
+                instance.AddParameter(cover, ElementId.InvalidElementId);
             AnalyticalElement.Attach(instance, new AnalyticalMember(), structuralType == StructuralType.Column ? AnalyticalStructuralRole.StructuralRoleColumn
                 : structuralType == StructuralType.Brace ? AnalyticalStructuralRole.StructuralRoleBrace : AnalyticalStructuralRole.StructuralRoleBeam);
             return instance;

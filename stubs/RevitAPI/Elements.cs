@@ -33,6 +33,18 @@ namespace Autodesk.Revit.DB
         public string FamilyName => Family?.Name ?? "";
         public bool IsActive => Get<int>("Active") != 0;
         public void Activate() => Values["Active"] = 1;
+
+        /// <summary>
+        /// The type's solid: its profile in the XY plane, swept one foot up.
+        /// </summary>
+        public override GeometryElement get_Geometry(Options options)
+        {
+            var geometry = new GeometryElement();
+            List<XYZ> profile = Get<List<XYZ>>("Profile");
+            if (profile != null)
+                geometry.Objects.Add(Solid.Extrusion(profile, XYZ.BasisZ));
+            return geometry;
+        }
     }
 
     public class FamilyInstance : Element

@@ -75,6 +75,8 @@ namespace Autodesk.Revit.DB
             wall.AddParameter("WALL_BASE_CONSTRAINT", levelId);
             wall.AddParameter("WALL_HEIGHT_TYPE", ElementId.InvalidElementId);
             wall.AddParameter("WALL_USER_HEIGHT_PARAM", points.Max(p => p.Z) - points.Min(p => p.Z));
+            foreach (string cover in new[] { "CLEAR_COVER_EXTERIOR", "CLEAR_COVER_INTERIOR", "CLEAR_COVER_OTHER" })
+                wall.AddParameter(cover, ElementId.InvalidElementId);
             AnalyticalElement.Attach(wall, new AnalyticalPanel(), AnalyticalStructuralRole.StructuralRoleWall);
             return wall;
         }
@@ -100,6 +102,8 @@ namespace Autodesk.Revit.DB
             floor.Name = document.GetElement(floorTypeId)?.Name ?? "";
             floor.AddParameter("LEVEL_PARAM", levelId);
             floor.AddParameter("FLOOR_HEIGHTABOVELEVEL_PARAM", 0.0);
+            foreach (string cover in new[] { "CLEAR_COVER_TOP", "CLEAR_COVER_BOTTOM", "CLEAR_COVER_OTHER" })
+                floor.AddParameter(cover, ElementId.InvalidElementId);
             AnalyticalElement.Attach(floor, new AnalyticalPanel(), (document.GetElement(floorTypeId) as FloorType)?.IsFoundationSlab == true
                 ? AnalyticalStructuralRole.StructuralRoleFoundation : AnalyticalStructuralRole.StructuralRoleFloor);
             return floor;
@@ -348,6 +352,8 @@ namespace Autodesk.Revit.DB.Structure
             physical.Document.Add(analytical);
             analytical.Values["Physical"] = physical.Id;
             analytical.Values["Role"] = (int)role;
+            analytical.Values["Category"] = role == AnalyticalStructuralRole.StructuralRoleFloor ? BuiltInCategory.OST_FloorAnalytical
+                : role == AnalyticalStructuralRole.StructuralRoleFoundation ? BuiltInCategory.OST_FoundationSlabAnalytical : physical.Values["Category"];
             physical.Values["Analytical"] = analytical.Id;
         }
     }
