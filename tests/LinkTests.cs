@@ -1,0 +1,147 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.UI;
+using DALVITIX;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Application = Autodesk.Revit.ApplicationServices.Application;
+
+namespace REX.Tests
+{
+    // 016: J37 import of a JSON model file into a new project, J36 export of a project's analytical model, the
+    // readers and the unit factors. The commands run as Execute joins them, without their file and confirm dialogs.
+    [Collection("link")]
+    public class LinkTests
+    {
+        static readonly string Model = Path.GetFullPath(Path.Combine("data", "model.json"));
+        static readonly string Template = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..",
+            "examples", "Host", "Templates", "English", "Structural Analysis-DefaultMetric.rte"));
+
+        static ExternalCommandData Host(Document document)
+        {
+            var ui = new UIApplication(document.Application);
+            ui.ActiveUIDocument = new UIDocument(document, ui);
+            return new ExternalCommandData(ui);
+        }
+
+        static void Initialize(object command, ExternalCommandData data) =>
+            command.GetType().GetMethod("Initialize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, new object[] { data });
+
+        static void Read(string model)
+        {
+            ImptDatabase.instance.Initialize();
+            ImptDatabase.instance.ReadMgtOriginal(model);
+            ImptDatabase.instance.ReadMgtRevised(model);
+        }
+
+        // ExCmdNgen2Rvt.Execute after its dialogs: a new project from the template, the model read, converted, then
+        // rebar and openings in one transaction.
+        internal static Document Import(string model)
+        {
+            var application = new Application { DefaultProjectTemplate = Template };
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rvt");
+            application.NewProjectDocument(Template).SaveAs(path, new SaveAsOptions());
+            ExternalCommandData data = Host(application.OpenDocumentFile(path));
+            ExCmdNgen2Rvt import = ExCmdNgen2Rvt.Instance;
+            Initialize(import, data);
+            ExCmdNgen2Rvt.Culture = new CultureInfo("en-US");
+            RvtManager.Instance.RvtUIApp = data.Application;
+            RvtManager.Instance.RvtUIDoc = data.Application.ActiveUIDocument;
+            RvtManager.Instance.RvtDoc = data.Application.ActiveUIDocument.Document;
+            Read(model);
+            ref ExCmdRvt2DALVITIX.ModelSumInfo info = ref import.modelInfo;
+            info.bLevel = info.bLoads = info.bGrid = info.bBndrConditions = info.bAnalBeam = info.bAnalColumn = info.bAnalBrace = true;
+            info.bAnalWall = info.bAnalFloor = info.bAnalFoundation = info.bOpening = info.bRebar = true;
+            import.SetElemTypeCount();
+            Assert.True(import.rvtImporter.Run());
+            var transaction = new Transaction(RvtManager.Instance.RvtDoc, "Import");
+            transaction.Start();
+            import.rvtImporter.MatchRevit();
+            import.rvtImporter.MakeRebar();
+            import.rvtImporter.MakeOpening();
+            transaction.Commit();
+            return RvtManager.Instance.RvtDoc;
+        }
+
+        static int Count<T>(Document document) => new FilteredElementCollector(document).OfClass(typeof(T)).Count();
+
+        [Fact]
+        public void ImportMakesTheModelInANewProject()
+        {
+            Document document = Import(Model);
+            var levels = new FilteredElementCollector(document).OfClass(typeof(Level)).Cast<Level>().Select(l => l.Elevation).OrderBy(e => e).ToList();
+            Assert.Equal(2, levels.Count);
+            Assert.Equal(3.5 / 0.3048, levels[1], 4);
+            Assert.Equal(4, Count<Grid>(document));
+            var instances = new FilteredElementCollector(document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
+            Assert.Equal(2, instances.Count(i => i.StructuralType == StructuralType.Beam));
+            Assert.Equal(2, instances.Count(i => i.StructuralType == StructuralType.Column));
+            Assert.Equal(1, instances.Count(i => i.StructuralType == StructuralType.Brace));
+            Assert.Equal(1, Count<Floor>(document));
+            Assert.Equal(1, Count<Wall>(document));
+            Assert.Equal(1, Count<Opening>(document));
+            Assert.Equal(3, Count<Rebar>(document));
+        }
+
+        [Fact]
+        public void ExportWritesTheImportedModelBack()
+        {
+            Document document = Import(Model);
+            ExCmdRvt2DALVITIX export = ExCmdRvt2DALVITIX.Instance;
+            Initialize(export, Host(document));
+            ref ExCmdRvt2DALVITIX.ModelSumInfo info = ref export.modelInfo;
+            info.nUnitForce = (int)ForceUnitItems.kN;
+            info.nUnitLength = (int)LengthUnitItems.m;
+            info.bLevel = info.bGrid = info.bAnalBeam = info.bAnalColumn = info.bAnalBrace = info.bAnalWall = info.bAnalFloor = info.bAnalFoundation = info.bOpening = true;
+            export.MakeData(true);
+            export.MakeData(false);
+            JObject json = Gen.ExptDatabase.MakeJObject();
+
+            Assert.Equal("m", json["UNIT"][0]["LENGTH"].ToString().ToLower());
+            Assert.Equal(new[] { "0", "3.5" }, json["STORY"].Select(s => s["LEVEL"].ToString()));
+            Assert.Equal(7, json["GEOMETRIC-MEMBER"].Count());
+            Assert.Equal(2, json["MATERIAL"].Count());
+            Assert.Equal(2, json["THICKNESS"].Count());
+            Assert.Single(json["OPENING"]);
+
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+            File.WriteAllText(path, json.ToString());
+            Read(path);
+            Assert.Equal(7, ImptDatabase.GeomMembers.Originals.Count);
+            Assert.Equal(2, ImptDatabase.Stories.Originals.Count);
+        }
+
+        [Fact]
+        public void WrongThicknessIsReportedAndLeftOut()
+        {
+            JObject model = JObject.Parse(File.ReadAllText(Model));
+            model["THICKNESS"][0]["TYPE"] = "STIFFENED";
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+            File.WriteAllText(path, model.ToString());
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try { Read(path); } finally { Console.SetOut(console); }
+            Assert.Contains("Wall is not VALUE type", output.ToString());
+            Assert.Empty(ImptDatabase.RevisedThicknesses.Keys.Cast<object>().Where(k => (int)k == (int)model["THICKNESS"][0]["iTHK"]));
+        }
+
+        [Theory]
+        [InlineData("m", "kn", 0.3048, 1 / 0.3048 / 1000)]
+        [InlineData("MM", "N", 304.8, 1 / 0.3048 / 1e6)]
+        [InlineData("ft", "kips", 1, 0.3048 / 4448.2216152605)]
+        public void UnitFactorsConvertFromTheHostUnits(string length, string force, double lengthRatio, double stressRatio)
+        {
+            var factors = new UnitConvFactors(length, force);
+            Assert.Equal(lengthRatio, factors.LengthRatio, 9);
+            Assert.Equal(stressRatio, factors.StressRatio, 12);
+            Assert.Equal(factors.StressRatio, factors.AreaLoadRatio, 12);
+            Assert.Throws<ArgumentException>(() => new UnitConvFactors("yd", force));
+        }
+    }
+}
