@@ -105,7 +105,7 @@ namespace REX.Tests
             Assert.Equal("m", json["UNIT"][0]["LENGTH"].ToString().ToLower());
             Assert.Equal(new[] { "0", "3.5" }, json["STORY"].Select(s => s["LEVEL"].ToString()));
             Assert.Equal(7, json["GEOMETRIC-MEMBER"].Count());
-            Assert.Equal(2, json["MATERIAL"].Count());
+            Assert.Equal(new[] { "CONC", "STEEL" }, json["MATERIAL"].Select(m => m["TYPE"].ToString()).OrderBy(t => t));
             Assert.Equal(2, json["THICKNESS"].Count());
             Assert.Single(json["OPENING"]);
 

@@ -157,8 +157,9 @@ namespace Autodesk.Revit.DB
         public void SetLayerWidth(int index, double width) => layers[index].Width = width;
         public double GetLayerWidth(int index) => index >= 0 && index < layers.Count ? layers[index].Width : 0;
 
-        internal static CompoundStructure Read(Element type) => new CompoundStructure(type.Get<List<CompoundStructureLayer>>("Layers") ?? new List<CompoundStructureLayer>());
-        internal void Write(Element type) => type.Values["Layers"] = layers.Select(l => new CompoundStructureLayer(l.Width, l.Function, l.MaterialId)).ToList();
+        internal static CompoundStructure Read(Element type) => new CompoundStructure(Copy(type.Get<List<CompoundStructureLayer>>("Layers") ?? new List<CompoundStructureLayer>()));
+        internal void Write(Element type) => type.Values["Layers"] = Copy(layers);
+        private static List<CompoundStructureLayer> Copy(IEnumerable<CompoundStructureLayer> layers) => layers.Select(l => new CompoundStructureLayer(l.Width, l.Function, l.MaterialId)).ToList();
     }
 
     public class CurveLoop : IEnumerable<Curve>

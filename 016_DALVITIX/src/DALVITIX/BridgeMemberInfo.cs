@@ -273,6 +273,7 @@ namespace DALVITIX
                 {
                     res.eMappedBy = MappedBy.Custom_Name;
 
+                    res.GenMaterial.type = item.MatType;
                     res.GenMaterial.standard = item.GenStandard;
                     res.GenMaterial.db = item.GenDBName;
                     res.GenMaterial.code = item.GenCodeName;
