@@ -599,7 +599,7 @@ namespace DALVITIX.R2G
 
                 if(!filtered && detail != MappedBy.Unmapped)
                 {
-                    SectionMapping newitem = new SectionMapping(new string[] { strtype, family, type, code, shape, "" });
+                    SectionMapping newitem = new SectionMapping(new string[] { strtype, family, type, code, shape, detail == MappedBy.Custom_Param ? "" : section });
                     if(detail == MappedBy.Custom_Param)
                     {
                         List<Tuple<string, string>> p = new List<Tuple<string, string>>();
