@@ -700,6 +700,21 @@ namespace REX.Common
 
 
         /// <summary>
+        /// Engine system constant of the section design product's version (its configured version, else the dedicated one)
+        /// </summary>
+        public static string ENG_Section6VersionName
+        {
+            get
+            {
+                REXConfigurationProduct configurationProduct = REXVersionControl.GetConfigurationProduct(REXInterfaceType.TEKLA_SEC6);
+                if (configurationProduct == null || string.IsNullOrEmpty(configurationProduct.Versions))
+                    return ENG_DedicatedVersionName;
+                else
+                    return configurationProduct.Versions;
+            }
+        }
+
+        /// <summary>
         /// CAD Platform - Civil 3D - Progid. Civil 3D application.
         /// </summary>
         public static string REX_Civil3DProgIdApp

@@ -346,6 +346,25 @@ namespace REX.Common
         }
 
         /// <summary>
+        /// Product data named by their constants
+        /// </summary>
+        public enum ProductDataType
+        {
+            REX_ProductSupportAbout
+        }
+
+        /// <summary>
+        /// Get product specific data value from the product context.
+        /// </summary>
+        /// <param name="Context">REX context</param>
+        /// <param name="DataType">Data name</param>
+        /// <returns>Current data value</returns>
+        public static string GetProductData(REXContext Context, ProductDataType DataType)
+        {
+            return GetProductData(ref Context, DataType.ToString());
+        }
+
+        /// <summary>
         /// Set product specific data value for runtime
         /// </summary>
         /// <param name="Context">REX context</param>

@@ -20,6 +20,22 @@ namespace REX.Common
         public const long BaseGuid = 0;
         public const long ExtensibleStorageGuid = 1;
 
+        /// <summary>
+        /// Type fields reserved for the data an extension stores.
+        /// </summary>
+        public enum ReservedGuidEntry : long
+        {
+            REXStorageExtensionData_Application = (long)REXGuidType.ExtensionData,
+        }
+
+        /// <summary>
+        /// Version fields reserved for stored data: the vendor's storage is the extensible storage.
+        /// </summary>
+        public enum ReservedGuidData : long
+        {
+            RESGuidVendor = ExtensibleStorageGuid,
+        }
+
         public static Guid NewGuid()
         {
             Guid guid = Guid.NewGuid();

@@ -22,15 +22,16 @@ namespace REX.Common
     {
         /// <summary>
         /// Lower values are more severe. LogTo compares levels numerically, so an entry passes the
-        /// file filter when its value is at most LogLevel.
+        /// file filter when its value is at most LogLevel. Critical and eFatal name CRITICAL; Error, ERR
+        /// and Exception name ERROR; Warning names WARNING; Info names NOTICE.
         /// </summary>
         public enum Level
         {
             OFF     = 0,
-            CRITICAL = 1,
-            ERROR   = 2,
-            WARNING = 3,
-            NOTICE  = 4,
+            CRITICAL = 1, Critical = CRITICAL, eFatal = CRITICAL,
+            ERROR   = 2, Error = ERROR, ERR = ERROR, Exception = ERROR,
+            WARNING = 3, Warning = WARNING,
+            NOTICE  = 4, Info = NOTICE,
             LOG     = 5,
             DEBUG   = 6
         }
@@ -154,6 +155,7 @@ namespace REX.Common
             levMap[Level.NOTICE] = "[N]";
             levMap[Level.WARNING] = "[W]";
             levMap[Level.ERROR] = "[E]";
+            levMap[Level.CRITICAL] = "[C]";
 
             Format = "{date} {time} - {level} - {message}";
         }

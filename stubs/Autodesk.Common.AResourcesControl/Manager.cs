@@ -57,7 +57,7 @@ namespace Autodesk.Common.AResourcesControl
             return Check() != null;
         }
 
-        public static long GetLanguage(string cultureInfoName)
+        public static int GetLanguage(string cultureInfoName)
         {
             int index = System.Array.IndexOf(Cultures, cultureInfoName);
             return index > 0 ? index : 1;
