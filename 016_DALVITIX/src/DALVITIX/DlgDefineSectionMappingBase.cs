@@ -321,18 +321,6 @@ namespace DALVITIX
             return new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(x, y), Size = new Size(width, 21) };
         }
 
-        private static void StyleButton(MSubmitButton button, string text, int x, int y)
-        {
-            button.BackColor = System.Drawing.Color.Transparent;
-            button.BackgroundImageLayout = ImageLayout.Stretch;
-            button.FlatStyle = FlatStyle.Flat;
-            button.FlatAppearance.BorderSize = 0;
-            button.ForeColor = System.Drawing.Color.FromArgb(193, 197, 199);
-            button.Location = new Point(x, y);
-            button.Size = new Size(75, 23);
-            button.Text = text;
-        }
-
         private void InitializeComponent()
         {
             grpRevit = new GroupBox();
@@ -403,9 +391,9 @@ namespace DALVITIX
 
             grpGen.Controls.AddRange(new System.Windows.Forms.Control[] { lblCode, cmbCode, lblShape, cmbShape, lblSection, cmbSection, gridParams });
 
-            StyleButton(buttonOK, "OK", 292, 432);
+            buttonOK.Place("OK", 292, 432, AnchorStyles.Top | AnchorStyles.Left);
             buttonOK.Click += buttonOK_Click;
-            StyleButton(buttonCancel, "Cancel", 373, 432);
+            buttonCancel.Place("Cancel", 373, 432, AnchorStyles.Top | AnchorStyles.Left);
             buttonCancel.Click += buttonCancel_Click;
 
             AutoScaleMode = AutoScaleMode.None;

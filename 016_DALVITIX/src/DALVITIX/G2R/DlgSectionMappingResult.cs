@@ -448,21 +448,6 @@ namespace DALVITIX.G2R
             gridControl1.Selections.SelectRange(Grid.GridRangeInfo.Row(e.RowIndex), true);
         }
 
-        private static void StyleButton(DALVITIX.UI.Controls.MSubmitButton button, string text, int x)
-        {
-            button.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            button.BackColor = System.Drawing.Color.Transparent;
-            button.BackgroundImageLayout = ImageLayout.Stretch;
-            button.FlatAppearance.BorderSize = 0;
-            button.FlatAppearance.MouseDownBackColor = System.Drawing.Color.Transparent;
-            button.FlatAppearance.MouseOverBackColor = System.Drawing.Color.Transparent;
-            button.FlatStyle = FlatStyle.Flat;
-            button.ForeColor = System.Drawing.Color.FromArgb(193, 197, 199);
-            button.Location = new Point(x, 450);
-            button.Size = new Size(75, 23);
-            button.Text = text;
-        }
-
         private void InitializeComponent()
         {
             Grid.GridBaseStyle gridBaseStyle1 = new Grid.GridBaseStyle();
@@ -519,9 +504,9 @@ namespace DALVITIX.G2R
             this.gridControl1.QueryRowCount += new Grid.GridRowColCountEventHandler(this.gridControl1_QueryRowCount);
             this.gridControl1.CellClick += new Grid.GridCellClickEventHandler(this.gridControl1_CellClick);
 
-            StyleButton(this.buttonOK, "OK", 879);
+            this.buttonOK.Place("OK", 879, 450, AnchorStyles.Bottom | AnchorStyles.Right);
             this.buttonOK.Click += new EventHandler(this.buttonOK_Click);
-            StyleButton(this.buttonCancel, "Cancel", 960);
+            this.buttonCancel.Place("Cancel", 960, 450, AnchorStyles.Bottom | AnchorStyles.Right);
             this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
 
             this.AutoScaleMode = AutoScaleMode.None;

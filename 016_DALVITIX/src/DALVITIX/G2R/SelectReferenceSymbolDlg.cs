@@ -59,19 +59,6 @@ namespace DALVITIX.G2R
             Close();
         }
 
-        private static void StyleButton(MSubmitButton button, string text, int x, int y)
-        {
-            button.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            button.BackColor = Color.Transparent;
-            button.BackgroundImageLayout = ImageLayout.Stretch;
-            button.FlatStyle = FlatStyle.Flat;
-            button.FlatAppearance.BorderSize = 0;
-            button.ForeColor = Color.FromArgb(193, 197, 199);
-            button.Location = new Point(x, y);
-            button.Size = new Size(75, 23);
-            button.Text = text;
-        }
-
         private void InitializeComponent()
         {
             lblMessage = new Label();
@@ -92,9 +79,9 @@ namespace DALVITIX.G2R
             lstNames.SelectedIndexChanged += lstNames_SelectedIndexChanged;
             lstNames.DoubleClick += buttonOK_Click;
 
-            StyleButton(buttonOK, "OK", 192, 252);
+            buttonOK.Place("OK", 192, 252, AnchorStyles.Bottom | AnchorStyles.Right);
             buttonOK.Click += buttonOK_Click;
-            StyleButton(buttonCancel, "Cancel", 273, 252);
+            buttonCancel.Place("Cancel", 273, 252, AnchorStyles.Bottom | AnchorStyles.Right);
             buttonCancel.Click += buttonCancel_Click;
 
             AutoScaleMode = AutoScaleMode.None;

@@ -92,19 +92,6 @@ namespace DALVITIX.R2G
             Close();
         }
 
-        private static void StyleButton(MSubmitButton button, string text, int x, int y)
-        {
-            button.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            button.BackColor = Color.Transparent;
-            button.BackgroundImageLayout = ImageLayout.Stretch;
-            button.FlatStyle = FlatStyle.Flat;
-            button.FlatAppearance.BorderSize = 0;
-            button.ForeColor = Color.FromArgb(193, 197, 199);
-            button.Location = new Point(x, y);
-            button.Size = new Size(75, 23);
-            button.Text = text;
-        }
-
         private void InitializeComponent()
         {
             lstFamilies = new CheckedListBox();
@@ -128,9 +115,9 @@ namespace DALVITIX.R2G
             lstFamilies.Size = new Size(336, 260);
             lstFamilies.ItemCheck += lstFamilies_ItemCheck;
 
-            StyleButton(buttonOK, "OK", 192, 306);
+            buttonOK.Place("OK", 192, 306, AnchorStyles.Bottom | AnchorStyles.Right);
             buttonOK.Click += buttonOK_Click;
-            StyleButton(buttonCancel, "Cancel", 273, 306);
+            buttonCancel.Place("Cancel", 273, 306, AnchorStyles.Bottom | AnchorStyles.Right);
             buttonCancel.Click += buttonCancel_Click;
 
             AutoScaleMode = AutoScaleMode.None;

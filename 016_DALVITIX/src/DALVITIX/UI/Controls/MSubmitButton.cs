@@ -3,11 +3,31 @@
  * for the light grey text the dialogs give it.
  */
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace DALVITIX.UI.Controls
 {
     public class MSubmitButton : MCommonButton
     {
+        /// <summary>
+        /// Gives a dialog's button its text and place, and the look of the dialogs' buttons: flat, light grey text
+        /// on the drawn face.
+        /// </summary>
+        internal void Place(string text, int x, int y, AnchorStyles anchor)
+        {
+            Anchor = anchor;
+            BackColor = Color.Transparent;
+            BackgroundImageLayout = ImageLayout.Stretch;
+            FlatStyle = FlatStyle.Flat;
+            FlatAppearance.BorderSize = 0;
+            FlatAppearance.MouseDownBackColor = Color.Transparent;
+            FlatAppearance.MouseOverBackColor = Color.Transparent;
+            ForeColor = Color.FromArgb(193, 197, 199);
+            Location = new Point(x, y);
+            Size = new Size(75, 23);
+            Text = text;
+        }
+
         protected override Image CreateStateImage(EnumButtonImage state, Size size)
         {
             switch (state)
