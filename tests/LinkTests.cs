@@ -105,6 +105,9 @@ namespace REX.Tests
             Assert.Equal("m", json["UNIT"][0]["LENGTH"].ToString().ToLower());
             Assert.Equal(new[] { "0", "3.5" }, json["STORY"].Select(s => s["LEVEL"].ToString()));
             Assert.Equal(7, json["GEOMETRIC-MEMBER"].Count());
+            Assert.Equal(new[] { "1", "2", "A", "B" }, json["GRID"].Where(g => g["TYPE"].ToString() == "GRID").Select(g => g["NAME"].ToString()).OrderBy(n => n));
+            Assert.All(json["GEOMETRIC-MEMBER"].Where(m => m["MEMBTYPE"].ToString() == "COLUMN"),
+                m => Assert.Equal(new[] { 0.0, 3.5 }, m["EdgeList"][0]["Pos"].Select(p => Math.Round((double)p[2], 6))));
             Assert.Equal(new[] { "CONC", "STEEL" }, json["MATERIAL"].Select(m => m["TYPE"].ToString()).OrderBy(t => t));
             Assert.Equal(2, json["THICKNESS"].Count());
             Assert.Single(json["OPENING"]);

@@ -360,6 +360,35 @@ namespace REX.Tests
             }
         }
 
+        // Up and Down in the section mapping file dialog move the selected row on screen and in the saved file.
+        [Fact]
+        public void SectionRuleDialogMovesTheSelectedRow()
+        {
+            using (var files = new RuleFiles())
+            {
+                ExCmdRvt2DALVITIX.myMappingRule = new MappingRule();
+                foreach (string type in new[] { "HE 200 A", "HE 300 A", "HE 400 A" })
+                    ExCmdRvt2DALVITIX.myMappingRule.CustomSectMappings.Add(Rule("NAME | " + H + " | " + type + " | EN10365 | H | " + type));
+                using (var dialog = new DALVITIX.R2G.DlgSectionCustomMappingRule(DALVITIX.R2G.DlgSectionCustomMappingRule.SCM_MODE.R2G))
+                {
+                    dialog.Show();
+                    Application.DoEvents();
+                    var grid = Field<GridControl>(dialog, "gridControl1");
+                    grid.Selections.SelectRange(GridRangeInfo.Row(3), true);
+                    Click(dialog, "buttonUp_Click");
+                    Assert.Equal(new[] { "HE 300 A", "HE 200 A", "HE 400 A" }, new[] { 2, 3, 4 }.Select(r => (string)grid[r, 3].CellValue));
+                    Click(dialog, "buttonDown_Click");
+                    Click(dialog, "buttonDown_Click");
+                    Assert.Equal(new[] { "HE 200 A", "HE 400 A", "HE 300 A" }, new[] { 2, 3, 4 }.Select(r => (string)grid[r, 3].CellValue));
+                    Click(dialog, "buttonOK_Click");
+
+                    var saved = new SectionMappings();
+                    saved.Load(files.Sect);
+                    Assert.Equal(new[] { "HE 200 A", "HE 400 A", "HE 300 A" }, saved.Select(m => m.RevitTypeName));
+                }
+            }
+        }
+
         // The material mapping file dialog (as the import's material dialog opens it): a row removed and a row added and
         // named, then OK writes the file.
         [Fact]

@@ -28,6 +28,11 @@ class Program
         Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "b = {0:0.####}, h = {1:0.####}, bf = {2:0.####}, tf = {3:0.####}, tw = {4:0.####}", d.b, d.h, d.bf, d.tf, d.tw));
 
         REXCompoundSectionProfile profile = REXCompoundSectionProfile.CreateProfile(contours);
+        if (profile == null)
+        {
+            Console.WriteLine("the contour gives no section");
+            return 1;
+        }
         profile.GetGeometryParams(0, out double a, out double sy, out double sz, out double yc, out double zc, out double jy, out double jz, out double jy0, out double jz0);
         Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "area = {0:0.######}", a));
         Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "centre = ({0:0.######}, {1:0.######})", yc, zc));

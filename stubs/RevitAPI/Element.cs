@@ -152,7 +152,7 @@ namespace Autodesk.Revit.DB
         internal void Restore(object v) { value = v; }
 
         public bool Set(double v) => Store(StorageType.Double, v);
-        public bool Set(int v) => Store(StorageType.Integer, v);
+        public bool Set(int v) => StorageType == StorageType.Double ? Store(StorageType.Double, (double)v) : Store(StorageType.Integer, v);
         public bool Set(string v) => Store(StorageType.String, v);
         public bool Set(ElementId v) => Store(StorageType.ElementId, v);
 

@@ -28,6 +28,15 @@ namespace Autodesk.Revit.DB
         public Curve Curve => Get<Curve>("Curve");
         public bool IsCurved => !(Curve is Line);
 
+        /// <summary>
+        /// A datum's name is its DATUM_TEXT parameter.
+        /// </summary>
+        public override string Name
+        {
+            get => get_Parameter(BuiltInParameter.DATUM_TEXT)?.AsString() ?? base.Name;
+            set { base.Name = value; get_Parameter(BuiltInParameter.DATUM_TEXT)?.Set(value); }
+        }
+
         public static Grid Create(Document document, Curve curve)
         {
             var grid = document.Add(new Grid());

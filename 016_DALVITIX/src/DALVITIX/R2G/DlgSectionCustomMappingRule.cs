@@ -345,7 +345,8 @@ namespace DALVITIX.R2G
                 int rowIdx = gri.Top;
                 int end = gri.Bottom;
                 int count = end - rowIdx + 1;
-                rowIdx = rowIdx - 1;   // ignore headers
+                rowIdx = rowIdx - HEADER_ROW_COUNT;   // ignore headers: first selected mapping
+                end = end - HEADER_ROW_COUNT + 1;     // one after the last selected mapping
                 if ((rowIdx >= 1 && rowIdx < TempMappings.Count + 1) && count > 0)
                 {
                     SectionMapping sm = TempMappings[rowIdx - 1];
@@ -353,7 +354,8 @@ namespace DALVITIX.R2G
                     TempMappings.RemoveAt(rowIdx - 1);
 
                     gridControl1.Selections.Clear();
-                    gridControl1.Selections.SelectRange(GridRangeInfo.Rows(rowIdx, end - 1), true);
+                    gridControl1.Selections.SelectRange(GridRangeInfo.Rows(rowIdx + 1, end), true);
+                    UpdateGridData();
                     gridControl1.Refresh();
                 }
             }
@@ -377,14 +379,16 @@ namespace DALVITIX.R2G
                 int rowIdx = gri.Top;
                 int end = gri.Bottom;
                 int count = end - rowIdx + 1;
-                rowIdx = rowIdx - 1;   // ignore headers
+                rowIdx = rowIdx - HEADER_ROW_COUNT;   // ignore headers: first selected mapping
+                end = end - HEADER_ROW_COUNT + 1;     // one after the last selected mapping
                 if ((rowIdx >= 0 && end + 1 < TempMappings.Count + 1) && count > 0)
                 {
                     SectionMapping sm = TempMappings[end];
                     TempMappings.Insert(rowIdx, sm);
                     TempMappings.RemoveAt(end + 1);
                     gridControl1.Selections.Clear();
-                    gridControl1.Selections.SelectRange(GridRangeInfo.Rows(rowIdx + 2, end + 1), true);
+                    gridControl1.Selections.SelectRange(GridRangeInfo.Rows(rowIdx + 3, end + 2), true);
+                    UpdateGridData();
                     gridControl1.Refresh();
                 }
             }
