@@ -8,6 +8,7 @@ using System.Drawing;
 
 using ROHTMLLib;
 using Autodesk.REX.Framework;
+using REX.Common.Forms;
 
 namespace REX.Common
 {
@@ -1280,6 +1281,15 @@ namespace REX.Common
 		//*** Public properties ***
 		//**************************
 		#region Public_properties
+		/// <summary>
+		/// The extension itself.
+		/// </summary>
+		public REXExtension ThisExtension
+		{
+			get { return this; }
+			set { }
+		}
+
 		/// <summary>
 		/// Return reference to the aplication.
 		/// </summary>

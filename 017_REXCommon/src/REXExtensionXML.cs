@@ -1,5 +1,6 @@
 using Autodesk.REX;
 using Autodesk.REX.Framework;
+using REXXMLHelper = REX.Common.XML.REXXML;
 
 namespace REX.Common
 {

@@ -12,7 +12,6 @@ using Autodesk.REX.Framework.Application;
 using REX.Common.Revit.Storage;
 using REX.Common.Revit.Parameters;
 using REX.Common.Events.Revit;
-using REX.Common.Checker;
 
 namespace REX.Common
 {

@@ -20,9 +20,9 @@ namespace REX.Common
     {
         /// <summary>
         /// Extra folders searched after the built-in ones and before the subfolders of Shared;
-        /// entries must be added before resolution happens.
+        /// entries must be added before resolution happens. The engine's resolver (REXAssemblies) searches the same list.
         /// </summary>
-        public static List<string> AdditionalDllPaths = new List<string>();
+        public static List<string> AdditionalDllPaths = REXAssemblies.AssembliesPaths;
         
         public static void Initialize()
         {

@@ -14,7 +14,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using REX.Frm;
+using REX.Common.Forms;
 using REX.Controls.Forms;
 using System.ComponentModel;
 using System.Reflection;

@@ -9,6 +9,7 @@ using System.Reflection;
 
 using Autodesk.REX;
 using Autodesk.REX.Framework;
+using REXXMLHelper = REX.Common.XML.REXXML;
 
 public class REXExtensionSettingsContext
 {

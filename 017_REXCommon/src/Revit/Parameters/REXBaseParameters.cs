@@ -416,6 +416,17 @@ namespace REX.Common.Revit.Parameters
             return "";
         }
 
+        /// <summary>
+        /// Binds (or removes) the parameters for the categories that QueryCategories gives, or for all categories.
+        /// </summary>
+        public virtual bool Setup(Autodesk.Revit.ApplicationServices.Application RevitApp,
+            DelegateGetExtensionName GetExtensionName, bool Remove)
+        {
+            ListCategory = new List<BuiltInCategory>();
+            QueryCategories?.Invoke(ListCategory);
+            return Setup(RevitApp, GetExtensionName, ListCategory.Count > 0 ? ListCategory : null, false, Remove);
+        }
+
         protected virtual bool Setup(Autodesk.Revit.ApplicationServices.Application RevitApp,
             DelegateGetExtensionName GetExtensionName,
             List<BuiltInCategory> ListCategory)

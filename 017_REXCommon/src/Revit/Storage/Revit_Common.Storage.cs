@@ -8,7 +8,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
-using REX.Common.Revit.Data;
 using REX.Common.Revit.Storage;
 using REX.Common.Revit.Parameters;
 

@@ -2,7 +2,6 @@ using Autodesk.REX.Framework;
 using RobotOM;
 using System;
 using System.Collections.Generic;
-using REX.Common.Robot.Application;
 
 namespace REX.Common.Robot.Units
 {
