@@ -16,6 +16,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using REX.Common.Forms;
 using REX.Controls.Forms;
+using CREXToolbox = REX.Controls.Forms.CREXToolbox;
 using System.ComponentModel;
 using System.Reflection;
 

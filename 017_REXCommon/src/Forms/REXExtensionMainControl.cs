@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using REX.Controls.Forms;
+using CREXToolbox = REX.Controls.Forms.CREXToolbox;
 
 using Autodesk.REX.Framework;
 using Autodesk.REX.Framework.Interface;
