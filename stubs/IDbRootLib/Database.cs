@@ -1,5 +1,7 @@
 // Replacement for the outside catalogue database library (IDbRootLib), written from its callers in
 // 004_REXCommon, 014_REXContentGenerator and 017_REXCommon: reads a catalogue file on first use.
+// 017_REXCommon's proxies (DbRoot/*) create each class by its CLSID (its Guid), so each has a public
+// constructor without arguments.
 //
 // A catalogue file is XML:
 //   <database category="Profiles">
@@ -14,10 +16,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Xml;
 
 namespace IDbRootLib
 {
+    [Guid("311CA20C-0155-43CC-A04F-B33CE4E5A2FD")]
     public class DbDatabaseClass : DbDatabase
     {
         private readonly DbSourceClass source = new DbSourceClass();
@@ -178,20 +182,31 @@ namespace IDbRootLib
         }
     }
 
+    [Guid("829AE458-2016-48A0-AB39-297CB7C56D83")]
     public class DbHeaderClass : DbHeader
     {
         public string Category { get; internal set; } = "";
     }
 
+    [Guid("8DCD587F-4899-4505-A6BD-D2B298AF250C")]
     public class DbSourceClass : DbSource
     {
         public string FilePath { get; set; } = "";
         public bool SequentialAccess { get; set; }
     }
 
+    [Guid("CE0E9724-5FD6-4C3C-B498-4B9CFF76A53A")]
     public class DbTableDescrClass : DbTableDescr
     {
         private readonly DbTable table;
+
+        /// <summary>
+        /// The fields of an empty table (none).
+        /// </summary>
+        public DbTableDescrClass()
+            : this(new DbTable())
+        {
+        }
 
         internal DbTableDescrClass(DbTable table)
         {
@@ -209,9 +224,18 @@ namespace IDbRootLib
         }
     }
 
+    [Guid("66FF02A6-9E08-40F2-8594-E417A28CA1E0")]
     public class DbFieldDescrClass : DbFieldDescr
     {
         private readonly string type;
+
+        /// <summary>
+        /// A text field with no name.
+        /// </summary>
+        public DbFieldDescrClass()
+            : this("", "string")
+        {
+        }
 
         internal DbFieldDescrClass(string name, string type)
         {
@@ -235,9 +259,18 @@ namespace IDbRootLib
         }
     }
 
+    [Guid("A2EE29D3-1792-46DC-AA90-39A5EAC7C462")]
     public class DbTableDataClass : DbTableData
     {
         private readonly DbTable table;
+
+        /// <summary>
+        /// The rows of an empty table (none).
+        /// </summary>
+        public DbTableDataClass()
+            : this(new DbTable())
+        {
+        }
 
         internal DbTableDataClass(DbTable table)
         {
@@ -255,10 +288,19 @@ namespace IDbRootLib
         }
     }
 
+    [Guid("14725ED6-3F69-410B-9DF0-AA690D0E6734")]
     public class DbTableRowClass : DbTableRow
     {
         private readonly DbTable table;
         private readonly object[] values;
+
+        /// <summary>
+        /// A row of a table with no fields.
+        /// </summary>
+        public DbTableRowClass()
+            : this(new DbTable(), new object[0])
+        {
+        }
 
         internal DbTableRowClass(DbTable table, object[] values)
         {
@@ -286,8 +328,17 @@ namespace IDbRootLib
         }
     }
 
+    [Guid("F28B70D3-B709-4B8D-ABEB-937E44DD6F7B")]
     public class DbFieldValueClass : DbFieldValue
     {
+        /// <summary>
+        /// No value (null).
+        /// </summary>
+        public DbFieldValueClass()
+            : this(null)
+        {
+        }
+
         internal DbFieldValueClass(object value)
         {
             Value = value;
@@ -296,6 +347,7 @@ namespace IDbRootLib
         public object Value { get; private set; }
     }
 
+    [Guid("104F1FC3-85A5-4AB7-BAD3-9EEA911518B1")]
     public class DbPropertiesClass : DbProperties
     {
     }

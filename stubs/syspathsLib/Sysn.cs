@@ -1,8 +1,10 @@
 // Replacement for the outside system-paths library (syspathsLib), written from its callers in
 // 004_REXCommon (REXLocalRegionalSettings) and 017_REXCommon (its Sysn and REP proxies): tells where a
 // product keeps each kind of data file on this machine.
+// 017_REXCommon's proxies create SysnClass and REPClass by their CLSID (their Guid).
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
 namespace syspathsLib
@@ -46,6 +48,7 @@ namespace syspathsLib
     /// <summary>
     /// The system paths of this machine.
     /// </summary>
+    [Guid("5CA9AB7B-83B4-4C05-9B6B-68990994997E")]
     public class SysnClass : ISysn
     {
         private readonly REPClass rep = new REPClass();
@@ -62,6 +65,7 @@ namespace syspathsLib
     /// the user's application-data folder and the databases are in the Catalogues folder beside this
     /// assembly (where it was loaded from), where the program's catalogue files ship.
     /// </summary>
+    [Guid("587AF25E-8A00-42FB-A67D-E1BD3C0F8751")]
     public class REPClass : IREP
     {
         public const string RegistryKey = @"SOFTWARE\SystemPaths";
