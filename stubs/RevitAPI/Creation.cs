@@ -1,6 +1,7 @@
 // Stand-in for the CAD host's API: the document's creation side, its settings and views, and unit identifiers.
 // Structural elements get their analytical counterparts when they are made, as in the host.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -81,12 +82,18 @@ namespace Autodesk.Revit.DB
         public Categories Categories => new Categories(document);
     }
 
-    public class Categories
+    /// <summary>
+    /// The document's categories: one for each BuiltInCategory.
+    /// </summary>
+    public class Categories : IEnumerable
     {
         private readonly Document document;
         internal Categories(Document document) { this.document = document; }
 
         public Category get_Item(BuiltInCategory category) => new Category(category) { Document = document };
+
+        public IEnumerator GetEnumerator() => Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>()
+            .Where(c => c != BuiltInCategory.INVALID).Select(get_Item).ToList().GetEnumerator();
     }
 
     public class View : Element
@@ -159,7 +166,7 @@ namespace Autodesk.Revit.DB
     /// Converts between the units the files name; internal lengths are feet and internal forces are newton-feet based
     /// (kg·ft/s²), as in the host.
     /// </summary>
-    public static class UnitUtils
+    public static partial class UnitUtils
     {
         private static readonly Dictionary<string, double> PerInternal = new Dictionary<string, double>
         {

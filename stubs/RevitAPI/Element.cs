@@ -1,5 +1,7 @@
 // Stand-in for the CAD host's API (Autodesk.Revit.DB): elements, their ids and parameters. An element keeps
-// its own data in Values and its parameters in a list; the document saves both in its text format.
+// its own data in Values, its parameters in a list and its extensible storage entities by schema; the document
+// saves all three in its text format. The shared parameters bound to the element's category join its list when
+// it is looked at (see SharedParameters.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,25 +33,54 @@ namespace Autodesk.Revit.DB
         public string Name { get; }
 
         /// <summary>
+        /// Whether shared parameters can be bound to the category: not to the layer sub-categories of walls.
+        /// </summary>
+        public bool AllowsBoundParameters => !Name.StartsWith("Walls") || Name == "Walls";
+
+        /// <summary>
         /// The category's material: a document keeps it as the Values "Material.<category>" of its ProjectInfo.
         /// </summary>
         public Material Material => Document?.GetElement(Document.Elements.OfType<ProjectInfo>().FirstOrDefault()?.Get<ElementId>("Material." + Name)) as Material;
     }
 
-    public class Element
+    public partial class Element
     {
         internal readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-        internal readonly List<Parameter> ParameterList = new List<Parameter>();
+        private readonly List<Parameter> parameters = new List<Parameter>();
+
+        /// <summary>
+        /// The element's parameters, with the shared parameters bound to its category.
+        /// </summary>
+        internal List<Parameter> ParameterList
+        {
+            get
+            {
+                Document?.Bind(this, parameters);
+                return parameters;
+            }
+        }
 
         public Document Document { get; internal set; }
         public ElementId Id { get; internal set; }
+
+        /// <summary>
+        /// The element's id across sessions: its document's id and its own.
+        /// </summary>
+        public string UniqueId => Document.UniqueId + "-" + Id.IntegerValue.ToString("x8");
+
         public virtual string Name { get => Get<string>("Name") ?? ""; set => Values["Name"] = value; }
-        public Category Category => Values.TryGetValue("Category", out object c) ? new Category((BuiltInCategory)c) { Document = Document } : null;
+        public Category Category => Values.TryGetValue("Category", out object c) ? new Category((BuiltInCategory)c) { Document = Document }
+            : KindCategory != BuiltInCategory.INVALID ? new Category(KindCategory) { Document = Document } : null;
+
+        // The category every element of a kind has, when its Values name none.
+        internal virtual BuiltInCategory KindCategory => BuiltInCategory.INVALID;
+
         public virtual GeometryElement get_Geometry(Options options) => new GeometryElement();
         public BoundingBoxXYZ get_BoundingBox(View view) => get_Geometry(new Options()).GetBoundingBox();
         public ParameterSet Parameters => new ParameterSet(ParameterList);
 
         public Parameter get_Parameter(BuiltInParameter parameter) => ParameterList.FirstOrDefault(p => p.BuiltIn == parameter);
+        public Parameter get_Parameter(Guid sharedParameter) => ParameterList.FirstOrDefault(p => p.SharedGuid == sharedParameter);
         public Parameter LookupParameter(string name) => ParameterList.FirstOrDefault(p => p.Definition.Name == name);
         public ElementId GetTypeId() => Get<ElementId>("Type") ?? ElementId.InvalidElementId;
         public ParameterMap ParametersMap => new ParameterMap(ParameterList);
@@ -71,9 +102,20 @@ namespace Autodesk.Revit.DB
         internal Parameter AddParameter(string name, object value, ParameterType type = ParameterType.Invalid, bool readOnly = false)
         {
             var parameter = new Parameter(this, name, type, value, readOnly);
-            ParameterList.RemoveAll(p => p.Definition.Name == name);
-            ParameterList.Add(parameter);
+            parameters.RemoveAll(p => p.Definition.Name == name);
+            parameters.Add(parameter);
             return parameter;
+        }
+
+        /// <summary>
+        /// Puts back the parameters the element had (a transaction rolled back).
+        /// </summary>
+        internal void RestoreParameters(List<Parameter> saved, List<object> values)
+        {
+            parameters.Clear();
+            parameters.AddRange(saved);
+            for (int i = 0; i < saved.Count; i++)
+                saved[i].Restore(values[i]);
         }
     }
 
@@ -111,8 +153,8 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>
-    /// A value of an element: built in (its name is a BuiltInParameter member) or named. Its storage type
-    /// follows the value it was made with.
+    /// A value of an element: built in (its name is a BuiltInParameter member), shared (SharedGuid) or named. Its
+    /// storage type follows the value it was made with, or its parameter type when it has no value yet.
     /// </summary>
     public class Parameter
     {
@@ -126,10 +168,25 @@ namespace Autodesk.Revit.DB
             IsReadOnly = readOnly;
             this.value = value;
             StorageType = value is int ? StorageType.Integer : value is double ? StorageType.Double
-                : value is string ? StorageType.String : value is ElementId ? StorageType.ElementId : StorageType.None;
+                : value is string ? StorageType.String : value is ElementId ? StorageType.ElementId : Storage(type);
+        }
+
+        private static StorageType Storage(ParameterType type)
+        {
+            switch (type)
+            {
+                case ParameterType.Invalid: return StorageType.None;
+                case ParameterType.Text: return StorageType.String;
+                case ParameterType.Integer: return StorageType.Integer;
+                case ParameterType.Material: return StorageType.ElementId;
+                default: return StorageType.Double;
+            }
         }
 
         internal BuiltInParameter BuiltIn { get; }
+
+        // The definition's GUID for a shared parameter, else empty.
+        internal Guid SharedGuid { get; set; }
         internal object Value => value;
         public Element Element { get; }
         public Definition Definition { get; }

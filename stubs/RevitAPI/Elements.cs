@@ -9,6 +9,7 @@ namespace Autodesk.Revit.DB
 {
     public class ProjectInfo : Element
     {
+        internal override BuiltInCategory KindCategory => BuiltInCategory.OST_ProjectInformation;
     }
 
     public class ElementType : Element

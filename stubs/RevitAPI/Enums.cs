@@ -63,6 +63,7 @@ namespace Autodesk.Revit.DB
         OST_AnalyticalNodes,
         OST_FloorAnalytical,
         OST_FoundationSlabAnalytical,
+        OST_ProjectInformation,
     }
 
     public enum BuiltInParameterGroup

@@ -137,6 +137,7 @@ namespace Autodesk.Revit.DB
 
     public class Opening : Element
     {
+        public Element Host => Document.GetElement(Get<ElementId>("Host"));
     }
 
     public enum MaterialFunctionAssignment { None, Structure, Substrate, Insulation, Finish1, Finish2, Membrane, StructuralDeck, Finish = Finish1 }
@@ -223,6 +224,8 @@ namespace Autodesk.Revit.DB
 
     /// <summary>
     /// Changes to a document between Start and Commit; RollBack restores the elements as they were at Start.
+    /// Committing a transaction (not a sub-transaction, which is part of one) that changed elements runs the
+    /// updaters and raises DocumentChanged.
     /// </summary>
     public class Transaction : IDisposable
     {
@@ -230,7 +233,16 @@ namespace Autodesk.Revit.DB
         private object saved;
         public Transaction(Document document, string name) { this.document = document; }
         public TransactionStatus Start() { saved = document.Snapshot(); return TransactionStatus.Started; }
-        public TransactionStatus Commit() { saved = null; return TransactionStatus.Committed; }
+
+        public TransactionStatus Commit()
+        {
+            object before = saved;
+            saved = null;
+            if (before != null && !(this is SubTransaction))
+                document.Committed(before);
+            return TransactionStatus.Committed;
+        }
+
         public TransactionStatus RollBack() { document.Restore(saved); saved = null; return TransactionStatus.RolledBack; }
         public void Dispose() { }
     }
@@ -303,6 +315,7 @@ namespace Autodesk.Revit.DB.Structure
     public class Rebar : Element
     {
         public IList<Curve> GetCenterlineCurves() => Get<List<List<Curve>>>("Curves")[0];
+        public ElementId GetHostId() => Get<ElementId>("Host") ?? ElementId.InvalidElementId;
         public RebarShapeDrivenAccessor GetShapeDrivenAccessor() => new RebarShapeDrivenAccessor(this);
 
         public static bool RebarShapeMatchesCurvesAndHooks(RebarShape shape, RebarBarType barType, XYZ normal, IList<Curve> curves, RebarHookType startHook, RebarHookType endHook, RebarHookOrientation startHookOrientation, RebarHookOrientation endHookOrientation)
