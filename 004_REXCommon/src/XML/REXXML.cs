@@ -159,6 +159,16 @@ namespace REX.Common.XML
         }
 
         /// <summary>
+        /// Check if node has the attribute
+        /// </summary>
+        /// <param name="Node">Node</param> 
+        /// <param name="Name">Name</param> 
+        public static bool IsAttribute(XmlNode Node, string Name)
+        {
+            return GetAttribute(Node, Name) != null;
+        }
+
+        /// <summary>
         /// Get value from node as string
         /// </summary>
         /// <param name="Node">node</param> 
