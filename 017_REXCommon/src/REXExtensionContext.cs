@@ -61,7 +61,7 @@ namespace REX.Common
         }
         public enum REXLevelType
         {
-            Standard,
+            Standard, Extension = Standard,
             RSA
         }
         public enum REXStandardRunContext
@@ -80,7 +80,7 @@ namespace REX.Common
 
         public enum REXStandardOwner
         {
-            Parent = 0, 
+            Parent = 0, None = Parent,
             Other = 6,
             RSA = 4,
             ASD = 3,

@@ -6,7 +6,7 @@ namespace REX.Common
 	{
 		public enum ParameterState
 		{
-			Missing = 0,
+			Missing = 0, ErrorIdParam = Missing,
 			Ok = 1,
 			Copied = 2,
 			Other = 3

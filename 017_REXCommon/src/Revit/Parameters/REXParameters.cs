@@ -4,6 +4,7 @@ using System.Linq;
 
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.REX.Framework;
+using REX.Common.Parameters;
 
 namespace REX.Common.Revit.Parameters
 {   

@@ -2,7 +2,7 @@ namespace REX.Common.Revit.Storage
 {
     public enum REXFieldType
     {
-        Simple,
+        Simple, Common = Simple,
         List,
         Dictionary
     }

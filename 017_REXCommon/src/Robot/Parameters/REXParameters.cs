@@ -33,7 +33,7 @@ namespace REX.Common.Robot.Parameters
 		public virtual bool Setup(REXExtension Ext)
 		{
 			ThisExtension = Ext;
-			return Setup(Ext.Robot.RobotApplication, Ext.OnGetExtensionName);
+			return Setup(Ext.Robot.RobotApplication as RobotApplication, Ext.OnGetExtensionName);
 		}
 		public virtual void Cleanup()
 		{
@@ -86,6 +86,41 @@ namespace REX.Common.Robot.Parameters
 
 		//=============================================================
 		#region Initialization
+
+		/// <summary>
+		/// Name of the schema of the application's parameter server that holds the parameters of all extensions.
+		/// </summary>
+		private const string SchemaName = "REX";
+
+		/// <summary>
+		/// Opens the parameter server's schema of the project; true while a project is open.
+		/// </summary>
+		protected bool Initialize()
+		{
+			if (!Valid()) return false;
+			if (ExtParametersSchema != null) return true;
+			try
+			{
+				ExtParameters = AppRef.ParamServer;
+				ExtParametersSchema = ExtParameters.GetSchema(SchemaName);
+			}
+			catch (Exception e)
+			{
+				REXLogger.Set("");
+				REXLogger.Log(REXLogger.Level.Error, "Robot.Parameters.Initialize exception!:", e);
+				UnInitialize();
+			}
+			return ExtParametersSchema != null;
+		}
+
+		/// <summary>
+		/// Releases the parameter server.
+		/// </summary>
+		protected void UnInitialize()
+		{
+			ExtParametersSchema = null;
+			ExtParameters = null;
+		}
 
 		private void Project_OnClose(bool _is_modified)
 		{
