@@ -5,6 +5,9 @@ using REX.Controls.Common;
 using REX.Controls.Forms;
 using Xunit;
 
+// Windows Forms under Mono are not safe on parallel threads: the test collections run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace REX.Tests
 {
     // 008: J05 the four controls on a form (run under Xvfb).
