@@ -679,6 +679,8 @@ namespace REX.Common
 					else
 					{
 						OnRun();
+						if (!System.SystemBase.Errors.Is)
+							ThisContext.Extension.Result=REXResultType.OK;
 					}
 
 				}

@@ -1,0 +1,103 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using Autodesk.REX.Framework;
+using REX.Common;
+using REX.Common.Forms;
+using REX.Controls.Forms;
+
+namespace REX.Example
+{
+    /// <summary>
+    /// The extension's logic: two pages in the toolbox (the beam and the result); a run totals the beams' length.
+    /// </summary>
+    public class Extension : REXExtension
+    {
+        private Data data;
+        private Results results;
+        private MainForm form;
+        private MainControl control;
+        private readonly TextBox name = new TextBox { Name = "BeamName" };
+        private readonly REXUnitEditBox span = new REXUnitEditBox { Name = "Span" };
+        private readonly NumericUpDown count = new NumericUpDown { Name = "Count", Maximum = 1000 };
+        private readonly Label total = new Label { Name = "Total", AutoSize = true };
+
+        public Extension(REXApplication App) : base(App)
+        {
+        }
+
+        public override REXData GetData() => data;
+        public override REXResults GetResults() => results;
+        public override REXExtensionForm GetForm() => form;
+        public override REXExtensionControl GetControl() => control;
+
+        public override bool OnInitialize()
+        {
+            data = new Data(this);
+            results = new Results(this);
+            if (ExtensionContext.Control.UserInterface)
+            {
+                form = new MainForm(this);
+                control = new MainControl(this);
+            }
+            return true;
+        }
+
+        public override void OnCreateLayout()
+        {
+            REXUI.SetupOptions options = REXUI.SetupOptions.List | REXUI.SetupOptions.TabDialog | REXUI.SetupOptions.Menu
+                | REXUI.SetupOptions.ToolBar | REXUI.SetupOptions.Status;
+            Layout.AddLayout(new REXLayoutItem(REXLayoutItem.LayoutType.Group, "Input", "", "Input"));
+            Layout.AddLayout(new REXLayoutItem(REXLayoutItem.LayoutType.Layout, "Beam", "Input", "Beam", options,
+                Page(new Label { Text = "Name" }, name, new Label { Text = "Span" }, span, new Label { Text = "Count" }, count)));
+            Layout.AddLayout(new REXLayoutItem(REXLayoutItem.LayoutType.Layout, "Result", "Input", "Result", options, Page(total)));
+            span.UnitType = EUnitType.UT_Length;
+            span.UnitEngine = ThisContext.Engine.Units;
+        }
+
+        public override void OnSetDialogs()
+        {
+            name.Text = data.Name;
+            span.SetDataBaseValue(data.Span);
+            count.Value = data.Count;
+            total.Text = "Total length: " + System.Units.DisplayTextFromBase(results.TotalLength, EUnitType.UT_Length, true);
+        }
+
+        public override void OnSetData()
+        {
+            if (form == null)
+                return;
+            data.Name = name.Text;
+            data.Span = span.GetDataBaseValue();
+            data.Count = (int)count.Value;
+        }
+
+        public override void OnRun()
+        {
+            results.TotalLength = data.Span * data.Count;
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1} x {2} m = {3} m", data.Name, data.Count, data.Span, results.TotalLength));
+        }
+
+        public override void OnShowResults()
+        {
+            if (form != null)
+                OnSetDialogs();
+        }
+
+        public override string OnGetText(string Name)
+        {
+            return ThisApplication.GetText(Name);
+        }
+
+        /// <summary>
+        /// A page of the form: its controls one under the other.
+        /// </summary>
+        private static Control Page(params Control[] controls)
+        {
+            var page = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, Size = new Size(240, 200) };
+            page.Controls.AddRange(controls);
+            return page;
+        }
+    }
+}
