@@ -148,14 +148,14 @@ namespace REX.Tests
             Assert.False(local.ValidateDataBase(new REXDatabase { FullPath = notXml }, sections));
         }
 
-        // The engine loaded for a context: its services, the product's data, the host window and the licence.
+        // The engine loaded for a context: its services, the product's data, no host window here, and the licence.
         [Fact]
         public void LoadEngineFillsTheContext()
         {
             REXContext context = Engine(REXUnitsSystemType.Imperial);
             Assert.NotNull(context.Engine.System);
             Assert.NotNull(context.Engine.Manager);
-            Assert.IsType<IntPtr>(context.Control.References["REX_Parent"]);
+            Assert.False(context.Control.References.ContainsKey("REX_Parent"));   // a process without a main window
             Assert.Equal("Extensions", REXController.GetProductName(ref context));
             Assert.Equal(new Version(1, 0), context.Product.Version);
             Assert.Equal(REXUnitsSystemType.REX_USA, context.Engine.Units.UnitsSystem);

@@ -308,7 +308,7 @@ namespace REX.Common {
         // Release com object by proxy
         public void Release() {
             if(ObjectRef != null) {
-                Marshal.ReleaseComObject(ObjectRef);
+                if(Marshal.IsComObject(ObjectRef)) Marshal.ReleaseComObject(ObjectRef);
                 ObjectRef = null;
             }
         }
@@ -317,7 +317,7 @@ namespace REX.Common {
         public bool Create(string ProgID) {
             if(this.ObjectRef != null) this.Release();
             try {
-                Type oType = Type.GetTypeFromProgID(ProgID);
+                Type oType = LoadedClass(t => t.FullName == ProgID || ((ProgIdAttribute)Attribute.GetCustomAttribute(t, typeof(ProgIdAttribute)))?.Value == ProgID) ?? Type.GetTypeFromProgID(ProgID);
                 if(oType != null) {
                     this.ObjectRef = Activator.CreateInstance(oType);
                     if(this.ObjectRef != null) return true;
@@ -332,7 +332,8 @@ namespace REX.Common {
         public bool CreateClassId(string ClsID) {
             if(this.ObjectRef != null) this.Release();
             try {
-                Type oType = Type.GetTypeFromCLSID(new Guid(ClsID), false);
+                Guid clsid = new Guid(ClsID);
+                Type oType = LoadedClass(t => t.GUID == clsid) ?? (Type.GetType("Mono.Runtime") == null ? Type.GetTypeFromCLSID(clsid, false) : null);
                 if(oType != null) {
                     this.ObjectRef = Activator.CreateInstance(oType);
                     if(this.ObjectRef != null) return true;
@@ -341,6 +342,18 @@ namespace REX.Common {
                 this.ObjectRef = null;
             }
             return false;
+        }
+
+        // The class of a loaded assembly that a ProgID or CLSID names (an interop or replacement class); where there
+        // is no COM (Mono, whose runtime aborts on creating an unknown CLSID) it is the only class created.
+        private static Type LoadedClass(Func<Type, bool> names) {
+            foreach(Assembly assembly in AppDomain.CurrentDomain.GetAssemblies()) {
+                Type[] types;
+                try { types = assembly.GetTypes(); } catch(ReflectionTypeLoadException ex) { types = ex.Types; }
+                foreach(Type type in types)
+                    if(type != null && type.IsClass && !type.IsAbstract && type.GUID != Guid.Empty && names(type)) return type;
+            }
+            return null;
         }
 
         // Direct invokation

@@ -253,8 +253,8 @@ namespace Autodesk.REX.Framework
 
         /// <summary>
         /// Loads the engine into a context: its culture, version and settings, then its system, units,
-        /// preferences and manager, the product's data, and the host window as the parent reference
-        /// (REX_Parent). False when the engine's data cannot be read; the context's engine stays empty.
+        /// preferences and manager, the product's data, and the host window, where the process has one, as the
+        /// parent reference (REX_Parent). False when the engine's data cannot be read; the context's engine stays empty.
         /// </summary>
         public bool LoadEngine(ref REXContext Context)
         {
@@ -278,7 +278,9 @@ namespace Autodesk.REX.Framework
 
                 if (Context.Product.Type != REXInterfaceType.IntNone)
                     LoadProduct(ref Context);
-                Context.Control.References["REX_Parent"] = HostWindow();
+                IntPtr host = HostWindow();
+                if (host != IntPtr.Zero)
+                    Context.Control.References["REX_Parent"] = host;
                 current = this;
                 return true;
             }

@@ -85,6 +85,17 @@ namespace REX.Example
                 OnSetDialogs();
         }
 
+        /// <summary>
+        /// A file that was not loaded gets the engine's message: newer data, or not a file of this extension.
+        /// </summary>
+        public override void OnDataLoaded(bool Result)
+        {
+            if (!Result)
+                ShowMessageBox(data.Status == REXExtensionData.OperationStatus.OperationStatusNewExtension
+                    ? System.SystemMessage(REXSystem.SystemMesageType.NewerExtensionData)
+                    : REXTexts.GetSystemText(System.SystemBase, REXTexts.REXErrorFileFilter));
+        }
+
         public override string OnGetText(string Name)
         {
             return ThisApplication.GetText(Name);
