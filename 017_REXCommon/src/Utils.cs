@@ -88,7 +88,8 @@ namespace REX.Common {
                     }
                 }
             }
-            if(hWnd == IntPtr.Zero || !Win32.User32.IsWindow(hWnd)) hWnd = new IntPtr(0);
+            // No window: no owner (a window of handle 0 is no owner either, but Mono's dialogs fail on it).
+            if(hWnd == IntPtr.Zero || !Win32.User32.IsWindow(hWnd)) return null;
             return new HWnd(hWnd);
         }
     }
