@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.REX.Framework;
 using System.Collections.Generic;
 using REX.Common.Parameters;
-using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.UI;
 
 namespace REX.Common.Revit.Storage
