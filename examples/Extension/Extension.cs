@@ -41,7 +41,7 @@ namespace REX.Example
                 form = new MainForm(this);
                 control = new MainControl(this);
             }
-            return true;
+            return base.OnInitialize();
         }
 
         public override void OnCreateLayout()
