@@ -1,3 +1,4 @@
+using System;
 using Autodesk.REX.Framework;
 using REX.Common;
 
@@ -18,6 +19,14 @@ namespace REX.Example
         public override string GetText(string Name)
         {
             return Name == "REX_ModuleDescription" ? "Beam example" : "";
+        }
+
+        /// <summary>
+        /// The extension's own identifier: its data in host elements are stored under it.
+        /// </summary>
+        public override Guid GetUniqueId()
+        {
+            return new Guid("6c1b2f0e-5a0d-4c61-9a2e-3f5b7d9e1a42");
         }
 
         public override REXExtension GetExtension()

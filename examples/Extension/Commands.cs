@@ -30,4 +30,17 @@ namespace REX.Example
                 REXMode.API, REXControlMode.API, REXInterfaceType.REX_REVIT.ToString(), null);
         }
     }
+
+    /// <summary>
+    /// The host command that removes the extension's data from the picked element (the clear run context).
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    public class ClearCommand : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return new REXDirectRevitExecute(new Application()).Execute(commandData, ref message, elements,
+                REXMode.API, REXControlMode.API, "OperationClear", null);
+        }
+    }
 }

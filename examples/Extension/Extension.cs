@@ -1,9 +1,12 @@
 using System;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
+using Autodesk.Revit.DB;
 using System.Windows.Forms;
 using Autodesk.REX.Framework;
 using REX.Common;
+using REX.Common.Events.Revit;
 using REX.Common.Forms;
 using REX.Controls.Forms;
 
@@ -73,10 +76,73 @@ namespace REX.Example
             data.Count = (int)count.Value;
         }
 
+        /// <summary>
+        /// The element picked in the host, which holds the extension's data.
+        /// </summary>
+        private Element Picked()
+        {
+            ElementId id = Revit.Selection?.GetElementIds().FirstOrDefault();
+            return id == null ? null : Revit.ActiveDocument.GetElement(id);
+        }
+
+        /// <summary>
+        /// Says the host's language and length unit; the data that the picked element holds replace the defaults.
+        /// </summary>
+        public override void OnCreate()
+        {
+            Console.WriteLine("language " + ThisContext.Control.CultureInfoName + ", lengths in " + System.Units.DisplayName(EUnitType.UT_Length));
+            Element element = Picked();
+            Element host = null;
+            if (element != null && Revit.Parameters.LoadFromHost(element))
+                Console.WriteLine("loaded from element " + element.Id + " (extension " + Revit.Parameters.GetExtensionIdFromElement(element, ref host) + ")");
+            foreach (REXEventType type in new[] { REXEventType.RevitElementModified, REXEventType.RevitDocumentSavingAs, REXEventType.RevitDocumentSavedAs })
+                Revit.EventService?.AddEventOn(type);
+        }
+
+        /// <summary>
+        /// The host's events that the extension asked for, until its form closes.
+        /// </summary>
+        public override object OnEvent(ref REXEvent EventStruct)
+        {
+            Console.WriteLine("event " + EventStruct.Event + (EventStruct is REXRevitElementChangedEvent changed ? " " + changed.Id : ""));
+            return null;
+        }
+
+        /// <summary>
+        /// Totals the beams' length and stores the data in the picked element.
+        /// </summary>
         public override void OnRun()
         {
             results.TotalLength = data.Span * data.Count;
             Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1} x {2} m = {3} m", data.Name, data.Count, data.Span, results.TotalLength));
+            Element element = Picked();
+            if (element == null)
+                return;
+            using (var transaction = new Transaction(Revit.ActiveDocument, "Beam example"))
+            {
+                transaction.Start();
+                Revit.Parameters.SaveToHost(element);
+                transaction.Commit();
+            }
+            Console.WriteLine("saved to element " + element.Id);
+        }
+
+        /// <summary>
+        /// The clear run context removes the data of the picked element.
+        /// </summary>
+        public override bool OnClear(out bool Implemented)
+        {
+            Implemented = true;
+            Element element = Picked();
+            if (element == null)
+                return false;
+            using (var transaction = new Transaction(Revit.ActiveDocument, "Beam example"))
+            {
+                transaction.Start();
+                Revit.Parameters.ClearHost(element);
+                transaction.Commit();
+            }
+            return true;
         }
 
         public override void OnShowResults()

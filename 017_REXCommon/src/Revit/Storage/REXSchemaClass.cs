@@ -79,7 +79,7 @@ namespace REX.Common.Revit.Storage
 
 		public virtual bool Remove(Autodesk.Revit.DB.Element element)
 		{
-			return (this.schemaID != null) ? this.Remove(element, this.schemaID) : true;
+			return this.Remove(element, this.schemaID);
 		}
 
 		public bool Remove(Autodesk.Revit.DB.Element element, Guid? schemaID)
