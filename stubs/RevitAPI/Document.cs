@@ -304,7 +304,7 @@ namespace Autodesk.Revit.DB
                 else if (words[0] == "schema")
                     schema = ExtensibleStorage.SchemaBuilder.Read(line);
                 else if (words[0] == "field")
-                    schema.ReadField(line);
+                    schema?.ReadField(line);   // a schema known in this session already keeps its fields
                 else if (words[0] == "binding")
                     document.ReadBinding(line);
                 else if (words[0] == "entity")

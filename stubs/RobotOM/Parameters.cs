@@ -43,7 +43,7 @@ namespace RobotOM
         private readonly Dictionary<int, Dictionary<string, string>> values = new Dictionary<int, Dictionary<string, string>>();
 
         /// <summary>
-        /// The value last set, or null when the object has no such parameter.
+        /// The value last set; a parameter never set on the object reads as empty text.
         /// </summary>
         public void GetParam(int Object, string Name, out string Value)
         {
@@ -51,6 +51,7 @@ namespace RobotOM
             Value = null;
             if (values.TryGetValue(Object, out parameters))
                 parameters.TryGetValue(Name, out Value);
+            Value = Value ?? "";
         }
 
         public void SetParam(int Object, string Name, string Value)

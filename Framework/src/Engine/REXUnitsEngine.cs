@@ -328,7 +328,7 @@ namespace Autodesk.REX.Framework.Engine
 
         /// <summary>
         /// The engine's unit that an answered value names: the unit itself (or an expression of units of
-        /// the category's dimension) or a unit whose product ids hold the value.
+        /// the category's dimension, or the parts of one) or a unit whose product ids hold the value.
         /// </summary>
         private string UnitOf(REXUnitsCategorySettingsEventArgs e, string key, REXUnitCategory category, string product)
         {
@@ -341,13 +341,19 @@ namespace Autodesk.REX.Framework.Engine
             foreach (REXUnit u in units.Values)
                 if (SameDimension(u.Dimension, category.Dimension) && u.Ids.Contains(product + ":" + text))
                     return u.Name;
-            try
+            // A host's units of the parts of a compound quantity ("kN;cm"): their product or quotient, whichever has
+            // the category's dimension.
+            string[] parts = text.Split(';');
+            foreach (string unit in parts.Length > 1 ? new[] { string.Join("*", parts), string.Join("/", parts) } : parts)
             {
-                if (SameDimension(Parse(text).Dimension, category.Dimension))
-                    return text;
-            }
-            catch (ArgumentException)
-            {
+                try
+                {
+                    if (SameDimension(Parse(unit).Dimension, category.Dimension))
+                        return unit;
+                }
+                catch (ArgumentException)
+                {
+                }
             }
             return null;
         }
