@@ -290,7 +290,7 @@ namespace REX.Common.Geometry
         /// <param name="point"></param>
         /// <param name="characteristicPoint"></param>
         /// <param name="createNewPoint"></param>
-        public REXSlabNode AddNode2CurrentEdge(REXxyz point, bool characteristicPoint, bool createNewPoint)
+        public REXSlabNode AddNode2CurrentEdge(REXxyz point, bool characteristicPoint = false, bool createNewPoint = false)
         {
             REXSlabNode node;
             //Create NewPoint orc Get Existing Point

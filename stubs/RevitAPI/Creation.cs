@@ -96,7 +96,7 @@ namespace Autodesk.Revit.DB
             .Where(c => c != BuiltInCategory.INVALID).Select(get_Item).ToList().GetEnumerator();
     }
 
-    public class View : Element
+    public partial class View : Element
     {
     }
 
@@ -109,7 +109,12 @@ namespace Autodesk.Revit.DB
 
     public class View3D : View
     {
-        public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId) => document.Add(new View3D());
+        public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
+        {
+            View3D view = document.Add(new View3D());
+            view.AddParameter("VIEW_DETAIL_LEVEL", (int)ViewDetailLevel.Medium);
+            return view;
+        }
     }
 
     public class SketchPlane : Element

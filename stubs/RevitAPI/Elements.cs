@@ -28,7 +28,7 @@ namespace Autodesk.Revit.DB
         public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>(Document.Elements.OfType<FamilySymbol>().Where(s => s.Get<ElementId>("Family") == Id).Select(s => s.Id));
     }
 
-    public class FamilySymbol : ElementType
+    public partial class FamilySymbol : ElementType
     {
         public Family Family => Document.GetElement(Get<ElementId>("Family")) as Family;
         public string FamilyName => Family?.Name ?? "";
@@ -36,19 +36,19 @@ namespace Autodesk.Revit.DB
         public void Activate() => Values["Active"] = 1;
 
         /// <summary>
-        /// The type's solid: its profile in the XY plane, swept one foot up.
+        /// The type's solid: its profile swept one foot along the family's axis (see Sweep).
         /// </summary>
         public override GeometryElement get_Geometry(Options options)
         {
             var geometry = new GeometryElement();
             List<XYZ> profile = Get<List<XYZ>>("Profile");
             if (profile != null)
-                geometry.Objects.Add(Solid.Extrusion(profile, XYZ.BasisZ));
+                geometry.Objects.Add(Sweep(profile, Category?.Id.IntegerValue == (int)BuiltInCategory.OST_StructuralFraming, 1));
             return geometry;
         }
     }
 
-    public class FamilyInstance : Element
+    public partial class FamilyInstance : Element
     {
         public FamilySymbol Symbol { get => Document.GetElement(GetTypeId()) as FamilySymbol; set => Values["Type"] = value.Id; }
         public StructuralType StructuralType => (StructuralType)Get<int>("StructuralType");
@@ -68,7 +68,7 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>
-        /// The instance's solid: the symbol's profile (points u, v of its section) swept along the instance's axis.
+        /// The instance's solid: the symbol's profile (points Y, Z of its axis's frame) swept along the instance's axis.
         /// </summary>
         public override GeometryElement get_Geometry(Options options)
         {
@@ -76,11 +76,9 @@ namespace Autodesk.Revit.DB
             List<XYZ> profile = Symbol?.Get<List<XYZ>>("Profile");
             if (profile == null || Location == null)
                 return geometry;
-            Curve axis = Axis();
-            XYZ origin = axis.GetEndPoint(0), path = axis.GetEndPoint(1) - origin, x = path.Normalize();
-            XYZ u = (Math.Abs(x.Z) > 0.999 ? XYZ.BasisX : XYZ.BasisZ.CrossProduct(x)).Normalize(), v = x.CrossProduct(u);
-            var section = profile.ConvertAll(p => origin + u * p.X + v * p.Y);
-            geometry.Objects.Add(Solid.Extrusion(section, path));
+            Transform frame = Frame();
+            var section = profile.ConvertAll(p => frame.Origin + frame.BasisY * p.X + frame.BasisZ * p.Y);
+            geometry.Objects.Add(Solid.Extrusion(section, Axis().GetEndPoint(1) - frame.Origin));
             return geometry;
         }
     }

@@ -40,6 +40,9 @@ namespace Autodesk.Revit.DB
         WALL_USER_HEIGHT_PARAM,
         WALL_KEY_REF_PARAM,
         FORCE_UNIT,
+        VIEW_DETAIL_LEVEL,
+        WINDOW_WIDTH,
+        WINDOW_HEIGHT,
     }
 
     public enum BuiltInCategory
@@ -64,6 +67,8 @@ namespace Autodesk.Revit.DB
         OST_FloorAnalytical,
         OST_FoundationSlabAnalytical,
         OST_ProjectInformation,
+        OST_Windows,
+        OST_Doors,
     }
 
     public enum BuiltInParameterGroup

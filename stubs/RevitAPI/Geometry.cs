@@ -25,7 +25,7 @@ namespace Autodesk.Revit.DB
     /// <summary>
     /// A bound curve; its points are evaluated by a normalized parameter from 0 at the start to 1 at the end.
     /// </summary>
-    public abstract class Curve : GeometryObject
+    public abstract partial class Curve : GeometryObject
     {
         public abstract XYZ GetEndPoint(int index);
         public abstract XYZ Evaluate(double parameter, bool normalized);
@@ -179,7 +179,7 @@ namespace Autodesk.Revit.DB
         public XYZ Max { get; set; }
     }
 
-    public class Options
+    public partial class Options
     {
     }
 
@@ -196,7 +196,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Edge
+    public partial class Edge
     {
         internal Edge(Curve curve) { Curve = curve; }
         internal Curve Curve { get; }
@@ -222,7 +222,7 @@ namespace Autodesk.Revit.DB
         public IEnumerator GetEnumerator() => loops.GetEnumerator();
     }
 
-    public abstract class Face : GeometryObject
+    public abstract partial class Face : GeometryObject
     {
         internal readonly List<List<Curve>> Loops;
         internal Face(List<List<Curve>> loops) { Loops = loops; }
@@ -247,7 +247,7 @@ namespace Autodesk.Revit.DB
         public IEnumerator GetEnumerator() => Faces.GetEnumerator();
     }
 
-    public class Solid : GeometryObject
+    public partial class Solid : GeometryObject
     {
         private Solid() { }
         public FaceArray Faces { get; } = new FaceArray();
@@ -282,7 +282,7 @@ namespace Autodesk.Revit.DB
         }
 
         // Newell's normal of a polygon.
-        private static XYZ Normal(List<XYZ> loop)
+        internal static XYZ Normal(List<XYZ> loop)
         {
             double x = 0, y = 0, z = 0;
             for (int i = 0; i < loop.Count; i++)

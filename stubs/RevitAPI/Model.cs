@@ -8,7 +8,7 @@ using Autodesk.Revit.DB.Structure;
 
 namespace Autodesk.Revit.DB
 {
-    public class Level : Element
+    public partial class Level : Element
     {
         public double Elevation => Get<double>("Elevation");
 
@@ -63,7 +63,7 @@ namespace Autodesk.Revit.DB
 
     public enum WallKind { Unknown = -1, Basic, Curtain, Stacked }
 
-    public class Wall : HostObject
+    public partial class Wall : HostObject
     {
         public WallType WallType => Document.GetElement(GetTypeId()) as WallType;
 
@@ -98,7 +98,7 @@ namespace Autodesk.Revit.DB
         public override ElementType Duplicate(string name) => base.Duplicate(name);
     }
 
-    public class Floor : HostObject
+    public partial class Floor : HostObject
     {
         public FloorType FloorType => Document.GetElement(GetTypeId()) as FloorType;
 
@@ -135,7 +135,7 @@ namespace Autodesk.Revit.DB
     {
     }
 
-    public class Opening : Element
+    public partial class Opening : Element
     {
         public Element Host => Document.GetElement(Get<ElementId>("Host"));
     }
@@ -199,7 +199,7 @@ namespace Autodesk.Revit.DB
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class CurveArray : IEnumerable
+    public partial class CurveArray : IEnumerable
     {
         internal readonly List<Curve> Curves = new List<Curve>();
         public void Append(Curve curve) => Curves.Add(curve);
@@ -207,7 +207,7 @@ namespace Autodesk.Revit.DB
         public IEnumerator GetEnumerator() => Curves.GetEnumerator();
     }
 
-    public class CurveArrArray : IEnumerable
+    public partial class CurveArrArray : IEnumerable
     {
         internal readonly List<CurveArray> Arrays = new List<CurveArray>();
         public void Append(CurveArray curves) => Arrays.Add(curves);
@@ -215,7 +215,7 @@ namespace Autodesk.Revit.DB
         public IEnumerator GetEnumerator() => Arrays.GetEnumerator();
     }
 
-    public class ElementSet : IEnumerable
+    public partial class ElementSet : IEnumerable
     {
         private readonly List<Element> elements = new List<Element>();
         public void Insert(Element element) => elements.Add(element);
@@ -393,7 +393,7 @@ namespace Autodesk.Revit.DB.Structure
     /// <summary>
     /// The analytical face of a wall or floor: its outline with the openings cut in its host.
     /// </summary>
-    public class AnalyticalPanel : AnalyticalSurfaceBase
+    public partial class AnalyticalPanel : AnalyticalSurfaceBase
     {
         private CompoundStructure Layers => (Document.GetElement(Physical.GetTypeId()) as HostObjAttributes)?.GetCompoundStructure();
         public double Thickness => Layers?.GetLayers().Sum(l => l.Width) ?? 0;
@@ -402,9 +402,7 @@ namespace Autodesk.Revit.DB.Structure
         public override GeometryElement get_Geometry(Options options)
         {
             var geometry = new GeometryElement();
-            var loops = new List<List<Curve>>();
-            loops.AddRange(Physical?.Get<List<List<Curve>>>("Profile") ?? new List<List<Curve>>());
-            loops.AddRange(Document.Elements.OfType<Opening>().Where(o => o.Get<ElementId>("Host") == Physical.Id).SelectMany(o => o.Get<List<List<Curve>>>("Profile")));
+            List<List<Curve>> loops = Loops(Physical);
             if (loops.Count > 0)
                 geometry.Objects.Add(Solid.Sheet(loops));
             return geometry;

@@ -272,7 +272,7 @@ namespace Autodesk.Revit.Creation
     /// <summary>
     /// The application's creation side: sets of categories and bindings.
     /// </summary>
-    public class Application
+    public partial class Application
     {
         internal Application() { }
         public CategorySet NewCategorySet() => new CategorySet();

@@ -11,6 +11,7 @@ namespace Autodesk.Revit.DB
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
+        public double this[int index] => index == 0 ? X : index == 1 ? Y : Z;
 
         public static XYZ Zero => new XYZ();
         public static XYZ BasisX => new XYZ(1, 0, 0);

@@ -1414,6 +1414,21 @@ namespace REX.Common.Geometry
             Jz0 = Jz - Ac * yc * yc;
         }
 
+        /// <summary>
+        /// The section values of the polygon and its product of inertia about its centroid, Jyz0.
+        /// </summary>
+        public static void CalculateParamGeometry(double[] P1, out double Ac, out double Sy, out double Sz, out double yc, out double zc, out double Jy, out double Jz, out double Jy0, out double Jz0, out double Jyz0)
+        {
+            CalculateParamGeometry(P1, out Ac, out Sy, out Sz, out yc, out zc, out Jy, out Jz, out Jy0, out Jz0);
+            double Jyz = 0;
+            for (int i = 0; i < P1.Length; i += 3)
+            {
+                int ind1 = (i + 3) % P1.Length;
+                Jyz += (P1[ind1] * P1[i + 1] - P1[i] * P1[ind1 + 1]) * (P1[i] * P1[ind1 + 1] + 2 * P1[i] * P1[i + 1] + 2 * P1[ind1] * P1[ind1 + 1] + P1[ind1] * P1[i + 1]);
+            }
+            Jyz0 = Jyz / 24 - Ac * yc * zc;
+        }
+
         public static bool SolveEquationSystem(double a1, double b1, double c1, double a2, double b2, double c2, out double x, out double y)
         {
             double detA = a1 * b2 - a2 * b1;

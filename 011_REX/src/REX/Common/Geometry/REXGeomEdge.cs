@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using REX.Geometry.Structure;
 using REX.Common.Geometry;
 
 namespace REX.Common.Geometry
@@ -241,7 +240,7 @@ namespace REX.Common.Geometry
             bool result;
             double[] dblResult = new double[3];
 
-            result = REXGeometry.IsIntersectionLine3D(Start.getDblArray(), End.getDblArray(), argPt1.getDblArray(), argPt2.getDblArray(), true, ref dblResult);
+            result = REXGeometry.IsIntersectionLine3D(Start.getDblArray(), End.getDblArray(), argPt1.getDblArray(), argPt2.getDblArray(), true, out dblResult);
 
             if (result)
             {
@@ -288,7 +287,7 @@ namespace REX.Common.Geometry
             double[] dblResult = new double[3];
 
             // reverse the edge
-            result = REXGeometry.IsIntersectionLine3D(End.getDblArray(), Start.getDblArray(), argPt1.getDblArray(), argPt2.getDblArray(), true, ref dblResult);
+            result = REXGeometry.IsIntersectionLine3D(End.getDblArray(), Start.getDblArray(), argPt1.getDblArray(), argPt2.getDblArray(), true, out dblResult);
 
             if (result)
             {

@@ -108,6 +108,11 @@ namespace REX.Common.Revit.Geometry
             return pts.getXYZArray();
         }
 
+        public static List<REXxyz> TransformManyPt2Local(List<REXxyz> points, TransformRvt transform)
+        {
+            return new List<REXxyz>(REXGeometry.TransformManyPt2Local(points, transform.GetTransformREXxyz()));
+        }
+
         public static XYZ TransformSinglePt2Local(XYZ point, TransformRvt transform)
         {
             if (transform == null)

@@ -41,6 +41,30 @@ namespace REX.Common.Revit.Geometry
 			return xyzArray;
 		}
 		#endregion
+		#region REXGeometryRvt
+		// The host-point operations of REXGeometryRvt called on their first point or points.
+		public static double[] XYZToDouble( this XYZ pt ) => REXGeometryRvt.XYZToDouble( pt );
+		public static double[] XYZArrayToDoubleArray( this IList<XYZ> points ) => REXGeometryRvt.XYZArrayToDoubleArray( points );
+		public static REXxyz REXxyzConvert( this XYZ pt ) => REXGeometryRvt.REXxyzConvert( pt );
+		public static XYZ REXxyzConvert( this REXxyz pt ) => REXGeometryRvt.REXxyzConvert( pt );
+		public static REXxyz ToREXxyz( this XYZ pt ) => REXGeometryRvt.REXxyzConvert( pt );
+		public static List<REXxyz> ToREXpttArray( this IList<XYZ> points ) => REXGeometryRvt.REXxyzArrayConvert( points );
+		public static XYZArray ToXYZArray( this List<REXxyz> points ) => REXGeometryRvt.REXxyzArrayConvert( points );
+		public static bool PointsAreAlmostEqual( this XYZ pt1 , XYZ pt2 ) => REXGeometryRvt.PointsAreAlmostEqual( pt1 , pt2 );
+		public static XYZ GetUnitVector( this XYZ vector ) => REXGeometryRvt.GetUnitVector( vector );
+		public static double GetDistance( this XYZ p1 , XYZ p2 ) => REXGeometryRvt.GetDistance( p1 , p2 );
+		public static double GetD( this XYZ pt , XYZ normal ) => REXGeometryRvt.GetD( pt , normal );
+		public static XYZ RotateXYClockwise( this XYZ point , double angle ) => REXGeometryRvt.RotateXYClockwise( point , angle );
+		public static XYZ RotateXYAntiClockwise( this XYZ point , double angle ) => REXGeometryRvt.RotateXYAntiClockwise( point , angle );
+		public static XYZArray RotateXYAntiClockwiseManyPoints( this IList<XYZ> points , double angle ) => REXGeometryRvt.RotateXYAntiClockwiseManyPoints( points , angle );
+		public static XYZ TransformSinglePt2Global( this XYZ point , TransformRvt transform ) => REXGeometryRvt.TransformSinglePt2Global( point , transform );
+		public static XYZ TransformSinglePt2Local( this XYZ point , TransformRvt transform ) => REXGeometryRvt.TransformSinglePt2Local( point , transform );
+		public static XYZ TransformVector2Local( this XYZ vector , TransformRvt transform ) => REXGeometryRvt.TransformVector2Local( vector , transform );
+		public static XYZArray TransformManyPt2Local( this IList<XYZ> points , TransformRvt transform ) => REXGeometryRvt.TransformManyPt2Local( points , transform );
+		public static XYZArray GetBoundaryBox( this IList<XYZ> section ) => REXGeometryRvt.GetBoundaryBox( section );
+		public static bool IsClockwiseOrientation( this IList<XYZ> polyline ) => REXGeometryRvt.IsClockwiseOrientation( polyline );
+		public static TransformRvt GetAnyTransformOfPlane( this XYZ origin , XYZ normal ) => new TransformRvt( REXGeometryRvt.GetAnyTransformOfPlane( origin.REXxyzConvert() , normal.REXxyzConvert() ) );
+		#endregion
 	}
 	#region TransformDbl Revit Type
 	public class TransformRvt

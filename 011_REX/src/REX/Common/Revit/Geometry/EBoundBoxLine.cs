@@ -1,4 +1,3 @@
-using REX.Geometry.Structure;
 using Autodesk.Revit.DB;
 
 namespace REX.Common.Revit.Geometry

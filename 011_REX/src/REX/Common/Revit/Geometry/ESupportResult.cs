@@ -1,5 +1,3 @@
-using REX.Geometry.Structure;
-
 namespace REX.Common.Revit.Geometry
 {
     /// <summary>

@@ -2611,12 +2611,12 @@ namespace REX.Common.Revit.Geometry
                         XYZ inpoint = null;
                         XYZ inpoin2 = null;
 
-                        if (REXGeometryRvt.IsIntersectionLine3D(pt1, pt2, ptPrev, ptAxis, false, ref inpoint))
+                        if (REXGeometryRvt.IsIntersectionLine3D(pt1, pt2, ptPrev, ptAxis, false, out inpoint))
                         {
                             section[i] = inpoint;
                         }
 
-                        if (REXGeometryRvt.IsIntersectionLine3D(pt1, pt2, ptNext, ptSumm, false, ref inpoin2))
+                        if (REXGeometryRvt.IsIntersectionLine3D(pt1, pt2, ptNext, ptSumm, false, out inpoin2))
                         {
                             section[iNext] = inpoin2;
                         }
@@ -2742,7 +2742,7 @@ namespace REX.Common.Revit.Geometry
             /// Coordinate transform. None input parameters
             /// </summary>
             public REXConvert()
-                : base(null, null)
+                : base(null, (Document)null)
             {
             }
 

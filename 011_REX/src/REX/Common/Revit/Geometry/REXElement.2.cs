@@ -1317,7 +1317,7 @@ namespace REX.Common.Revit.Geometry
                 bool sameDir = dirNext.PointsAreAlmostEqual(dirCur);
                 if (ptCur.PointsAreAlmostEqual(ptNext))
                     continue;
-                if (REXGeometryRvt.IsIntersectionLine2D(pt1, pt2, ptCur, ptNext, true, ref tmp)
+                if (REXGeometryRvt.IsIntersectionLine2D(pt1, pt2, ptCur, ptNext, true, out tmp)
                     && ((!REXGeometryRvt.IsPointOnLine(ptCur, ptNext, pt2) && !REXGeometryRvt.IsPointOnLine(pt2, pt2, ptNext)) || !sameDir))
                 {
                     double length = REXGeometryRvt.GetDistance(tmp, pt1);
@@ -1815,7 +1815,7 @@ namespace REX.Common.Revit.Geometry
                         indx = k + 1 == sizeSect2 ? 0 : k + 1;
                         XYZ pt1n = shpArray2[k];
                         XYZ pt2n = shpArray2[indx];
-                        if (REXGeometryRvt.IsIntersectionLine2D(pt1, pt2, pt1n, pt2n, true, ref tmp))
+                        if (REXGeometryRvt.IsIntersectionLine2D(pt1, pt2, pt1n, pt2n, true, out tmp))
                         {
                             tmpIndx = REXGeometry.GetIndex(sizeSect2, k - 1);
                             XYZ pt1p = shpArray2[tmpIndx];

@@ -31,7 +31,7 @@ namespace REX.Common.Revit.Geometry
         /// Конструктор, вызывающий конструктор базового класса
         /// </summary>
         /// <param name="element">Класс представляющий инстанс</param>
-        public REXElementArc(REXElement element) : base(element.familyInst, null)
+        public REXElementArc(REXElement element) : base(element.familyInst, (Document)null)
         {
             m_Length = 0;
             m_CenterPoint = new XYZ();

@@ -5,7 +5,7 @@ namespace REX.Common.Revit.Geometry
     public class REXElementLine : REXElement
     {
         #region Constructor
-        public REXElementLine(REXElement element) : base(element.familyInst, null)
+        public REXElementLine(REXElement element) : base(element.familyInst, (Document)null)
         {
             SetObject(element);
         }

@@ -1,5 +1,3 @@
-using REX.Geometry.Structure;
-
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 

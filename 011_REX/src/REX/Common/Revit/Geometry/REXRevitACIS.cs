@@ -18,7 +18,7 @@ namespace REX.Common.Revit.Geometry
 
                 var resboundbox = REXBoundBoxExtended.BuildElementsBoundingBox(collEl.ToElements(), minBox, minBox, minBox, REXGeometry.EpsilonLength, detLevel, out var fullsolid);
 
-                var boundBox = resboundbox[el.Id.IntegerValue];
+                var boundBox = fullsolid[el.Id.IntegerValue];
 
                 GenerateFile(boundBox, doc, folder, fileName, detLevel);
             }

@@ -163,7 +163,7 @@ namespace REX.Common.Revit.Geometry
 
         private void SetModelFromRevit()
         {
-            FilteredElementCollector col6 = REXGeometryRvt.FilterElements(m_CommandData.Application.ActiveUIDocument.Document,
+            IList<Element> col6 = REXGeometryRvt.FilterElements(m_CommandData.Application.ActiveUIDocument.Document,
                 new Type[] { typeof(FamilyInstance), typeof(Wall) });
 
             foreach (Element elem in col6)

@@ -169,7 +169,7 @@ namespace REX.Common.Revit.Geometry
             XYZ prevv = highest - EdgeLoop[prev];
             XYZ nextv = EdgeLoop[next] - highest;
             double crossProd = (prevv.X * nextv.Z - prevv.Z * nextv.X);
-            Orientation = (crossProd < 0 ? REXShapeAdvancedOrientationType.Clockwise : REXShapeAdvancedOrientationType.Counterclockwise);
+            Orientation = (crossProd < 0 ? REXShapeAdvancedOrientationType.CLOCKWISE : REXShapeAdvancedOrientationType.ANTICLOCKWISE);
         }
 
         internal static IComparer<REXShapeAdvanced> CompareByBBox2D()

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TELRETIA.Common.Revit.Geometry;
-using TELRETIA.Common.Geometry;
+using REX.Common.Revit.Geometry;
+using REX.Common.Geometry;
 using Autodesk.Revit.DB;
 
-namespace TELRETIA.Common.Revit.Geometry
+namespace REX.Common.Revit.Geometry
 {
     /// <summary>
     ///  Dynamic wall tab 
@@ -40,7 +40,7 @@ namespace TELRETIA.Common.Revit.Geometry
             double[] pointDouble = point.getDblArray();
             foreach (REXxyz toCheck in list)
             {
-                if (TELRETIAGeometry.PointsAreAlmostEqual(pointDouble, toCheck.getDblArray())) { return true; }
+                if (REXGeometry.PointsAreAlmostEqual(pointDouble, toCheck.getDblArray())) { return true; }
             }
             return false;
         }
@@ -90,7 +90,7 @@ namespace TELRETIA.Common.Revit.Geometry
         {
             for (int i = 0; i < list.Count; i++)
             {
-                list[i] = new REXxyz(TELRETIAGeometry.TransformSinglePt2Local(list[i].getDblArray(), trans));
+                list[i] = new REXxyz(REXGeometry.TransformSinglePt2Local(list[i].getDblArray(), trans));
             }
         }
         public System.Collections.IEnumerator GetEnumerator()

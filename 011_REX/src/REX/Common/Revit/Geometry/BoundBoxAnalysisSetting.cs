@@ -1,6 +1,6 @@
-using TELRETIA.Common.Geometry;
+using REX.Common.Geometry;
 
-namespace TELRETIA.Common.Revit.Geometry
+namespace REX.Common.Revit.Geometry
 {
   public class BoundBoxAnalysisSetting
   {
@@ -16,7 +16,7 @@ namespace TELRETIA.Common.Revit.Geometry
 
     public double BackEpsilon { get; set; }
 
-    public BoundBoxAnalysisSetting() : this(TELRETIAGeometry.EpsilonLength)
+    public BoundBoxAnalysisSetting() : this(REXGeometry.EpsilonLength)
     {
     }
 

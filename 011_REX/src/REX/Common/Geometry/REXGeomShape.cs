@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
 
-namespace TELRETIA.Common.Geometry
+namespace REX.Common.Geometry
 {
-    internal class TELRETIAGeomShape
+    internal class REXGeomShape
     {
         private List<REXxyz> m_PointsList;
-        private List<TELRETIAGeomEdge> m_EdgesList;
+        private List<REXGeomEdge> m_EdgesList;
 
         private int m_currIndex;
 
@@ -17,7 +17,7 @@ namespace TELRETIA.Common.Geometry
             get { return m_PointsList; }
             set { m_PointsList = value; }
         }
-        public List<TELRETIAGeomEdge> EdgesList
+        public List<REXGeomEdge> EdgesList
         {
             get { return m_EdgesList; }
             set { m_EdgesList = value; }
@@ -41,17 +41,17 @@ namespace TELRETIA.Common.Geometry
             }
         }
 
-        private static double dx { get { return TELRETIAGeometry.EpsilonLength * 10; } }
+        private static double dx { get { return REXGeometry.EpsilonLength * 10; } }
 
-        public TELRETIAGeomEdge CurrentEdge
+        public REXGeomEdge CurrentEdge
         {
             get { return EdgesList[CurrentEdIndex]; }
         }
 
-        public TELRETIAGeomShape(List<REXxyz> in_ptlist)
+        public REXGeomShape(List<REXxyz> in_ptlist)
         {
             this.PointsList = in_ptlist;
-            EdgesList = new List<TELRETIAGeomEdge>();
+            EdgesList = new List<REXGeomEdge>();
             CreateEdges();
         }
 
@@ -88,7 +88,7 @@ namespace TELRETIA.Common.Geometry
             if (j > 0) CurrentEdIndex = j;
             return false;
         }
-        public bool SetCurrentEdgeOfIntPoint4Devide(REXxyz in_pt, TELRETIAGeomEdge in_ed)
+        public bool SetCurrentEdgeOfIntPoint4Devide(REXxyz in_pt, REXGeomEdge in_ed)
         {
             int i;
             int j = -1;
@@ -134,7 +134,7 @@ namespace TELRETIA.Common.Geometry
             return false;
         }
 
-        public TELRETIAGeomEdge GetEdgeOfIndex(int i)
+        public REXGeomEdge GetEdgeOfIndex(int i)
         {
             if (i >= EdgesList.Count || i < 0) return EdgesList[0];
             return EdgesList[i];
@@ -151,7 +151,7 @@ namespace TELRETIA.Common.Geometry
         }
         public bool GetOrient()
         {
-            return TELRETIAGeometry.IsClockwiseOrientation(GetDblArray());
+            return REXGeometry.IsClockwiseOrientation(GetDblArray());
         }
         public double[] GetDblArray()
         {
@@ -172,7 +172,7 @@ namespace TELRETIA.Common.Geometry
 
             double area, A, B, C, D, E, F, G, H, I;
 
-            TELRETIAGeometry.CalculateParamGeometry(GetDblArray(), out area, out A, out B, out D, out C, out E, out F, out G, out H, out I);
+            REXGeometry.CalculateParamGeometry(GetDblArray(), out area, out A, out B, out D, out C, out E, out F, out G, out H, out I);
 
 
             rV = area;
@@ -206,7 +206,7 @@ namespace TELRETIA.Common.Geometry
         {
             int rV = 0;
 
-            foreach (TELRETIAGeomEdge edge in EdgesList)
+            foreach (REXGeomEdge edge in EdgesList)
             {
                 rV += edge.InternalPoints.Count;
             }
@@ -224,19 +224,19 @@ namespace TELRETIA.Common.Geometry
             EdgesList.Clear();
             for (int i = 0; i < PointsList.Count - 1; i++)
             {
-                EdgesList.Add(new TELRETIAGeomEdge(PointsList[i], PointsList[i + 1]));
+                EdgesList.Add(new REXGeomEdge(PointsList[i], PointsList[i + 1]));
             }
-            EdgesList.Add(new TELRETIAGeomEdge(PointsList[PointsList.Count - 1], PointsList[0]));
+            EdgesList.Add(new REXGeomEdge(PointsList[PointsList.Count - 1], PointsList[0]));
 
             ResetEdgeIter();
         }
         public bool IsPointInsideMe(REXxyz pt)
         {
-            return TELRETIAGeometry.InsideObjectXY(GetDblArray(), pt.getDblArray());
+            return REXGeometry.InsideObjectXY(GetDblArray(), pt.getDblArray());
         }
         public bool IsPointOnline(REXxyz pt)
         {
-            foreach (TELRETIAGeomEdge edge in EdgesList)
+            foreach (REXGeomEdge edge in EdgesList)
             {
                 if (edge.IsPointOnEdge(pt))
                 {
@@ -245,9 +245,9 @@ namespace TELRETIA.Common.Geometry
             }
             return false;
         }
-        public TELRETIAGeomEdge GetLinePointOn(REXxyz pt)
+        public REXGeomEdge GetLinePointOn(REXxyz pt)
         {
-            foreach (TELRETIAGeomEdge edge in EdgesList)
+            foreach (REXGeomEdge edge in EdgesList)
             {
                 if (edge.IsPointOnEdge(pt))
                 {
@@ -256,15 +256,15 @@ namespace TELRETIA.Common.Geometry
             }
             return null;
         }
-        public bool IsShapeInsideMe(TELRETIAGeomShape in_shape)
+        public bool IsShapeInsideMe(REXGeomShape in_shape)
         {
             foreach (REXxyz pt in in_shape.PointsList)
             {
                 if (IsPointInsideMe(pt) == false) return false;
             }
-            foreach (TELRETIAGeomEdge edge in this.EdgesList)
+            foreach (REXGeomEdge edge in this.EdgesList)
             {
-                foreach (TELRETIAGeomEdge edge2 in in_shape.EdgesList)
+                foreach (REXGeomEdge edge2 in in_shape.EdgesList)
                 {
                     REXxyz pt = new REXxyz();
                     if (edge.IsLineCrossingMe(edge2, out pt))
@@ -286,18 +286,18 @@ namespace TELRETIA.Common.Geometry
         }
         public void SortEdgesIntPoints()
         {
-            foreach (TELRETIAGeomEdge edge in EdgesList)
+            foreach (REXGeomEdge edge in EdgesList)
             {
                 edge.SortInternalPoints();
             }
         }
 
-        public static EGeomResult AddShapes(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, out List<TELRETIAGeomShape> shapes)
+        public static EGeomResult AddShapes(REXGeomShape in_Shape1, REXGeomShape in_Shape2, out List<REXGeomShape> shapes)
         {
-            shapes = new List<TELRETIAGeomShape>();
+            shapes = new List<REXGeomShape>();
             try
             {
-                shapes = TELRETIAGeomShape.AddShapes(in_Shape1, in_Shape2);
+                shapes = REXGeomShape.AddShapes(in_Shape1, in_Shape2);
             }
             catch (ExceptionGeomAnalyzer exc)
             {
@@ -318,12 +318,12 @@ namespace TELRETIA.Common.Geometry
             }
             return EGeomResult.Ok;
         }
-        public static EGeomResult SubstractShapes(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, out List<TELRETIAGeomShape> shapes)
+        public static EGeomResult SubstractShapes(REXGeomShape in_Shape1, REXGeomShape in_Shape2, out List<REXGeomShape> shapes)
         {
-            shapes = new List<TELRETIAGeomShape>();
+            shapes = new List<REXGeomShape>();
             try
             {
-                shapes = TELRETIAGeomShape.SubstractShapes(in_Shape1, in_Shape2);
+                shapes = REXGeomShape.SubstractShapes(in_Shape1, in_Shape2);
             }
             catch (ExceptionGeomAnalyzer exc)
             {
@@ -341,12 +341,12 @@ namespace TELRETIA.Common.Geometry
             }
             return EGeomResult.Ok;
         }
-        public static EGeomResult ProductShapes(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, out List<TELRETIAGeomShape> shapes)
+        public static EGeomResult ProductShapes(REXGeomShape in_Shape1, REXGeomShape in_Shape2, out List<REXGeomShape> shapes)
         {
-            shapes = new List<TELRETIAGeomShape>();
+            shapes = new List<REXGeomShape>();
             try
             {
-                shapes = TELRETIAGeomShape.ProductShapes(in_Shape1, in_Shape2);
+                shapes = REXGeomShape.ProductShapes(in_Shape1, in_Shape2);
             }
             catch (ExceptionGeomAnalyzer exc)
             {
@@ -363,12 +363,12 @@ namespace TELRETIA.Common.Geometry
             }
             return EGeomResult.Ok;
         }
-        public static EGeomResult ProductShapes_SubstractMode(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, out List<TELRETIAGeomShape> shapes)
+        public static EGeomResult ProductShapes_SubstractMode(REXGeomShape in_Shape1, REXGeomShape in_Shape2, out List<REXGeomShape> shapes)
         {
-            shapes = new List<TELRETIAGeomShape>();
+            shapes = new List<REXGeomShape>();
             try
             {
-                shapes = TELRETIAGeomShape.ProductShapes_SubstractMode(in_Shape1, in_Shape2);
+                shapes = REXGeomShape.ProductShapes_SubstractMode(in_Shape1, in_Shape2);
             }
             catch (ExceptionGeomAnalyzer exc)
             {
@@ -385,9 +385,9 @@ namespace TELRETIA.Common.Geometry
             }
             return EGeomResult.Ok;
         }
-        public static List<TELRETIAGeomShape> DevideShapesWhereIntersect(TELRETIAGeomShape in_Shape1)
+        public static List<REXGeomShape> DevideShapesWhereIntersect(REXGeomShape in_Shape1)
         {
-            List<TELRETIAGeomShape> addShapes = new List<TELRETIAGeomShape>();
+            List<REXGeomShape> addShapes = new List<REXGeomShape>();
             List<REXxyz> forAdding = SetIntersectionPoints(in_Shape1);
             List<REXxyz> neededPoints = new List<REXxyz>();
             List<REXxyz> addedPoints = new List<REXxyz>();
@@ -401,7 +401,7 @@ namespace TELRETIA.Common.Geometry
 
             foreach (REXxyz pt in in_Shape1.PointsList)
             {
-                if (!TELRETIAGeomEdge.ContainsPoint(pt, forAdding))
+                if (!REXGeomEdge.ContainsPoint(pt, forAdding))
                 {
                     neededPoints.Add(new REXxyz(pt));
                 }
@@ -425,13 +425,13 @@ namespace TELRETIA.Common.Geometry
 
                     if ((in_Shape1.CurrentEdge.InternalPoints.Count - 1) <= intPtIndex)
                     {
-                        if (TELRETIAGeometry.PointsAreAlmostEqual(in_Shape1.CurrentEdge.End.getDblArray(), startCoords))
+                        if (REXGeometry.PointsAreAlmostEqual(in_Shape1.CurrentEdge.End.getDblArray(), startCoords))
                         {
                             break;
                         }
                         else
                         {
-                            if (!TELRETIAGeomEdge.ContainsPoint(in_Shape1.CurrentEdge.End, mypoints))
+                            if (!REXGeomEdge.ContainsPoint(in_Shape1.CurrentEdge.End, mypoints))
                             {
                                 addedPoints.Add(new REXxyz(in_Shape1.CurrentEdge.End));
                                 mypoints.Add(new REXxyz(in_Shape1.CurrentEdge.End));
@@ -446,7 +446,7 @@ namespace TELRETIA.Common.Geometry
                         in_Shape1.SetCurrentEdgeOfIntPoint4Devide(removePUnkt, in_Shape1.CurrentEdge);
                         intPtIndex = in_Shape1.CurrentEdge.GetIndexOfInternalPt(removePUnkt);
 
-                        if (!TELRETIAGeomEdge.ContainsPoint(removePUnkt, mypoints))
+                        if (!REXGeomEdge.ContainsPoint(removePUnkt, mypoints))
                         {
                             mypoints.Add(new REXxyz(removePUnkt));
                             addedPoints.Add(new REXxyz(removePUnkt));
@@ -455,14 +455,14 @@ namespace TELRETIA.Common.Geometry
                 }
                 if (mypoints.Count > 2)
                 {
-                    addShapes.Add(new TELRETIAGeomShape(mypoints));
+                    addShapes.Add(new REXGeomShape(mypoints));
                 }
             }
 
             return addShapes;
         }
 
-        private static List<TELRETIAGeomShape> AddShapes(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2)
+        private static List<REXGeomShape> AddShapes(REXGeomShape in_Shape1, REXGeomShape in_Shape2)
         {
             SetSameOrient(in_Shape1, in_Shape2);
             //создадим списки промежуточных точек пересечения и НУЖНЫХ точек
@@ -505,16 +505,16 @@ namespace TELRETIA.Common.Geometry
             in_Shape2.ResetEdgeIter();
 
             List<REXxyz> mypoints = new List<REXxyz>();
-            TELRETIAGeomShape shape1 = in_Shape1;
-            TELRETIAGeomShape shape2 = in_Shape2;
-            List<TELRETIAGeomShape> new_shapes = new List<TELRETIAGeomShape>();
+            REXGeomShape shape1 = in_Shape1;
+            REXGeomShape shape2 = in_Shape2;
+            List<REXGeomShape> new_shapes = new List<REXGeomShape>();
 
             IterateThrewEndPoints(shape1, shape2, mypoints, neededPoints1, new_shapes);
             IterateThrewEndPoints(shape2, shape1, mypoints, neededPoints2, new_shapes);
 
             return new_shapes;
         }
-        private static List<TELRETIAGeomShape> SubstractShapes(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2)
+        private static List<REXGeomShape> SubstractShapes(REXGeomShape in_Shape1, REXGeomShape in_Shape2)
         {
             SetOpositeOrient(in_Shape1, in_Shape2);
             //создадим списки промежуточных точек пересечения и НУЖНЫХ точек
@@ -554,16 +554,16 @@ namespace TELRETIA.Common.Geometry
 
 
             List<REXxyz> mypoints = new List<REXxyz>();
-            TELRETIAGeomShape shape1 = in_Shape1;
-            TELRETIAGeomShape shape2 = in_Shape2;
-            List<TELRETIAGeomShape> new_shapes = new List<TELRETIAGeomShape>();
+            REXGeomShape shape1 = in_Shape1;
+            REXGeomShape shape2 = in_Shape2;
+            List<REXGeomShape> new_shapes = new List<REXGeomShape>();
 
             IterateThrewInternalPoints4Substract(shape1, shape2, mypoints, fordeleting, new_shapes);
             IterateThrewEndPoints(shape1, shape2, mypoints, needetPoint1, new_shapes);
 
             return new_shapes;
         }
-        private static List<TELRETIAGeomShape> ProductShapes(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2)
+        private static List<REXGeomShape> ProductShapes(REXGeomShape in_Shape1, REXGeomShape in_Shape2)
         {
 
             if (in_Shape1.IsShapeInsideMe(in_Shape2))
@@ -598,9 +598,9 @@ namespace TELRETIA.Common.Geometry
 
 
             List<REXxyz> mypoints = new List<REXxyz>();
-            TELRETIAGeomShape shape1 = in_Shape1;
-            TELRETIAGeomShape shape2 = in_Shape2;
-            List<TELRETIAGeomShape> new_shapes = new List<TELRETIAGeomShape>();
+            REXGeomShape shape1 = in_Shape1;
+            REXGeomShape shape2 = in_Shape2;
+            List<REXGeomShape> new_shapes = new List<REXGeomShape>();
 
             IterateThrewInternalPoints4Product(shape1, shape2, mypoints, fordeleting, new_shapes);
 
@@ -608,12 +608,12 @@ namespace TELRETIA.Common.Geometry
 
             return new_shapes;
         }
-        private static List<TELRETIAGeomShape> ProductShapes_SubstractMode(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2)
+        private static List<REXGeomShape> ProductShapes_SubstractMode(REXGeomShape in_Shape1, REXGeomShape in_Shape2)
         {
-            List<TELRETIAGeomShape> substractList = SubstractShapes(in_Shape1, in_Shape2);
-            List<TELRETIAGeomShape> rV = new List<TELRETIAGeomShape>();
+            List<REXGeomShape> substractList = SubstractShapes(in_Shape1, in_Shape2);
+            List<REXGeomShape> rV = new List<REXGeomShape>();
             rV.Add(in_Shape1);
-            foreach (TELRETIAGeomShape shapeToremove in substractList)
+            foreach (REXGeomShape shapeToremove in substractList)
             {
                 rV = SubstractShapeFromList(rV, shapeToremove);
             }
@@ -621,15 +621,15 @@ namespace TELRETIA.Common.Geometry
             return rV;
         }
 
-        private static List<REXxyz> SetIntersectionPoints(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, EGeomOperation in_op, List<REXxyz> inout_charPoints)
+        private static List<REXxyz> SetIntersectionPoints(REXGeomShape in_Shape1, REXGeomShape in_Shape2, EGeomOperation in_op, List<REXxyz> inout_charPoints)
         {
             List<REXxyz> neededpt4remove = new List<REXxyz>();
             int Shape1EdgeCounter = -1;
-            foreach (TELRETIAGeomEdge Shape1Edge in in_Shape1.EdgesList)
+            foreach (REXGeomEdge Shape1Edge in in_Shape1.EdgesList)
             {
                 int Shape2EdgeCounter = -1;
                 Shape1EdgeCounter++;
-                foreach (TELRETIAGeomEdge Shape2Edge in in_Shape2.EdgesList)
+                foreach (REXGeomEdge Shape2Edge in in_Shape2.EdgesList)
                 {
 
                     Shape2EdgeCounter++;
@@ -674,8 +674,8 @@ namespace TELRETIA.Common.Geometry
                         {
                             Shape1Edge.AddInternalPt(pt);
                             Shape2Edge.AddInternalPt(pt);
-                            if (!TELRETIAGeomEdge.ContainsPoint(pt, neededpt4remove)) neededpt4remove.Add(new REXxyz(pt));
-                            if (!TELRETIAGeomEdge.ContainsPoint(pt, inout_charPoints))
+                            if (!REXGeomEdge.ContainsPoint(pt, neededpt4remove)) neededpt4remove.Add(new REXxyz(pt));
+                            if (!REXGeomEdge.ContainsPoint(pt, inout_charPoints))
                             {
                                 //добавил сравнение чтобы при акте вычет если пересекаются кривые одно внутри другого 
                                 //не добавлялись точки потому что там лишняя точка двойная а ее быть не должно
@@ -695,15 +695,15 @@ namespace TELRETIA.Common.Geometry
             return neededpt4remove;
         }
 
-        private static List<REXxyz> SetIntersectionPoints(TELRETIAGeomShape in_Shape1)
+        private static List<REXxyz> SetIntersectionPoints(REXGeomShape in_Shape1)
         {
             List<REXxyz> neededpt4remove = new List<REXxyz>();
             int Shape1EdgeCounter1 = -1;
-            foreach (TELRETIAGeomEdge Shape1Edge1 in in_Shape1.EdgesList)
+            foreach (REXGeomEdge Shape1Edge1 in in_Shape1.EdgesList)
             {
                 int Shape2EdgeCounter1 = -1;
                 Shape1EdgeCounter1++;
-                foreach (TELRETIAGeomEdge Shape2Edge1 in in_Shape1.EdgesList)
+                foreach (REXGeomEdge Shape2Edge1 in in_Shape1.EdgesList)
                 {
 
                     Shape2EdgeCounter1++;
@@ -718,7 +718,7 @@ namespace TELRETIA.Common.Geometry
                             {
                                 Shape1Edge1.AddInternalPt(pt);
                                 Shape2Edge1.AddInternalPt(pt);
-                                if (!TELRETIAGeomEdge.ContainsPoint(pt, neededpt4remove)) neededpt4remove.Add(new REXxyz(pt));
+                                if (!REXGeomEdge.ContainsPoint(pt, neededpt4remove)) neededpt4remove.Add(new REXxyz(pt));
 
                             }
                         }
@@ -727,7 +727,7 @@ namespace TELRETIA.Common.Geometry
             }
             return neededpt4remove;
         }
-        private static void SetSameOrient(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2)
+        private static void SetSameOrient(REXGeomShape in_Shape1, REXGeomShape in_Shape2)
         {
             if (in_Shape1.GetOrient() != in_Shape2.GetOrient())
             {
@@ -735,7 +735,7 @@ namespace TELRETIA.Common.Geometry
             }
         }
 
-        private static void SetOpositeOrient(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2)
+        private static void SetOpositeOrient(REXGeomShape in_Shape1, REXGeomShape in_Shape2)
         {
             if (in_Shape1.GetOrient() == in_Shape2.GetOrient())
             {
@@ -743,7 +743,7 @@ namespace TELRETIA.Common.Geometry
             }
         }
 
-        private static List<REXxyz> GetStartPointListOfShape(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, bool in_outside)
+        private static List<REXxyz> GetStartPointListOfShape(REXGeomShape in_Shape1, REXGeomShape in_Shape2, bool in_outside)
         {
             int i = 0;
             List<REXxyz> rV = new List<REXxyz>();
@@ -762,7 +762,7 @@ namespace TELRETIA.Common.Geometry
             }
             return rV;
         }
-        private static void IterateThrewEndPoints(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, List<REXxyz> in_ListOfAdded, List<REXxyz> in_ListOfNeeded, List<TELRETIAGeomShape> in_ListOfNewShapes)
+        private static void IterateThrewEndPoints(REXGeomShape in_Shape1, REXGeomShape in_Shape2, List<REXxyz> in_ListOfAdded, List<REXxyz> in_ListOfNeeded, List<REXGeomShape> in_ListOfNewShapes)
         {
             if (in_ListOfNeeded.Count == 0) return;
             int Steps;
@@ -774,7 +774,7 @@ namespace TELRETIA.Common.Geometry
             {
                 Steps = int.MaxValue - 100;
             }
-            TELRETIAGeomInfiniteLoopBreaker rGeomInfiniteLoopBreaker = new TELRETIAGeomInfiniteLoopBreaker(Steps);
+            REXGeomInfiniteLoopBreaker rGeomInfiniteLoopBreaker = new REXGeomInfiniteLoopBreaker(Steps);
             while (true)
             {
                 rGeomInfiniteLoopBreaker.StepPlus();
@@ -793,13 +793,13 @@ namespace TELRETIA.Common.Geometry
                     rGeomInfiniteLoopBreaker.StepPlus();
                     if ((in_Shape1.CurrentEdge.InternalPoints.Count - 1) <= intIndex)
                     {
-                        if (TELRETIAGeometry.PointsAreAlmostEqual(in_Shape1.CurrentEdge.End.getDblArray(), startCoords))
+                        if (REXGeometry.PointsAreAlmostEqual(in_Shape1.CurrentEdge.End.getDblArray(), startCoords))
                         {
                             break;
                         }
                         else
                         {
-                            if (!TELRETIAGeomEdge.ContainsPoint(in_Shape1.CurrentEdge.End, mypoints))
+                            if (!REXGeomEdge.ContainsPoint(in_Shape1.CurrentEdge.End, mypoints))
                             {
                                 in_ListOfAdded.Add(new REXxyz(in_Shape1.CurrentEdge.End));
                                 mypoints.Add(new REXxyz(in_Shape1.CurrentEdge.End));
@@ -813,7 +813,7 @@ namespace TELRETIA.Common.Geometry
                         REXxyz int1Pt = in_Shape1.CurrentEdge.InternalPoints[intIndex + 1];
                         in_Shape2.SetCurrentEdgeOfIntPoint(int1Pt);
 
-                        if (!TELRETIAGeomEdge.ContainsPoint(int1Pt, mypoints))
+                        if (!REXGeomEdge.ContainsPoint(int1Pt, mypoints))
                         {
                             mypoints.Add(new REXxyz(int1Pt));
                             in_ListOfAdded.Add(new REXxyz(int1Pt));
@@ -825,14 +825,14 @@ namespace TELRETIA.Common.Geometry
                             rGeomInfiniteLoopBreaker.StepPlus();
                             if ((in_Shape2.CurrentEdge.InternalPoints.Count - 1) <= int2Index)
                             {
-                                if (TELRETIAGeometry.PointsAreAlmostEqual(in_Shape2.CurrentEdge.End.getDblArray(), startCoords))
+                                if (REXGeometry.PointsAreAlmostEqual(in_Shape2.CurrentEdge.End.getDblArray(), startCoords))
                                 {
                                     breakLoop = true;
                                     break;
                                 }
                                 else
                                 {
-                                    if (!TELRETIAGeomEdge.ContainsPoint(in_Shape2.CurrentEdge.End, mypoints))
+                                    if (!REXGeomEdge.ContainsPoint(in_Shape2.CurrentEdge.End, mypoints))
                                     {
                                         mypoints.Add(new REXxyz(in_Shape2.CurrentEdge.End));
                                         in_ListOfAdded.Add(new REXxyz(in_Shape2.CurrentEdge.End));
@@ -849,13 +849,13 @@ namespace TELRETIA.Common.Geometry
                         if (breakLoop) break;
                         REXxyz int2Pt = in_Shape2.CurrentEdge.InternalPoints[int2Index + 1];
 
-                        if (TELRETIAGeometry.PointsAreAlmostEqual(in_Shape2.CurrentEdge.End.getDblArray(), startCoords))
+                        if (REXGeometry.PointsAreAlmostEqual(in_Shape2.CurrentEdge.End.getDblArray(), startCoords))
                         {
                             break;
                         }
                         else
                         {
-                            if (!TELRETIAGeomEdge.ContainsPoint(int2Pt, mypoints))
+                            if (!REXGeomEdge.ContainsPoint(int2Pt, mypoints))
                             {
                                 in_ListOfAdded.Add(new REXxyz(int2Pt));
                                 mypoints.Add(new REXxyz(int2Pt));
@@ -867,12 +867,12 @@ namespace TELRETIA.Common.Geometry
                 }
                 if (mypoints.Count > 2)
                 {
-                    in_ListOfNewShapes.Add(new TELRETIAGeomShape(mypoints));
+                    in_ListOfNewShapes.Add(new REXGeomShape(mypoints));
                 }
             }
         }
 
-        private static void IterateThrewInternalPoints4Substract(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, List<REXxyz> in_ListOfAdded, List<REXxyz> in_ListOfNeeded, List<TELRETIAGeomShape> in_ListOfNewShapes)
+        private static void IterateThrewInternalPoints4Substract(REXGeomShape in_Shape1, REXGeomShape in_Shape2, List<REXxyz> in_ListOfAdded, List<REXxyz> in_ListOfNeeded, List<REXGeomShape> in_ListOfNewShapes)
         {
             if (in_ListOfNeeded.Count == 0) return;
             int Steps;
@@ -884,7 +884,7 @@ namespace TELRETIA.Common.Geometry
             {
                 Steps = int.MaxValue - 100;
             }
-            TELRETIAGeomInfiniteLoopBreaker rGeomInfiniteLoopBreaker = new TELRETIAGeomInfiniteLoopBreaker(Steps);
+            REXGeomInfiniteLoopBreaker rGeomInfiniteLoopBreaker = new REXGeomInfiniteLoopBreaker(Steps);
             while (true)
             {
                 rGeomInfiniteLoopBreaker.StepPlus();
@@ -910,7 +910,7 @@ namespace TELRETIA.Common.Geometry
                     rGeomInfiniteLoopBreaker.StepPlus();
                     if ((in_Shape1.CurrentEdge.InternalPoints.Count - 1) <= intIndex)
                     {
-                        if (!TELRETIAGeomEdge.ContainsPoint(in_Shape1.CurrentEdge.End, mypoints))
+                        if (!REXGeomEdge.ContainsPoint(in_Shape1.CurrentEdge.End, mypoints))
                         {
                             in_ListOfAdded.Add(new REXxyz(in_Shape1.CurrentEdge.End));
                             mypoints.Add(new REXxyz(in_Shape1.CurrentEdge.End));
@@ -922,11 +922,11 @@ namespace TELRETIA.Common.Geometry
                     {
                         REXxyz int1Pt = in_Shape1.CurrentEdge.InternalPoints[intIndex + 1];
 
-                        if (TELRETIAGeometry.PointsAreAlmostEqual(int1Pt.getDblArray(), startCoords) && mypoints.Count != 1) break;
+                        if (REXGeometry.PointsAreAlmostEqual(int1Pt.getDblArray(), startCoords) && mypoints.Count != 1) break;
 
                         in_Shape2.SetCurrentEdgeOfIntPoint(int1Pt);
 
-                        if (!TELRETIAGeomEdge.ContainsPoint(int1Pt, mypoints))
+                        if (!REXGeomEdge.ContainsPoint(int1Pt, mypoints))
                         {
                             mypoints.Add(new REXxyz(int1Pt));
                             in_ListOfAdded.Add(new REXxyz(int1Pt));
@@ -940,7 +940,7 @@ namespace TELRETIA.Common.Geometry
                             if ((in_Shape2.CurrentEdge.InternalPoints.Count - 1) <= int2Index)
                             {
                                 //если конечная точка не содержится в точках обхода
-                                if (!TELRETIAGeomEdge.ContainsPoint(in_Shape2.CurrentEdge.End, mypoints))
+                                if (!REXGeomEdge.ContainsPoint(in_Shape2.CurrentEdge.End, mypoints))
                                 {
                                     mypoints.Add(new REXxyz(in_Shape2.CurrentEdge.End));
                                     in_ListOfAdded.Add(new REXxyz(in_Shape2.CurrentEdge.End));
@@ -955,9 +955,9 @@ namespace TELRETIA.Common.Geometry
                         }
                         REXxyz int2Pt = in_Shape2.CurrentEdge.InternalPoints[int2Index + 1];
 
-                        if (!TELRETIAGeometry.PointsAreAlmostEqual(int2Pt.getDblArray(), startCoords))
+                        if (!REXGeometry.PointsAreAlmostEqual(int2Pt.getDblArray(), startCoords))
                         {
-                            if (!TELRETIAGeomEdge.ContainsPoint(int2Pt, mypoints))
+                            if (!REXGeomEdge.ContainsPoint(int2Pt, mypoints))
                             {
                                 in_ListOfAdded.Add(new REXxyz(int2Pt));
                                 mypoints.Add(new REXxyz(int2Pt));
@@ -973,12 +973,12 @@ namespace TELRETIA.Common.Geometry
                 }
                 if (mypoints.Count > 2)
                 {
-                    in_ListOfNewShapes.Add(new TELRETIAGeomShape(mypoints));
+                    in_ListOfNewShapes.Add(new REXGeomShape(mypoints));
                 }
             }
         }
 
-        private static void IterateThrewInternalPoints4Product(TELRETIAGeomShape in_Shape1, TELRETIAGeomShape in_Shape2, List<REXxyz> in_ListOfAdded, List<REXxyz> in_ListOfNeeded, List<TELRETIAGeomShape> in_ListOfNewShapes)
+        private static void IterateThrewInternalPoints4Product(REXGeomShape in_Shape1, REXGeomShape in_Shape2, List<REXxyz> in_ListOfAdded, List<REXxyz> in_ListOfNeeded, List<REXGeomShape> in_ListOfNewShapes)
         {
             if (in_ListOfNeeded.Count == 0) return;
             int Steps;
@@ -990,7 +990,7 @@ namespace TELRETIA.Common.Geometry
             {
                 Steps = int.MaxValue - 100;
             }
-            TELRETIAGeomInfiniteLoopBreaker rGeomInfiniteLoopBreaker = new TELRETIAGeomInfiniteLoopBreaker(Steps);
+            REXGeomInfiniteLoopBreaker rGeomInfiniteLoopBreaker = new REXGeomInfiniteLoopBreaker(Steps);
             while (true)
             {
                 rGeomInfiniteLoopBreaker.StepPlus();
@@ -1017,7 +1017,7 @@ namespace TELRETIA.Common.Geometry
                     rGeomInfiniteLoopBreaker.StepPlus();
                     if ((in_Shape1.CurrentEdge.InternalPoints.Count - 1) <= intIndex)
                     {
-                        if (!TELRETIAGeomEdge.ContainLastPoint(in_Shape1.CurrentEdge.End, mypoints) && !TELRETIAGeometry.PointsAreAlmostEqual(startCoords, in_Shape1.CurrentEdge.End.getDblArray()))
+                        if (!REXGeomEdge.ContainLastPoint(in_Shape1.CurrentEdge.End, mypoints) && !REXGeometry.PointsAreAlmostEqual(startCoords, in_Shape1.CurrentEdge.End.getDblArray()))
                         {
                             in_ListOfAdded.Add(new REXxyz(in_Shape1.CurrentEdge.End));
                             mypoints.Add(new REXxyz(in_Shape1.CurrentEdge.End));
@@ -1030,10 +1030,10 @@ namespace TELRETIA.Common.Geometry
                     {
                         REXxyz int1Pt = in_Shape1.CurrentEdge.InternalPoints[intIndex + 1];
 
-                        if (TELRETIAGeometry.PointsAreAlmostEqual(int1Pt.getDblArray(), startCoords) && mypoints.Count != 1) break;
+                        if (REXGeometry.PointsAreAlmostEqual(int1Pt.getDblArray(), startCoords) && mypoints.Count != 1) break;
 
 
-                        TELRETIAGeomEdge anotherEdge;
+                        REXGeomEdge anotherEdge;
 
                         if (in_Shape1.CurrentEdge.IsEndPoint(int1Pt))
                         {
@@ -1047,7 +1047,7 @@ namespace TELRETIA.Common.Geometry
                         REXxyz anotherCloserPt = anotherEdge.GetIntPoint(dx, int1Pt);
                         if (in_Shape2.IsPointInsideMe(anotherCloserPt) && !in_Shape2.IsPointOnline(anotherCloserPt))
                         {
-                            if (!TELRETIAGeomEdge.ContainLastPoint(int1Pt, mypoints))
+                            if (!REXGeomEdge.ContainLastPoint(int1Pt, mypoints))
                             {
                                 mypoints.Add(new REXxyz(int1Pt));
                                 in_ListOfAdded.Add(new REXxyz(int1Pt));
@@ -1057,7 +1057,7 @@ namespace TELRETIA.Common.Geometry
                         }
 
                         in_Shape2.SetCurrentEdgeOfIntPoint(int1Pt);
-                        if (!TELRETIAGeomEdge.ContainLastPoint(int1Pt, mypoints))
+                        if (!REXGeomEdge.ContainLastPoint(int1Pt, mypoints))
                         {
                             mypoints.Add(new REXxyz(int1Pt));
                             in_ListOfAdded.Add(new REXxyz(int1Pt));
@@ -1072,7 +1072,7 @@ namespace TELRETIA.Common.Geometry
                             rGeomInfiniteLoopBreaker.StepPlus();
                             if ((in_Shape2.CurrentEdge.InternalPoints.Count - 1) <= int2Index)
                             {
-                                if (!TELRETIAGeomEdge.ContainLastPoint(in_Shape2.CurrentEdge.End, mypoints) && !TELRETIAGeometry.PointsAreAlmostEqual(startCoords, in_Shape2.CurrentEdge.End.getDblArray()))
+                                if (!REXGeomEdge.ContainLastPoint(in_Shape2.CurrentEdge.End, mypoints) && !REXGeometry.PointsAreAlmostEqual(startCoords, in_Shape2.CurrentEdge.End.getDblArray()))
                                 {
                                     mypoints.Add(new REXxyz(in_Shape2.CurrentEdge.End));
                                     in_ListOfAdded.Add(new REXxyz(in_Shape2.CurrentEdge.End));
@@ -1084,19 +1084,19 @@ namespace TELRETIA.Common.Geometry
                             else
                             {
                                 int2Pt = in_Shape2.CurrentEdge.InternalPoints[int2Index + 1];
-                                if (TELRETIAGeometry.PointsAreAlmostEqual(int2Pt.getDblArray(), startCoords))
+                                if (REXGeometry.PointsAreAlmostEqual(int2Pt.getDblArray(), startCoords))
                                 {
                                     breakLoop = true;
                                     break;
                                 }
 
-                                if (!TELRETIAGeomEdge.ContainLastPoint(int2Pt, mypoints))
+                                if (!REXGeomEdge.ContainLastPoint(int2Pt, mypoints))
                                 {
                                     in_ListOfAdded.Add(new REXxyz(int2Pt));
                                     mypoints.Add(new REXxyz(int2Pt));
                                 }
 
-                                TELRETIAGeomEdge anotherEdge2;
+                                REXGeomEdge anotherEdge2;
 
                                 if (in_Shape2.CurrentEdge.IsEndPoint(int1Pt))
                                 {
@@ -1124,18 +1124,18 @@ namespace TELRETIA.Common.Geometry
                 }
                 if (mypoints.Count > 2)
                 {
-                    in_ListOfNewShapes.Add(new TELRETIAGeomShape(mypoints));
+                    in_ListOfNewShapes.Add(new REXGeomShape(mypoints));
                 }
             }
         }
-        private static List<TELRETIAGeomShape> SubstractShapeFromList(List<TELRETIAGeomShape> in_shapeList, TELRETIAGeomShape in_shape2substract)
+        private static List<REXGeomShape> SubstractShapeFromList(List<REXGeomShape> in_shapeList, REXGeomShape in_shape2substract)
         {
-            List<TELRETIAGeomShape> forDeleting = new List<TELRETIAGeomShape>();
-            foreach (TELRETIAGeomShape in_Shape in in_shapeList)
+            List<REXGeomShape> forDeleting = new List<REXGeomShape>();
+            foreach (REXGeomShape in_Shape in in_shapeList)
             {
                 try
                 {
-                    List<TELRETIAGeomShape> new_shapes2del = SubstractShapes(in_Shape, in_shape2substract);
+                    List<REXGeomShape> new_shapes2del = SubstractShapes(in_Shape, in_shape2substract);
                     forDeleting.AddRange(new_shapes2del);
                 }
                 catch (ExceptionGeomAnalyzer exc)
@@ -1144,7 +1144,7 @@ namespace TELRETIA.Common.Geometry
                     {
                         case EGeomResult.Shape2inShape1:
                         case EGeomResult.SeparateShapes:
-                            forDeleting.Add(new TELRETIAGeomShape(in_Shape.PointsList));
+                            forDeleting.Add(new REXGeomShape(in_Shape.PointsList));
                             break;
                         case EGeomResult.Shape1inShape2:
                             break;
@@ -1158,7 +1158,7 @@ namespace TELRETIA.Common.Geometry
         {
             foreach (REXxyz pt in in_source)
             {
-                if (!TELRETIAGeomEdge.ContainsPoint(pt, in_dest))
+                if (!REXGeomEdge.ContainsPoint(pt, in_dest))
                 {
                     return new REXxyz(pt);
                 }
@@ -1166,7 +1166,7 @@ namespace TELRETIA.Common.Geometry
             return null;
         }
 
-        public static bool ShapesIntersect3D(TELRETIAGeomShape shape1, TELRETIAGeomShape shape2)
+        public static bool ShapesIntersect3D(REXGeomShape shape1, REXGeomShape shape2)
         {
             return ShapesIntersect3D(shape1.PointsList, shape2.PointsList);
         }
@@ -1183,7 +1183,7 @@ namespace TELRETIA.Common.Geometry
             for (int i = 0; i < itermax; i++)
             {
                 temp = MaxPointInMinkDiffAlongDir(shape1, shape2, reversedir);
-                if (TELRETIAGeometry.DotProduct(temp, reversedir) < 0) return false;
+                if (REXGeometry.DotProduct(temp, reversedir) < 0) return false;
 
                 simplex.Add(temp);
                 if (UpdateSimplexAndDirection(simplex, ref reversedir))

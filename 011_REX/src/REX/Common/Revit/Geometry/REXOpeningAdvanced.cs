@@ -3,35 +3,35 @@ using System.Collections.Generic;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using TELRETIA.Common.Revit.Geometry;
-using TELRETIA.Common.Geometry;
+using REX.Common.Revit.Geometry;
+using REX.Common.Geometry;
 
-namespace TELRETIA.Common.Revit.Geometry
+namespace REX.Common.Revit.Geometry
 {
     /// <summary>
     /// Advanced Revit Wall opening definition
     /// </summary>
-    public class TELRETIAOpeningAdvanced
+    public class REXOpeningAdvanced
     {
         /// <summary>
         /// Advanced Revit Wall opening type
         /// </summary>
-        public TELRETIAOpeningAdvancedType Type { get; private set; }
+        public REXOpeningAdvancedType Type { get; private set; }
 
         /// <summary>
         /// Advanced Revit Wall opening shape
         /// </summary>
-        public TELRETIAShapeAdvanced Shape { get; private set; }
+        public REXShapeAdvanced Shape { get; private set; }
 
         /// <summary>
         /// Advanced Revit Wall opening constructor
         /// </summary>
         /// <param name="edgeloop"></param>
         /// <param name="type"></param>
-        public TELRETIAOpeningAdvanced(List<XYZ> edgeloop, TELRETIAOpeningAdvancedType type)
+        public REXOpeningAdvanced(List<XYZ> edgeloop, REXOpeningAdvancedType type)
         {
             this.Type = type;
-            this.Shape = new TELRETIAShapeAdvanced(edgeloop);
+            this.Shape = new REXShapeAdvanced(edgeloop);
         }
     }
 }

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
 
-namespace TELRETIA.Common.Revit.Geometry
+namespace REX.Common.Revit.Geometry
 {
     internal class TessellateObject
     {

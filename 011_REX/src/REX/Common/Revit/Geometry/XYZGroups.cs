@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using TELRETIA.Common.Revit.Geometry;
-using TELRETIA.Common.Geometry;
+using REX.Common.Revit.Geometry;
+using REX.Common.Geometry;
 
-namespace TELRETIA.Common.Revit.Geometry
+namespace REX.Common.Revit.Geometry
 {
     /// <summary>
     ///  Local Group of Wall Characteristic Points
@@ -36,7 +36,7 @@ namespace TELRETIA.Common.Revit.Geometry
             Tab.Transform2Local(trans);
             for (int i = 0; i < CharacteristicPoints.Count; i++)
             {
-                CharacteristicPoints[i] = new REXxyz(TELRETIAGeometry.TransformSinglePt2Local(CharacteristicPoints[i].getDblArray(), trans));
+                CharacteristicPoints[i] = new REXxyz(REXGeometry.TransformSinglePt2Local(CharacteristicPoints[i].getDblArray(), trans));
             }
         }
     }

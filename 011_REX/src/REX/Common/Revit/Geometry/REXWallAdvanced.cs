@@ -4,12 +4,12 @@ using System.Linq;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using TELRETIA.Common.Revit.Geometry;
-using TELRETIA.Common.Geometry;
+using REX.Common.Revit.Geometry;
+using REX.Common.Geometry;
 
-namespace TELRETIA.Common.Revit.Geometry
+namespace REX.Common.Revit.Geometry
 {
-    public class TELRETIAWallAdvanced
+    public class REXWallAdvanced
     {
         public Wall Wall { get; private set; }
 
@@ -23,29 +23,29 @@ namespace TELRETIA.Common.Revit.Geometry
 
         public TransformRvt TransObj { get; set; }
 
-        public TELRETIAWallAdvancedAlignment Alignment { get; private set; }
+        public REXWallAdvancedAlignment Alignment { get; private set; }
 
-        public TELRETIAShapeAdvanced Shape { get; private set; }
+        public REXShapeAdvanced Shape { get; private set; }
 
-        public List<TELRETIAShapeAdvanced> ShapeParts { get; private set; }
+        public List<REXShapeAdvanced> ShapeParts { get; private set; }
 
-        public List<TELRETIAOpeningAdvanced> Openings { get; private set; }
+        public List<REXOpeningAdvanced> Openings { get; private set; }
 
 
-        public TELRETIAWallAdvanced(ExternalCommandData command, Wall wall) : this(command.Application.ActiveUIDocument.Document, wall, TELRETIAWallAdvancedAlignment.FRONT) { }
+        public REXWallAdvanced(ExternalCommandData command, Wall wall) : this(command.Application.ActiveUIDocument.Document, wall, REXWallAdvancedAlignment.FRONT) { }
 
-        public TELRETIAWallAdvanced(ExternalCommandData command, Wall wall, TELRETIAWallAdvancedAlignment alignment) : this(command.Application.ActiveUIDocument.Document, wall, alignment) { }
+        public REXWallAdvanced(ExternalCommandData command, Wall wall, REXWallAdvancedAlignment alignment) : this(command.Application.ActiveUIDocument.Document, wall, alignment) { }
 
-        public TELRETIAWallAdvanced(Document document, Wall wall) : this(document, wall, TELRETIAWallAdvancedAlignment.FRONT) { }
+        public REXWallAdvanced(Document document, Wall wall) : this(document, wall, REXWallAdvancedAlignment.FRONT) { }
 
-        public TELRETIAWallAdvanced(Document document, Wall wall, TELRETIAWallAdvancedAlignment alignment)
+        public REXWallAdvanced(Document document, Wall wall, REXWallAdvancedAlignment alignment)
         {
             this.m_document = document;
             this.Wall = wall;
             this.Alignment = alignment;
             this.Shape = null;
-            this.ShapeParts = new List<TELRETIAShapeAdvanced>();
-            this.Openings = new List<TELRETIAOpeningAdvanced>();
+            this.ShapeParts = new List<REXShapeAdvanced>();
+            this.Openings = new List<REXOpeningAdvanced>();
             this.Initialize();
         }
 
@@ -91,12 +91,12 @@ namespace TELRETIA.Common.Revit.Geometry
         protected void SetFace()
         {
             LocationCurve locCurve = this.Wall.Location as LocationCurve;
-            if (locCurve == null) { throw new TELRETIAException("Cannot find Location Curve"); }
+            if (locCurve == null) { throw new REXException("Cannot find Location Curve"); }
             this.end0 = locCurve.Curve.GetEndPoint(0);
             this.end1 = locCurve.Curve.GetEndPoint(1);
             XYZ locCurveDir = (this.end1 - this.end0).Normalize();
             XYZ pi2Rot = XYZ.BasisZ.CrossProduct(locCurveDir).Normalize();
-            if (this.Alignment == TELRETIAWallAdvancedAlignment.BACK)
+            if (this.Alignment == REXWallAdvancedAlignment.BACK)
             {
                 pi2Rot = -pi2Rot;
             }
@@ -124,10 +124,10 @@ namespace TELRETIA.Common.Revit.Geometry
                         continue;
                     }
 
-                    if ((TELRETIAGeometry.IsZero(pf.FaceNormal.Z)) &&
-                        (TELRETIAGeometry.IsZero(TELRETIAGeometryRvt.DotProduct(pf.FaceNormal, locCurveDir))))
+                    if ((REXGeometry.IsZero(pf.FaceNormal.Z)) &&
+                        (REXGeometry.IsZero(REXGeometryRvt.DotProduct(pf.FaceNormal, locCurveDir))))
                     {
-                        double dp = TELRETIAGeometryRvt.DotProduct(pf.Origin, pi2Rot);
+                        double dp = REXGeometryRvt.DotProduct(pf.Origin, pi2Rot);
                         if ((!found) || (mind > dp))
                         {
                             found = true;
@@ -138,7 +138,7 @@ namespace TELRETIA.Common.Revit.Geometry
                 }
                 if (found) { break; }
             }
-            if (null == this.Face) { throw new TELRETIAException("Cannot find Planar Face orthogonal to Location Line"); }
+            if (null == this.Face) { throw new REXException("Cannot find Planar Face orthogonal to Location Line"); }
         }
 
         protected void SetTransObj()
@@ -153,7 +153,7 @@ namespace TELRETIA.Common.Revit.Geometry
             {
                 foreach (Edge e in (EdgeArray)oel)
                 {
-                    foreach (XYZ pntl in TELRETIAGeometryRvt.TransformManyPt2Local(e.Tessellate(), this.TransObj))
+                    foreach (XYZ pntl in REXGeometryRvt.TransformManyPt2Local(e.Tessellate(), this.TransObj))
                     {
                         if (pntl.Z < zeroPt[2])
                         {
@@ -166,7 +166,7 @@ namespace TELRETIA.Common.Revit.Geometry
                     }
                 }
             }
-            this.TransObj.Origin = TELRETIAGeometryRvt.TransformSinglePt2Global(XYZExt.getXYZ(zeroPt), this.TransObj);
+            this.TransObj.Origin = REXGeometryRvt.TransformSinglePt2Global(XYZExt.getXYZ(zeroPt), this.TransObj);
         }
 
         protected void AddOSTOpenings()
@@ -187,7 +187,7 @@ namespace TELRETIA.Common.Revit.Geometry
             foreach (Element el in collector.ToElements())
             {
                 XYZArray curve = new XYZArray();
-                TELRETIAOpeningAdvancedType t = TELRETIAOpeningAdvancedType.HOLE;
+                REXOpeningAdvancedType t = REXOpeningAdvancedType.HOLE;
 
                 FamilyInstance instance = el as FamilyInstance;
                 if (instance == null)
@@ -197,8 +197,8 @@ namespace TELRETIA.Common.Revit.Geometry
                     {
                         continue;
                     }
-                    t = TELRETIAOpeningAdvancedType.OPENING;
-                    curve = TELRETIAGeometryRvt.TransformManyPt2Local(opening.BoundaryRect, this.TransObj);
+                    t = REXOpeningAdvancedType.OPENING;
+                    curve = REXGeometryRvt.TransformManyPt2Local(opening.BoundaryRect, this.TransObj);
                 }
                 else
                 {
@@ -215,10 +215,10 @@ namespace TELRETIA.Common.Revit.Geometry
                             continue;
 
                         case BuiltInCategory.OST_Windows:
-                            t = TELRETIAOpeningAdvancedType.WINDOW;
+                            t = REXOpeningAdvancedType.WINDOW;
                             width = instanceType.get_Parameter(BuiltInParameter.WINDOW_WIDTH).AsDouble();
                             height = instanceType.get_Parameter(BuiltInParameter.WINDOW_HEIGHT).AsDouble();
-                            XYZ pnt = TELRETIAGeometryRvt.TransformSinglePt2Local(locPoint.Point, this.TransObj);
+                            XYZ pnt = REXGeometryRvt.TransformSinglePt2Local(locPoint.Point, this.TransObj);
                             XYZ p0 = new XYZ(pnt.X - 0.5 * width, 0, pnt.Z);
                             XYZ p1 = new XYZ(pnt.X + 0.5 * width, 0, pnt.Z + height);
                             curve.Append(p0);
@@ -228,7 +228,7 @@ namespace TELRETIA.Common.Revit.Geometry
                             continue;
                     }
                 }
-                TELRETIAOpeningAdvanced op = new TELRETIAOpeningAdvanced(
+                REXOpeningAdvanced op = new REXOpeningAdvanced(
                         new List<XYZ>() { new XYZ(curve[0].X, 0, curve[0].Z), new XYZ(curve[1].X, 0, curve[0].Z), new XYZ(curve[1].X, 0, curve[1].Z), new XYZ(curve[0].X, 0, curve[1].Z) }
                         , t);
                 this.Openings.Add(op);
@@ -243,7 +243,7 @@ namespace TELRETIA.Common.Revit.Geometry
         /// <param name="hole">A list of points representing the coordinates of the hole's boundary.</param>
         protected void AddHoleOpening(List<XYZ> hole)
         {
-            TELRETIAOpeningAdvanced o = new TELRETIAOpeningAdvanced(hole, TELRETIAOpeningAdvancedType.HOLE);
+            REXOpeningAdvanced o = new REXOpeningAdvanced(hole, REXOpeningAdvancedType.HOLE);
             if (OpeningsExtension.Exists(this.Openings, o)) { return; } ;
             this.Openings.Add(o);
         }
@@ -292,7 +292,7 @@ namespace TELRETIA.Common.Revit.Geometry
                             pntList.AddRange(pntListEdge);
                             foreach (XYZ pnt in pntListEdge)
                             {
-                                XYZ pntMod = TELRETIAGeometryRvt.TransformSinglePt2Local(pnt, this.TransObj);
+                                XYZ pntMod = REXGeometryRvt.TransformSinglePt2Local(pnt, this.TransObj);
                                 PntListMod.Add(pntMod);
                             }
 
@@ -328,14 +328,14 @@ namespace TELRETIA.Common.Revit.Geometry
                 }
                 else
                 {
-                    this.ShapeParts.Add(new TELRETIAShapeAdvanced(edgeLoops[i]));
+                    this.ShapeParts.Add(new REXShapeAdvanced(edgeLoops[i]));
                 }
             }
         }
 
         protected void SortShapeParts()
         {
-            this.ShapeParts.Sort(TELRETIAShapeAdvanced.CompareByBBox2D());
+            this.ShapeParts.Sort(REXShapeAdvanced.CompareByBBox2D());
         }
 
         protected void CombineShapeParts()
@@ -343,20 +343,20 @@ namespace TELRETIA.Common.Revit.Geometry
             int n = this.ShapeParts.Count;
             if (n == 0) { return; }
             this.SortShapeParts();
-            List<TELRETIAShapeAdvanced> toSplit = new List<TELRETIAShapeAdvanced>(this.ShapeParts);
+            List<REXShapeAdvanced> toSplit = new List<REXShapeAdvanced>(this.ShapeParts);
             List<XYZ> mergedEdgeLoop = new List<XYZ>();
             while (n > 1)
             {
                 mergedEdgeLoop.Clear();
-                TELRETIAShapeAdvanced lShape = toSplit[0];
-                TELRETIAShapeAdvanced rShape = toSplit[1];
-                if (lShape.Orientation == TELRETIAShapeAdvancedOrientationType.CLOCKWISE)
+                REXShapeAdvanced lShape = toSplit[0];
+                REXShapeAdvanced rShape = toSplit[1];
+                if (lShape.Orientation == REXShapeAdvancedOrientationType.CLOCKWISE)
                 {
                     for (int i = 0; i <= lShape.RightTopConnPntIdx; ++i)
                     {
                         mergedEdgeLoop.Add(lShape.EdgeLoop[i]);
                     }
-                    int step = (rShape.Orientation == TELRETIAShapeAdvancedOrientationType.CLOCKWISE) ? 1 : -1;
+                    int step = (rShape.Orientation == REXShapeAdvancedOrientationType.CLOCKWISE) ? 1 : -1;
                     int j = rShape.LeftTopConnPntIdx;
                     while (true)
                     {
@@ -380,7 +380,7 @@ namespace TELRETIA.Common.Revit.Geometry
                     {
                         mergedEdgeLoop.Add(lShape.EdgeLoop[i]);
                     }
-                    int step = (rShape.Orientation == TELRETIAShapeAdvancedOrientationType.ANTICLOCKWISE) ? 1 : -1;
+                    int step = (rShape.Orientation == REXShapeAdvancedOrientationType.ANTICLOCKWISE) ? 1 : -1;
                     int j = rShape.LeftBottomConnPntIdx;
                     while (true)
                     {
@@ -399,17 +399,17 @@ namespace TELRETIA.Common.Revit.Geometry
                     }
                 }
                 toSplit.RemoveRange(0, 2);
-                toSplit.Insert(0, new TELRETIAShapeAdvanced(mergedEdgeLoop));
+                toSplit.Insert(0, new REXShapeAdvanced(mergedEdgeLoop));
                 n--;
             }
-            this.Shape = new TELRETIAShapeAdvanced(toSplit[0].EdgeLoop);
+            this.Shape = new REXShapeAdvanced(toSplit[0].EdgeLoop);
         }
 
         protected void AddDoorOpenings()
         {
             int lBi = this.Shape.LeftBottomConnPntIdx;
             int rBi = this.Shape.RightBottomConnPntIdx;
-            if (this.Shape.Orientation == TELRETIAShapeAdvancedOrientationType.CLOCKWISE)
+            if (this.Shape.Orientation == REXShapeAdvancedOrientationType.CLOCKWISE)
             {
                 // swap them
                 int tmp = lBi;
@@ -423,7 +423,7 @@ namespace TELRETIA.Common.Revit.Geometry
             for (int i = lBi; i != rBi; i = (i + 1) % n)
             {
                 XYZ currPnt = this.Shape.EdgeLoop[i];
-                if (!TELRETIAGeometry.IsZero(currPnt.Z))
+                if (!REXGeometry.IsZero(currPnt.Z))
                 {
                     doorEdgeLoop.Add(topDoor);
                     connected = false;
@@ -432,7 +432,7 @@ namespace TELRETIA.Common.Revit.Geometry
                 {
                     doorEdgeLoop.Add(topDoor);
                     doorEdgeLoop.Add(currPnt);
-                    this.Openings.Add(new TELRETIAOpeningAdvanced(doorEdgeLoop, TELRETIAOpeningAdvancedType.DOOR));
+                    this.Openings.Add(new REXOpeningAdvanced(doorEdgeLoop, REXOpeningAdvancedType.DOOR));
                     connected = true;
                     doorEdgeLoop.Clear();
                 }
@@ -450,15 +450,15 @@ namespace TELRETIA.Common.Revit.Geometry
 
             for (int i = 0; i < n; ++i)
             {
-                TELRETIAGeomShape s1 = this.Openings[i].Shape.EdgeLoop.ToTELRETIAGeomShape();
+                REXGeomShape s1 = this.Openings[i].Shape.EdgeLoop.ToREXGeomShape();
 
                 if (graph[i] == null) { graph[i] = new List<int>(); }
                 for (int j = i + 1; j < n; ++j)
                 {
-                    TELRETIAGeomShape s2 = this.Openings[j].Shape.EdgeLoop.ToTELRETIAGeomShape();
-                    List<TELRETIAGeomShape> rs = null;
+                    REXGeomShape s2 = this.Openings[j].Shape.EdgeLoop.ToREXGeomShape();
+                    List<REXGeomShape> rs = null;
 
-                    TELRETIAGeomShape.AddShapes(s1, s2, out rs);
+                    REXGeomShape.AddShapes(s1, s2, out rs);
 
                     if (rs.Count == 1)
                     {
@@ -469,7 +469,7 @@ namespace TELRETIA.Common.Revit.Geometry
                 }
             }
 
-            List<TELRETIAOpeningAdvanced> newList = new List<TELRETIAOpeningAdvanced>();
+            List<REXOpeningAdvanced> newList = new List<REXOpeningAdvanced>();
 
             List<int> path = new List<int>();
             bool[] visited = new bool[n];
@@ -480,28 +480,28 @@ namespace TELRETIA.Common.Revit.Geometry
                 path.Add(i);
                 this.DFS(graph, visited, path, i);
                 byte t = (byte)this.Openings[i].Type;
-                List<TELRETIAGeomShape> rs = new List<TELRETIAGeomShape>(1);
-                rs.Add(this.Openings[i].Shape.EdgeLoop.ToTELRETIAGeomShape());
+                List<REXGeomShape> rs = new List<REXGeomShape>(1);
+                rs.Add(this.Openings[i].Shape.EdgeLoop.ToREXGeomShape());
                 for (int j = 1; j < path.Count; ++j)
                 {
                     t |= (byte)this.Openings[path[j]].Type;
-                    TELRETIAGeomShape s2 = this.Openings[path[j]].Shape.EdgeLoop.ToTELRETIAGeomShape();
-                    TELRETIAGeomShape.AddShapes(rs[0], s2, out rs);
+                    REXGeomShape s2 = this.Openings[path[j]].Shape.EdgeLoop.ToREXGeomShape();
+                    REXGeomShape.AddShapes(rs[0], s2, out rs);
                 }
-                TELRETIAOpeningAdvancedType newType = TELRETIAOpeningAdvancedType.HOLE;
+                REXOpeningAdvancedType newType = REXOpeningAdvancedType.HOLE;
                 if ((t & 2) == 2)
                 {
-                    newType = TELRETIAOpeningAdvancedType.DOOR;
+                    newType = REXOpeningAdvancedType.DOOR;
                 }
                 else if ((t & 1) == 1)
                 {
-                    newType = TELRETIAOpeningAdvancedType.WINDOW;
+                    newType = REXOpeningAdvancedType.WINDOW;
                 }
                 else if ((t & 4) == 4)
                 {
-                    newType = TELRETIAOpeningAdvancedType.OPENING;
+                    newType = REXOpeningAdvancedType.OPENING;
                 }
-                TELRETIAOpeningAdvanced op = new TELRETIAOpeningAdvanced(rs[0].ToEdgeLoop(), newType);
+                REXOpeningAdvanced op = new REXOpeningAdvanced(rs[0].ToEdgeLoop(), newType);
                 newList.Add(op);
             }
             this.Openings = newList;

@@ -1,26 +1,26 @@
 using Autodesk.Revit.DB;
-using TELRETIA.Common.Geometry;
+using REX.Common.Geometry;
 using System;
 using System.Collections.Generic;
 
-namespace TELRETIA.Common.Revit.Geometry
+namespace REX.Common.Revit.Geometry
 {
-  public class TELRETIABoundBoxExtended : BoundingBoxREXxyz
+  public class REXBoundBoxExtended : BoundingBoxREXxyz
   {
-    public List<TELRETIABoundBoxRevitElement> Elements { get; set; }
+    public List<REXBoundBoxRevitElement> Elements { get; set; }
 
     #region Constructors
 
-    public TELRETIABoundBoxExtended()
+    public REXBoundBoxExtended()
     {
-      Elements = new List<TELRETIABoundBoxRevitElement>();
+      Elements = new List<REXBoundBoxRevitElement>();
     }
 
     #endregion
 
     #region Public Members
 
-    public void AddElement(TELRETIABoundBoxRevitElement re, double epsilon)
+    public void AddElement(REXBoundBoxRevitElement re, double epsilon)
     {
       if (Intersects(re.GlobalBoundBox, epsilon))
       {
@@ -34,7 +34,7 @@ namespace TELRETIA.Common.Revit.Geometry
         {
           foreach (var child in Children)
           {
-            var refinedChild = child as TELRETIABoundBoxExtended;
+            var refinedChild = child as REXBoundBoxExtended;
             refinedChild?.AddElement(re, epsilon);
           }
         }
@@ -85,7 +85,7 @@ namespace TELRETIA.Common.Revit.Geometry
         {
           for (var k = 0; k < zDim; k++)
           {
-            var newCute = new TELRETIABoundBoxExtended
+            var newCute = new REXBoundBoxExtended
             {
               Min = new REXxyz(
                 Min.x + i * sizeX,
@@ -103,16 +103,16 @@ namespace TELRETIA.Common.Revit.Geometry
 
       foreach (var child in Children)
       {
-        ((TELRETIABoundBoxExtended)child).DivideMe(minX, minY, minZ);
+        ((REXBoundBoxExtended)child).DivideMe(minX, minY, minZ);
       }
     }
 
-    public static TELRETIABoundBoxExtended BuildElementsBoundingBox(
+    public static REXBoundBoxExtended BuildElementsBoundingBox(
       IList<Element> elements, double minX, double minY, double minZ, double epsilon,
-      ViewDetailLevel detLevel, out Dictionary<int, TELRETIABoundBoxRevitElement> revitBoundBoxElements)
+      ViewDetailLevel detLevel, out Dictionary<int, REXBoundBoxRevitElement> revitBoundBoxElements)
     {
-      revitBoundBoxElements = new Dictionary<int, TELRETIABoundBoxRevitElement>();
-      var boundBox = new TELRETIABoundBoxExtended();
+      revitBoundBoxElements = new Dictionary<int, REXBoundBoxRevitElement>();
+      var boundBox = new REXBoundBoxExtended();
 
       BuildBoundingBoxFromElements(elements, detLevel, revitBoundBoxElements, boundBox);
 
@@ -121,17 +121,17 @@ namespace TELRETIA.Common.Revit.Geometry
       return boundBox;
     }
 
-    public static TELRETIABoundBoxExtended BuildElementsBoundingBox(
+    public static REXBoundBoxExtended BuildElementsBoundingBox(
       IList<Element> elements, int devNumber, double minimum, double epsilon,
-      ViewDetailLevel detLevel, out Dictionary<int, TELRETIABoundBoxRevitElement> revitBoundBoxElements)
+      ViewDetailLevel detLevel, out Dictionary<int, REXBoundBoxRevitElement> revitBoundBoxElements)
     {
       if (devNumber < 1)
       {
         devNumber = 1;
       }
 
-      revitBoundBoxElements = new Dictionary<int, TELRETIABoundBoxRevitElement>();
-      var boundBox = new TELRETIABoundBoxExtended();
+      revitBoundBoxElements = new Dictionary<int, REXBoundBoxRevitElement>();
+      var boundBox = new REXBoundBoxExtended();
 
       BuildBoundingBoxFromElements(elements, detLevel, revitBoundBoxElements, boundBox);
 
@@ -151,7 +151,7 @@ namespace TELRETIA.Common.Revit.Geometry
       return boundBox;
     }
 
-    private static void AddElementsToBoundBox(double epsilon, Dictionary<int, TELRETIABoundBoxRevitElement> revitBoundBoxElements, TELRETIABoundBoxExtended boundBox)
+    private static void AddElementsToBoundBox(double epsilon, Dictionary<int, REXBoundBoxRevitElement> revitBoundBoxElements, REXBoundBoxExtended boundBox)
     {
       foreach (var revitElement in revitBoundBoxElements.Values)
       {
@@ -163,11 +163,11 @@ namespace TELRETIA.Common.Revit.Geometry
     }
 
     private static void BuildBoundingBoxFromElements(IList<Element> elements, ViewDetailLevel detLevel,
-      Dictionary<int, TELRETIABoundBoxRevitElement> revitBoundBoxElements, TELRETIABoundBoxExtended boundBox)
+      Dictionary<int, REXBoundBoxRevitElement> revitBoundBoxElements, REXBoundBoxExtended boundBox)
     {
       foreach (var element in elements)
       {
-        var re = new TELRETIABoundBoxRevitElement(element, detLevel);
+        var re = new REXBoundBoxRevitElement(element, detLevel);
         revitBoundBoxElements.Add(re.Id.IntegerValue, re);
         if (re.IsOK)
         {
