@@ -181,7 +181,7 @@ namespace Autodesk.Revit.DB
         /// <summary>
         /// The analytical model of a structural element (one that has an analytical counterpart), else null.
         /// </summary>
-        public AnalyticalModel GetAnalyticalModel() => Values.ContainsKey("Analytical") ? new AnalyticalModel(this) : null;
+        public AnalyticalModel GetAnalyticalModel() => Document.GetElement(Get<ElementId>("Analytical")) != null ? new AnalyticalModel(this) : null;
     }
 
     public class LogicalAndFilter : ElementFilter

@@ -844,7 +844,7 @@ namespace REX.Common.Revit.Geometry
                   foreach (Curve crv in wallAnalyticalModel.GetCurves(AnalyticalCurveType.ActiveCurves))
                   {
                     foreach (XYZ point in new XYZArray(crv.Tessellate()))
-                      bbWall.AddPoint(new REXxyz(point.X, point.Y, point.Z));
+                      bbWall.AddPoint(GetNewREXxyz(point, true, true, false));
                   }
                 }
             }
@@ -855,8 +855,8 @@ namespace REX.Common.Revit.Geometry
                 el.dblBox[1] = 0;
                 el.dblBox[4] = 0;
                 double[] bbArray = REXGeometry.TransformManyPt2Global(el.dblBox, el.dblTransform);
-                bbWall.AddPoint(new REXxyz(bbArray[0], bbArray[1], bbArray[2]));
-                bbWall.AddPoint(new REXxyz(bbArray[3], bbArray[4], bbArray[5]));
+                bbWall.AddPoint(GetNewREXxyz(bbArray[0], bbArray[1], bbArray[2], true, true, false));
+                bbWall.AddPoint(GetNewREXxyz(bbArray[3], bbArray[4], bbArray[5], true, true, false));
             }
             return bbWall;
         }
@@ -868,10 +868,10 @@ namespace REX.Common.Revit.Geometry
 
             return new List<REXxyz>
       {
-        GetNewREXxyz(min.x, min.y, min.z, true, true, false),
-        GetNewREXxyz(max.x, max.y, min.z, true, true, false),
-        GetNewREXxyz(max.x, max.y, max.z, true, true, false),
-        GetNewREXxyz(min.x, min.y, max.z, true, true, false)
+        GetNewREXxyz(min.x, min.y, min.z, true, false, false),
+        GetNewREXxyz(max.x, max.y, min.z, true, false, false),
+        GetNewREXxyz(max.x, max.y, max.z, true, false, false),
+        GetNewREXxyz(min.x, min.y, max.z, true, false, false)
       };
         }
 
