@@ -210,6 +210,20 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void WithoutTheAnalyticalModelTheSlabAndItsSupportsComeFromTheSolids()
+        {
+            Document document = Open();
+            var analyzer = new REXRevitSlabAnalyzer(Host(document)) { AnalyticalModel = false };
+
+            REXSlabModel slab = analyzer.GetSlabModel(Get<Floor>(document, 60), out var error);
+
+            Assert.Equal(new[] { EContourType.Main, EContourType.Hole, EContourType.Support, EContourType.Support }, slab.ContourList.Select(c => c.ContourType).ToArray());
+            Assert.Equal(4, slab.GetMainContour().NodesList.Count);
+            Assert.Equal(new[] { 44, 50 }, slab.ContourList.Where(c => c.ContourType == EContourType.Support).Select(c => c.ContextId));
+            Assert.Equal(new[] { 40, 42 }, slab.NodesList.Where(n => n.ContextId == 40 || n.ContextId == 42).Select(n => n.ContextId));
+        }
+
+        [Fact]
         public void FloorWithoutAnalyticalModelGivesNoSlab()
         {
             Document document = Open();

@@ -809,8 +809,8 @@ namespace REX.Common.Revit.Geometry
             else
             {
                 double[] bb = REXGeometry.TransformManyPt2Global(rexElement.dblBox, rexElement.dblTransform);
-                bbFamInst.AddPoint(new REXxyz(bb[0], bb[1], bb[2]));
-                bbFamInst.AddPoint(new REXxyz(bb[3], bb[4], bb[5]));
+                bbFamInst.AddPoint(GetNewREXxyz(bb[0], bb[1], bb[2], true, true, false));
+                bbFamInst.AddPoint(GetNewREXxyz(bb[3], bb[4], bb[5], true, true, false));
             }
             return bbFamInst;
         }
