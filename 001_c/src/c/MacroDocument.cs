@@ -17,6 +17,8 @@ public class MacroDocument
     private string m_sourceFileName;
     private ICSharpCode.SharpDevelop.Dom.IClass m_startupClass;
 
+    public MacroDocument(MacroMethodGenerator generator) => this.m_generator = generator;
+
     public static ICSharpCode.SharpDevelop.Dom.IClass findClass(string projectFileName, string projectName, string sourceFileName, string className)
     {
         ProjectLoadInformation loadInformation = new ProjectLoadInformation(new ICSharpCode.SharpDevelop.Project.Solution((IProjectChangeWatcher) null), projectFileName, projectName);

@@ -9,6 +9,12 @@ public class SDAAssemblyResolver : IDisposable
 {
     private string m_RevitSDADir;
 
+    public SDAAssemblyResolver(string revitSDADir)
+    {
+        this.m_RevitSDADir = revitSDADir;
+        AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(this.currentDomain_AssemblyResolve);
+    }
+
     private void Cleanup() => this.UnregisterAssemblyResolve();
 
     private void UnregisterAssemblyResolve()
