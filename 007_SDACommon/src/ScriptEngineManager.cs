@@ -17,7 +17,7 @@ namespace SDACommon
                 IScriptEngine IronRubyBinding = null;
 
                 string ironRubyBindingDLLPath = Path.Combine(getRevitFolderPath(),
-                    "SDA\\AddIns\\BackendBindings\\RubyBinding\\RevitRuby.dll");
+                    "SDA", "AddIns", "BackendBindings", "RubyBinding", "RevitRuby.dll");
 
                 Assembly binding = Assembly.LoadFrom(ironRubyBindingDLLPath);
 
@@ -37,7 +37,7 @@ namespace SDACommon
 
                 string pythonBindingDLLPath = Path.Combine(
                     getRevitFolderPath(),
-                    "SDA\\AddIns\\BackendBindings\\PythonBinding\\RevitPython.dll");
+                    "SDA", "AddIns", "BackendBindings", "PythonBinding", "RevitPython.dll");
 
                 Assembly binding = Assembly.LoadFrom(pythonBindingDLLPath);
 
