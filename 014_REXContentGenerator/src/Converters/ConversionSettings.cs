@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using System.IO;
-using Autodesk.Common.AModuleUtilities;
 using REX.Common;
 using Autodesk.REX.Framework;
-using REX.Functions;
-using REX.ContentCommon;
 using REX.ContentGenerator.Families;
 
 namespace REX.ContentGenerator.Converters

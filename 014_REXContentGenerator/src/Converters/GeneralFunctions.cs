@@ -9,6 +9,8 @@ using REX.ContentGenerator.Families;
 using DB = Autodesk.Revit.DB;
 using Structure = Autodesk.Revit.DB.Structure;
 
+using EElementType = REX.ContentGenerator.Families.EElementType;
+
 namespace REX.ContentGenerator.Converters
 {
     class GeneralFunctions

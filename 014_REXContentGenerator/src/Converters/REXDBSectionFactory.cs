@@ -7,7 +7,6 @@ using REX.Common.ADO;
 using REX.Common.Forms;
 using REX.ContentGenerator.Families;
 
-using Constants = REX.Common.Constants;
 
 namespace REX.ContentGenerator.Converters
 {

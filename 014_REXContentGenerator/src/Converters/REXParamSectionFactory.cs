@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using REX.ContentGenerator.Families;
 using Autodesk.Revit.DB;
 using System.Reflection;
@@ -49,6 +50,47 @@ namespace REX.ContentGenerator.Converters
             }
 
             return fam;
+        }
+
+        // Parametric sections have no database: nothing is read from one, found in one or named by an alias.
+
+        public override REXFamilyType GetFamily( REXDBDescription DBdesc, EElementType el, EMaterial mat )
+        {
+            return null;
+        }
+
+        public override List<REXFamilyType> GetAllFamilies( string dir, string dbname, REXContentFilter filter, bool forMapping )
+        {
+            return new List<REXFamilyType>();
+        }
+
+        public override List<REXDBDescription> GetDBList( REXFamilyType obj, string dbname, string dir )
+        {
+            return new List<REXDBDescription>();
+        }
+
+        public override List<REXDBDescription> GetDBList( List<REXFamilyType> obj, string dbname, string dir )
+        {
+            return new List<REXDBDescription>();
+        }
+
+        public override bool GetAliasName( REXDBDescription DBdesc, out string type, out List<string> alias )
+        {
+            type = "";
+            alias = new List<string>();
+            return false;
+        }
+
+        public override REXFamilyType GetFamilyOfAlias( EElementType el, string alias, out bool found )
+        {
+            found = false;
+            return null;
+        }
+
+        public override List<REXFamilyType> GetFamiliesOfAlias( EElementType el, string alias, out bool found )
+        {
+            found = false;
+            return null;
         }
     }
 }

@@ -1,27 +1,18 @@
 using System;
-using REX.ContentGenerator.Commands;
 using REX.ContentGenerator.Families;
 using System.Windows.Forms;
-using REX.ContentGenerator.Planes;
 using REX.ContentGenerator.Geometry;
 using REX.Common;
 using REX.Common.Geometry;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB;
 using REX.Common.Revit.Geometry;
-using REX.ContentGenerator.Mapping;
 using System.Collections.Generic;
-using REX.ContentGenerator.Database;
-using REX.FamiliesAuthor;
-using REX.ContentGenerator.Database.Wrappers;
-using REX.ContentGenerator.Mapping.Wrappers;
-using REX.ContentGenerator.Database.AccessConnection;
 using REX.ContentGenerator;
-using REX.ContentGenerator.Database.Wrappers.SQLWrappers;
 using System.Data.OleDb;
-using REX.Common.Database.Wrappers;
-using CT = REX.Common.Revit.Geometry.CircleTransform;
 using System.IO;
+
+using EElementType = REX.ContentGenerator.Families.EElementType;
 
 namespace REX.ContentGenerator.Converters
 {

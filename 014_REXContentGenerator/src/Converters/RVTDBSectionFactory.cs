@@ -6,7 +6,6 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 
 using REX.ContentGenerator.Families;
-using REX.ContentGenerator.Import;
 using Autodesk.Revit.DB;
 using RFG = REX.ContentGenerator.Geometry;
 

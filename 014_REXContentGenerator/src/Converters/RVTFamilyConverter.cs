@@ -3,13 +3,10 @@ using System.IO;
 using System.Linq;
 using REX.ContentGenerator.Families;
 
-using REX.ContentGenerator.Admin;
 using REX.ContentGenerator.Converters;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using REX.ContentGenerator.Map;
-using REX.ContentGenerator.Utils;
-using REX.ContentGenerator.Admin.Filter;
 using REX.Common.ADO;
 
 

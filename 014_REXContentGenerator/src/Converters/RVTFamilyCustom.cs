@@ -6,7 +6,6 @@ using System.IO;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
-using REX.Geometry;
 using REX.ContentGenerator.Families;
 
 using REX.ContentGenerator;

@@ -14,6 +14,8 @@ using REX.ContentGenerator.Families;
 using System.IO;
 using REX.ContentGenerator.Geometry;
 
+using EElementType = REX.ContentGenerator.Families.EElementType;
+
 namespace REX.ContentGenerator.Converters
 {
     public delegate void ElementGenerated(string id);

@@ -4,8 +4,6 @@ using Autodesk.Revit.DB;
 using REX.ContentGenerator.Families;
 using System.Reflection;
 using System.Windows.Forms;
-using REX.Geometry;
-using REX.Geometry.Revit;
 using System.IO;
 
 namespace REX.ContentGenerator.Converters

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Autodesk.REX.Framework;
 using REX.ContentGenerator.Families;
-using REX.Data.Accessory;
 
 namespace REX.ContentGenerator.Converters
 {

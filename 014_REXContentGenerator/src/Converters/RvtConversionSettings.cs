@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Autodesk.REX.Framework;
 
-using REX.Data.Accessory;
 using System.IO;
 using REX.ContentGenerator.Families;
 using System.Windows.Forms;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using REX.ContentGenerator.Exceptions;
 using REX.ContentGenerator.Converters;
 using REX.ContentGenerator.Geometry;
 using REX.Common.Geometry;

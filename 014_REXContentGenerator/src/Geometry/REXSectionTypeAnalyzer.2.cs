@@ -1,7 +1,6 @@
 using REX.Common;
 using REX.Common.Geometry;
 using REX.ContentGenerator.Families;
-using REX.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;

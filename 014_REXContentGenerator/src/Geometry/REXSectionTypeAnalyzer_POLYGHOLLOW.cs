@@ -4,7 +4,6 @@ using System;
 using REX.ContentGenerator.Families;
 using REX.Common.Geometry;
 
-using REX.Foundation.Common;
 
 
 namespace REX.ContentGenerator.Geometry

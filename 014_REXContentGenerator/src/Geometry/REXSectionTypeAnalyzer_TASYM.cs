@@ -1,7 +1,6 @@
 using REX.ContentGenerator.Families;
 using REX.Common.Geometry;
 
-using REX.Foundation.Common;
 
 
 namespace REX.ContentGenerator.Geometry

@@ -14,7 +14,6 @@ using REX.Common;
 
 using REX.ContentGenerator.Converters;
 using REX.ContentGenerator.Families;
-using REX.Foundation.Forms;
 using Autodesk.Common;
 
 namespace REX.ContentGenerator.Map
