@@ -6,7 +6,7 @@ using System.Reflection;
 using REX.Common.ADO;
 using REX.Common.Forms;
 using REX.ContentGenerator.Families;
-
+using DataAccess = REX.ContentGenerator.Converters.EDBAccess;
 
 namespace REX.ContentGenerator.Converters
 {

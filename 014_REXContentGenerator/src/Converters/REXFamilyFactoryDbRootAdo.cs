@@ -7,6 +7,9 @@ using REX.Common.DbRoot;
 using REX.ContentGenerator;
 using REX.ContentGenerator.Families;
 
+using EDataBaseAccess = REX.ContentGenerator.Converters.EDBAccess;
+using ELogicOperator = REX.ContentGenerator.Converters.REXContentLogicFilter.ELogicOperator;
+
 namespace REX.ContentGenerator.Converters
 {
     abstract class REXFamilyFactoryDbRootAdo : REXFamilyFactory

@@ -6,6 +6,7 @@ namespace REX.ContentGenerator.Families
         SECTION_PARAM,
         SECTION_DB,
         MATERIAL,
-        CUSTOM = 9
+        CUSTOM = 9,
+        CUSTOM_BASE = CUSTOM
     }
 }
