@@ -441,7 +441,7 @@ namespace REX.ContentGenerator.Families
 			double Iy = 0;
 			double Xg = 0;
 			double Yg = 0;
-			contour.GetGeometryParams(out A, out Asx, out Asy, out Vpx, out Vpy, out Ix, out Iy, out Xg, out Yg);
+			contour.GetGeometryParams(out A, out Asx, out Asy, out Vpx, out Vpy, out Xg, out Yg, out Ix, out Iy);
 			REXSectionParamCharacteristics Characteristics  = start ? this.Characteristics : this.CharacteristicsEnd;
 			Characteristics.A = A;
 			Characteristics.IY = Ix;

@@ -5,6 +5,7 @@ namespace REX.ContentGenerator.Geometry
     public enum EArcDir
     {
         CCW,
-        CW        
+        CW,
+        clockwise = CW
     }
 }

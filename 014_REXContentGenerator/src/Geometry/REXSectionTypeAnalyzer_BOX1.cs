@@ -29,7 +29,7 @@ namespace REX.ContentGenerator.Geometry
             {
                 dimensions.tw = tw_left;
                 dimensions.tf = tf_down;
-                dimensions.h -= 2.0 * tw_left;
+                dimensions.h -= 2.0 * tf_down;
                 return true;
             }
 
