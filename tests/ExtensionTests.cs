@@ -279,7 +279,7 @@ namespace REX.Tests
             Assert.Equal(folder, Path.GetDirectoryName(Assembly.Load(name.Name).Location));
 
             var database = new REX.Common.DbRoot.DbDatabaseClass();
-            database.Interface.Source.FilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Catalogues", "Sections", "EURO.xml");
+            database.Interface.Source.FilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Catalogues", "Sections", "EUROPRO.xml");
             Assert.Contains("Shape", Enumerable.Range(0, database.Interface.TablesCount).Select(database.Interface.TableName));
             database.Release();
 

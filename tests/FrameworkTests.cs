@@ -106,7 +106,7 @@ namespace REX.Tests
             Assert.Equal(2057, settings.Selected.LCID);
             REXCatalogue sections = settings.Catalogues[REXCatalogues.KnownNames.Sections];
             Assert.True(Directory.Exists(sections.FullPath));
-            Assert.Equal(Path.Combine(sections.FullPath, "EURO.xml"), sections.Databases.GetByNameOne("euro").FullPath);
+            Assert.Equal(Path.Combine(sections.FullPath, "EUROPRO.xml"), sections.Databases.GetByNameOne("europro").FullPath);
             Assert.True(File.Exists(settings.Catalogues.GetOne(REXCatalogues.KnownNames.MATERIALS).Databases.GetByNameOne("EUROCODE").FullPath));
             Assert.True(Directory.Exists(settings.Catalogues.UserFullPath));
             Assert.Contains("regional=\"en-GB\"", text);
@@ -133,7 +133,7 @@ namespace REX.Tests
         {
             IREXLocalRegionalSettings2 local = Local();
             string folder = Path.GetDirectoryName(new Uri(typeof(REXController).Assembly.CodeBase).LocalPath);
-            var euro = new REXDatabase { Name = "EURO", FullPath = Path.Combine(folder, "Catalogues", "Sections", "EURO.xml") };
+            var euro = new REXDatabase { Name = "EUROPRO", FullPath = Path.Combine(folder, "Catalogues", "Sections", "EUROPRO.xml") };
             var steel = new REXDatabase { Name = "EUROCODE", FullPath = Path.Combine(folder, "Catalogues", "Materials", "EUROCODE.xml") };
             var sections = new REXCatalogue { Name = "sections" };
             var materials = new REXCatalogue { Name = "MATERIALS" };

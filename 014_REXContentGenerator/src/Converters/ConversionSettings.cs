@@ -375,7 +375,7 @@ namespace REX.ContentGenerator.Converters
         protected string GetCurrentDir()
         {
             string location = Assembly.GetExecutingAssembly().Location;
-            int index = location.LastIndexOf("\\");
+            int index = location.LastIndexOf(Path.DirectorySeparatorChar);
             if (index > 0)
             {
                 return location.Substring(0, index);
@@ -392,11 +392,11 @@ namespace REX.ContentGenerator.Converters
         protected string GetConfigDir()
         {
             string location = this.GetCurrentDir();
-            location += "\\Configuration";
+            location = Path.Combine(location, "Configuration");
             if (!Directory.Exists(location))
             {
                 location = GetContentDir();
-                location += "\\Configuration";
+                location = Path.Combine(location, "Configuration");
             }
             return location;
         }
@@ -1420,7 +1420,7 @@ namespace REX.ContentGenerator.Converters
                 }
                 if (Directory.Exists(dir))
                 {
-                    if (File.Exists(dir + "\\Resources.xml"))
+                    if (File.Exists(Path.Combine(dir, xmlResourcesFile)))
                     {
                         CreateDictionariesFromXML(dir, ConversionSettings.xmlResourcesFile, ref Resources);
                         Language = lang;

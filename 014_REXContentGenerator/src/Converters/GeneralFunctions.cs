@@ -55,7 +55,7 @@ namespace REX.ContentGenerator.Converters
             string t_path = path.Replace(".xml", "");
             t_path = t_path.Replace(".mdb", "");
 
-            int hor = t_path.LastIndexOf(@"\");
+            int hor = t_path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             dir = t_path.Substring(0, hor);
 
             dbName = t_path.Substring(hor + 1);
@@ -217,7 +217,7 @@ namespace REX.ContentGenerator.Converters
             for (int i = 0; i < list_str.Count; i++)
             {
                 int index = -1;
-                if ((index = list_str[i].LastIndexOf('\\')) > -1)
+                if ((index = list_str[i].LastIndexOf(System.IO.Path.DirectorySeparatorChar)) > -1)
                     list_str[i] = list_str[i].Remove(0, index + 1);
             }
         }

@@ -91,7 +91,7 @@ namespace REX.ContentGenerator.Converters
             foreach (string path in GetDBList(dir))
             {
                 string file = path.Replace(GetExt(), "");
-                int pos = file.LastIndexOf("\\");
+                int pos = file.LastIndexOf(Path.DirectorySeparatorChar);
                 string dbname = file.Substring(pos + 1);
                 List<REXFamilyType> li = GetAllFamilies(dir, dbname, null, forMapping);
                 if (li != null)

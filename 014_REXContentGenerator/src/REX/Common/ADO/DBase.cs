@@ -19,6 +19,9 @@ namespace REX.Common.ADO
 			}
 			else
 			{
+				// Mono has no OleDb: its connection throws, and throws again when finalized, which ends the process.
+				if (Type.GetType("Mono.Runtime") != null)
+					throw new ExceptionDBase("OleDb is not available on this runtime.");
 				_conn = new OleDbConnection(_connectionName);		
 				if(_conn.State == System.Data.ConnectionState.Closed)
 					_conn.Open();
