@@ -37,16 +37,21 @@ namespace REX.DContentGeneratorLT
     internal class Extension : REXExtension
     {
         private SelectionControl control;
+        private REXExtensionForm form;
+        private REXExtensionSettings settings;
 
         public Extension(REXApplication App) : base(App)
         {
         }
 
         public override REXExtensionControl GetControl() => control;
+        public override REXExtensionForm GetForm() => form;
+        public override REXExtensionSettings GetSettings() => settings ?? (settings = new ModuleSettings(this));
 
         public override bool OnInitialize()
         {
             control = new SelectionControl(this);
+            form = new REXExtensionForm(this);
             return base.OnInitialize();
         }
 
@@ -66,6 +71,18 @@ namespace REX.DContentGeneratorLT
             }
             return base.OnCommand(ref CommandStruct);
         }
+    }
+
+    /// <summary>
+    /// The content modules have no settings file: the control mode stays the one their caller sets.
+    /// </summary>
+    internal class ModuleSettings : REXExtensionSettings
+    {
+        public ModuleSettings(REXExtension Ext) : base(Ext)
+        {
+        }
+
+        public override bool LoadSettings() => true;
     }
 
     /// <summary>

@@ -39,6 +39,7 @@ namespace REX.DContentMapperLT
     {
         private MapControl control;
         private REXExtensionForm form;
+        private REXExtensionSettings settings;
 
         public Extension(REXApplication App) : base(App)
         {
@@ -46,6 +47,7 @@ namespace REX.DContentMapperLT
 
         public override REXExtensionControl GetControl() => control;
         public override REXExtensionForm GetForm() => form;
+        public override REXExtensionSettings GetSettings() => settings ?? (settings = new DContentGeneratorLT.ModuleSettings(this));
 
         public override bool OnInitialize()
         {
