@@ -122,7 +122,7 @@ namespace REX.DContentGeneratorLT
                 list.Items.Clear();
                 foreach (var database in settings.GetSettings((ECategoryType)page.Tag).Databases)
                     foreach (REXFamilyType family in database.Value)
-                        if (family.TypeName.IndexOf(filter.Text, StringComparison.OrdinalIgnoreCase) >= 0)
+                        if (family.Description.GetName().IndexOf(filter.Text, StringComparison.OrdinalIgnoreCase) >= 0)
                             list.Items.Add(new Entry { Database = database.Key, Family = family });
             }
         }
@@ -143,7 +143,7 @@ namespace REX.DContentGeneratorLT
             public string Database;
             public REXFamilyType Family;
 
-            public override string ToString() => Database + ": " + Family.TypeName;
+            public override string ToString() => Database + ": " + Family.Description.GetName();
         }
     }
 }

@@ -115,8 +115,8 @@ namespace REX.DContentMapperLT
             foreach (object element in Category.Elements)
             {
                 REXFamilyType mapped = chosen.ContainsKey(element) ? chosen[element] : converter.GetMapElement(element, Category.Category);
-                string name = element is REXFamilyType family ? family.TypeName : ((Autodesk.Revit.DB.Element)element).Name;
-                elements.Items.Add(new Entry { Item = element, Text = name + " -> " + (mapped == null ? "" : mapped.TypeName) });
+                string name = element is REXFamilyType family ? family.Description.GetName() : ((Autodesk.Revit.DB.Element)element).Name;
+                elements.Items.Add(new Entry { Item = element, Text = name + " -> " + (mapped == null ? "" : mapped.Description.GetName()) });
             }
         }
 
@@ -133,7 +133,7 @@ namespace REX.DContentMapperLT
                     Category.Families.Add(dbName, new REXFamilyConverter().GetFamilies(db.FullPath, Category.Category));
                 }
                 foreach (REXFamilyType family in Category.FilterFamilies(Category.Families[dbName]))
-                    families.Items.Add(new Entry { Item = family, Text = dbName + ": " + family.TypeName });
+                    families.Items.Add(new Entry { Item = family, Text = dbName + ": " + family.Description.GetName() });
             }
         }
 

@@ -34,7 +34,7 @@ namespace REX.Example.Content
                 foreach (REXDatabase db in context.Preferences.RegionalSettings.Catalogues.GetOne(GeneralFunctions.GetCategory(category)).Databases)
                 {
                     List<REXFamilyType> families = new REXFamilyConverter().GetFamilies(db.FullPath, category);
-                    Console.WriteLine(category + " " + db.Name + ": " + families.Count + " families, " + string.Join(", ", families.Take(5).Select(f => f.TypeName)) + "...");
+                    Console.WriteLine(category + " " + db.Name + ": " + families.Count + " families, " + string.Join(", ", families.Take(5).Select(f => f.Description.GetName())) + "...");
                     settings.GetSettings(category).Databases[db.Name] = families;
                 }
             }
@@ -73,7 +73,7 @@ namespace REX.Example.Content
 
         internal static void Print(string title, REXFamilyType family)
         {
-            Console.WriteLine(title + ": " + (family == null ? "nothing" : family.CategoryType + " " + family.FamilyName + " " + family.TypeName));
+            Console.WriteLine(title + ": " + (family == null ? "nothing" : family.CategoryType + " " + family.Description.GetName()));
             foreach (PropertyInfo property in family?.Description.GetType().GetProperties() ?? new PropertyInfo[0])
                 Console.WriteLine("  " + property.Name + " = " + property.GetValue(family.Description));
         }

@@ -38,7 +38,7 @@ namespace REX.Example.Content
             bool ok = mapper.LaunchMapDialog(ref context);
             mapper.SaveUserMap(map);
             foreach (FamilySymbol symbol in sections.Elements)
-                Console.WriteLine(symbol.Id + " " + symbol.Name + " -> " + (mapper.GetMapElement(symbol, ECategoryType.SECTION_DB)?.TypeName ?? "not mapped"));
+                Console.WriteLine(symbol.Id + " " + symbol.Name + " -> " + (mapper.GetMapElement(symbol, ECategoryType.SECTION_DB)?.Description.GetName() ?? "not mapped"));
             Console.WriteLine("map saved to " + map);
             return ok ? Result.Succeeded : Result.Cancelled;
         }
