@@ -53,7 +53,7 @@ namespace REX.DContentMapperLT
         {
             IMapConverter converter = (IMapConverter)ThisContext.Extension.References[ContentMapper.keyFamilyConverter];
             ContentMapper mapper = converter is RVTFamilyConverter rvt ? (ContentMapper)rvt.ContentMapper : ((REXFamilyConverter)converter).ContentMapper;
-            control = new MapControl(this, converter, mapper.DialogSettings, ThisContext.Preferences?.RegionalSettings);
+            control = new MapControl(this, converter, mapper.DialogSettings, (ThisContext.Engine.Preferences as IREXPreferences2)?.RegionalSettings);
             form = new REXExtensionForm(this) { Text = "Content mapping", Width = 640, Height = 420 };
             Button ok = new Button { Name = "OK", Text = "OK", Dock = DockStyle.Bottom };
             ok.Click += (s, e) => { REXCommand run = new REXCommand(REXCommandType.rxCommRunClose); Command(ref run); };

@@ -31,7 +31,7 @@ namespace REX.Example.Content
             foreach (ECategoryType category in new[] { ECategoryType.SECTION_DB, ECategoryType.MATERIAL })
             {
                 settings.GetSettings(category).Visible = true;
-                foreach (REXDatabase db in context.Preferences.RegionalSettings.Catalogues.GetOne(GeneralFunctions.GetCategory(category)).Databases)
+                foreach (REXDatabase db in ((IREXPreferences2)context.Engine.Preferences).RegionalSettings.Catalogues.GetOne(category == ECategoryType.MATERIAL ? REXCatalogues.KnownNames.Materials : REXCatalogues.KnownNames.Sections).Databases)
                 {
                     List<REXFamilyType> families = new REXFamilyConverter().GetFamilies(db.FullPath, category);
                     Console.WriteLine(category + " " + db.Name + ": " + families.Count + " families, " + string.Join(", ", families.Take(5).Select(f => f.Description.GetName())) + "...");

@@ -31,10 +31,10 @@ namespace REX.Example.Content
                 mapper.LoadUserMap(map);
             REXContentMapCategorySettings sections = mapper.DialogSettings.SectionSettings;
             sections.Visible = true;
-            sections.Databases.AddRange(context.Preferences.RegionalSettings.Catalogues.GetOne(GeneralFunctions.GetCategory(ECategoryType.SECTION_DB)).Databases.Select(db => db.Name));
+            sections.Databases.AddRange(((IREXPreferences2)context.Engine.Preferences).RegionalSettings.Catalogues.GetOne(REXCatalogues.KnownNames.Sections).Databases.Select(db => db.Name));
             sections.Elements.AddRange(new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>()
                 .Where(s => s.Category.Id.IntegerValue == (int)BuiltInCategory.OST_StructuralFraming || s.Category.Id.IntegerValue == (int)BuiltInCategory.OST_StructuralColumns));
-            mapper.SetDefaults(context.Preferences.RegionalSettings, ECategoryType.SECTION_DB);
+            mapper.SetDefaults(((IREXPreferences2)context.Engine.Preferences).RegionalSettings, ECategoryType.SECTION_DB);
             bool ok = mapper.LaunchMapDialog(ref context);
             mapper.SaveUserMap(map);
             foreach (FamilySymbol symbol in sections.Elements)

@@ -91,6 +91,8 @@ namespace Autodesk.Revit.DB
         internal Categories(Document document) { this.document = document; }
 
         public Category get_Item(BuiltInCategory category) => new Category(category) { Document = document };
+        [System.Runtime.CompilerServices.IndexerName("Of")]
+        public Category this[BuiltInCategory category] => get_Item(category);
 
         public IEnumerator GetEnumerator() => Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>()
             .Where(c => c != BuiltInCategory.INVALID).Select(get_Item).ToList().GetEnumerator();
@@ -117,7 +119,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class SketchPlane : Element
+    public partial class SketchPlane : Element
     {
     }
 

@@ -82,9 +82,10 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(BuiltInParameter parameter) => ParameterList.FirstOrDefault(p => p.BuiltIn == parameter);
         public Parameter get_Parameter(Guid sharedParameter) => ParameterList.FirstOrDefault(p => p.SharedGuid == sharedParameter);
         public Parameter LookupParameter(string name) => ParameterList.FirstOrDefault(p => p.Definition.Name == name);
+        public IList<Parameter> GetParameters(string name) => ParameterList.Where(p => p.Definition.Name == name).ToList();
         public ElementId GetTypeId() => Get<ElementId>("Type") ?? ElementId.InvalidElementId;
         public ParameterMap ParametersMap => new ParameterMap(ParameterList);
-        public Location Location => Values.TryGetValue("Location", out object l) ? (l is Curve c ? (Location)new LocationCurve(c) : new LocationPoint((XYZ)l)) : null;
+        public Location Location => Values.TryGetValue("Location", out object l) ? (l is Curve c ? (Location)new LocationCurve(c, this) : new LocationPoint((XYZ)l)) : null;
 
         /// <summary>
         /// The materials of the element's parameters and of its type's layers.

@@ -106,6 +106,16 @@ namespace Autodesk.Revit.DB
         }
         public ElementId CutForegroundPatternId { get => Get<ElementId>("CutPattern") ?? ElementId.InvalidElementId; set => Values["CutPattern"] = value; }
         public ElementId SurfaceForegroundPatternId { get => Get<ElementId>("SurfacePattern") ?? ElementId.InvalidElementId; set => Values["SurfacePattern"] = value; }
+        public ElementId CutBackgroundPatternId { get => Get<ElementId>("CutBackgroundPattern") ?? ElementId.InvalidElementId; set => Values["CutBackgroundPattern"] = value; }
+        public ElementId SurfaceBackgroundPatternId { get => Get<ElementId>("SurfaceBackgroundPattern") ?? ElementId.InvalidElementId; set => Values["SurfaceBackgroundPattern"] = value; }
+        public Color CutForegroundPatternColor { get => Colour("CutForegroundColor"); set => Colour("CutForegroundColor", value); }
+        public Color CutBackgroundPatternColor { get => Colour("CutBackgroundColor"); set => Colour("CutBackgroundColor", value); }
+        public Color SurfaceForegroundPatternColor { get => Colour("SurfaceForegroundColor"); set => Colour("SurfaceForegroundColor", value); }
+        public Color SurfaceBackgroundPatternColor { get => Colour("SurfaceBackgroundColor"); set => Colour("SurfaceBackgroundColor", value); }
+        public int Transparency { get => Get<int>("Transparency"); set => Values["Transparency"] = value; }
+
+        private Color Colour(string key) { var c = Get<XYZ>(key) ?? new XYZ(0, 0, 0); return new Color((byte)c.X, (byte)c.Y, (byte)c.Z); }
+        private void Colour(string key, Color value) => Values[key] = new XYZ(value.Red, value.Green, value.Blue);
 
         public static ElementId Create(Document document, string name)
         {
@@ -216,7 +226,9 @@ namespace Autodesk.Revit.DB
 
     public class LocationCurve : Location
     {
-        internal LocationCurve(Curve curve) { Curve = curve; }
-        public Curve Curve { get; }
+        private readonly Element element;
+        private Curve curve;
+        internal LocationCurve(Curve curve, Element element = null) { this.curve = curve; this.element = element; }
+        public Curve Curve { get => curve; set => element.Values["Location"] = curve = value; }
     }
 }

@@ -43,6 +43,8 @@ namespace Autodesk.Revit.DB
         VIEW_DETAIL_LEVEL,
         WINDOW_WIDTH,
         WINDOW_HEIGHT,
+        SCHEDULE_BASE_LEVEL_PARAM,
+        STRUCTURAL_MATERIAL_TYPE,
     }
 
     public enum BuiltInCategory
@@ -75,6 +77,8 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         PG_MATERIALS = -5000000,
+        PG_CONSTRUCTION = -5000006,
+        PG_GENERAL = -5000093,
     }
 
     public enum ParameterType
@@ -85,6 +89,15 @@ namespace Autodesk.Revit.DB
         Number,
         Length,
         Material,
+        Area,
+        Volume,
+        Angle,
+        Force,
+        LinearForce,
+        AreaForce,
+        Moment,
+        MomentOfInertia,
+        MassPerUnitLength,
     }
 
     public enum StructuralAssetClass
@@ -111,5 +124,6 @@ namespace Autodesk.Revit.DB.Structure
         Concrete,
         Wood,
         Other,
+        PrecastConcrete,
     }
 }

@@ -216,8 +216,11 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
 
         public Schema Schema { get; }
+        public Guid SchemaGUID => Schema.GUID;
 
         public T Get<T>(Field field) => (T)field.Copy(Value(field, typeof(T)));
+        public T Get<T>(string fieldName) => Get<T>(Schema.GetField(fieldName));
+        public void Set<T>(string fieldName, T value) => Set(Schema.GetField(fieldName), value);
 
         /// <summary>
         /// A double of a field with a unit type, in the given display unit.

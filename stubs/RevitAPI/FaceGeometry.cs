@@ -25,7 +25,7 @@ namespace Autodesk.Revit.DB
         public Transform Transform { get; }
     }
 
-    public class Plane
+    public partial class Plane
     {
         internal Plane(XYZ origin, XYZ xVec, XYZ yVec) { Origin = origin; XVec = xVec; YVec = yVec; }
         public XYZ Origin { get; }
