@@ -39,17 +39,23 @@ namespace REX.DContentGeneratorLT
         private SelectionControl control;
         private REXExtensionForm form;
         private REXExtensionSettings settings;
+        private REXData data;
+        private REXResults results;
 
         public Extension(REXApplication App) : base(App)
         {
         }
 
         public override REXExtensionControl GetControl() => control;
+        public override REXData GetData() => data;
+        public override REXResults GetResults() => results;
         public override REXExtensionForm GetForm() => form;
         public override REXExtensionSettings GetSettings() => settings ?? (settings = new ModuleSettings(this));
 
         public override bool OnInitialize()
         {
+            data = new REXData(this);
+            results = new REXResults(this);
             control = new SelectionControl(this);
             form = new REXExtensionForm(this);
             return base.OnInitialize();
