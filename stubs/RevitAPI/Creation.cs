@@ -92,6 +92,9 @@ namespace Autodesk.Revit.DB
 
         public Category get_Item(BuiltInCategory category) => new Category(category) { Document = document };
 
+        [System.Runtime.CompilerServices.IndexerName("Category")]
+        public Category this[BuiltInCategory category] => get_Item(category);
+
         public IEnumerator GetEnumerator() => Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>()
             .Where(c => c != BuiltInCategory.INVALID).Select(get_Item).ToList().GetEnumerator();
     }
@@ -117,8 +120,20 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    /// <summary>
+    /// A plane to sketch in: its Values "Origin" and "Normal".
+    /// </summary>
     public class SketchPlane : Element
     {
+        internal XYZ Normal => Get<XYZ>("Normal");
+
+        public static SketchPlane Create(Document document, Plane plane)
+        {
+            var sketch = document.Add(new SketchPlane());
+            sketch.Values["Origin"] = plane.Origin;
+            sketch.Values["Normal"] = plane.Normal;
+            return sketch;
+        }
     }
 
     public static class ElementTransformUtils

@@ -18,7 +18,8 @@
 // "guid <guid>", "id 12", "category OST_Walls", "xyz 1 2 3", "points 0 0 0; 1 0 0", a curve ("line 0 0 0; 10 0 0",
 // "arc <start>; <end>; <point on arc>"), "loops" of curves (curves split by "|", loops by "||") or
 // "layers <width> <function> <material id>; ...". A parameter whose name is a BuiltInParameter member is built in.
-// A family file (.rfa) holds a Family and its FamilySymbols.
+// A family file (.rfa) holds a Family and its FamilySymbols, and as a family document also its levels, views,
+// reference planes and forms (see Families.cs).
 // The lines before the elements are optional: "document" gives the document's own id (the first part of its
 // elements' UniqueId; a file without it gets a new one when opened), "schema" an extensible storage schema that the
 // entities of the elements use (known schemas are not redefined), "binding" a shared parameter (its GUID, type and
@@ -76,17 +77,37 @@ namespace Autodesk.Revit.DB
         /// <summary>
         /// Copies the family and its types from a family file into the document; false if it is there already.
         /// </summary>
-        public bool LoadFamily(string path, out Family family)
+        public bool LoadFamily(string path, out Family family) => Load(path, null, out family, out _);
+
+        /// <summary>
+        /// Copies the type of the name from a family file (with its family, if that is not there yet); false if it is there already.
+        /// </summary>
+        public bool LoadFamilySymbol(string path, string name, out FamilySymbol symbol) => Load(path, name, out _, out symbol);
+
+        // The family is named after its file, as in the host. Types of a family made from solid forms get the first
+        // solid's outline as their profile.
+        private bool Load(string path, string name, out Family family, out FamilySymbol symbol)
         {
             Document file = Open(Application, path);
-            Family source = file.Elements.OfType<Family>().First();
-            family = elements.Values.OfType<Family>().FirstOrDefault(f => f.Name == source.Name);
-            if (family != null)
+            string title = Path.GetFileNameWithoutExtension(path);
+            Family loaded = family = elements.Values.OfType<Family>().FirstOrDefault(f => f.Name == title);
+            symbol = elements.Values.OfType<FamilySymbol>().FirstOrDefault(s => loaded != null && s.Family == loaded && s.Name == name);
+            if (family != null && (name == null || symbol != null))
                 return false;
-            family = (Family)Copy(source);
-            foreach (FamilySymbol symbol in file.Elements.OfType<FamilySymbol>())
-                Copy(symbol).Values["Family"] = family.Id;
-            return true;
+            if (family == null)
+            {
+                family = (Family)Copy(file.Elements.OfType<Family>().First());
+                family.Name = title;
+            }
+            List<XYZ> outline = file.Elements.OfType<CombinableElement>().FirstOrDefault(f => f.IsSolid)?.Outline();
+            foreach (FamilySymbol type in file.Elements.OfType<FamilySymbol>().Where(s => name == null || s.Name == name))
+            {
+                symbol = (FamilySymbol)Copy(type);
+                symbol.Values["Family"] = family.Id;
+                if (outline != null)
+                    symbol.Values["Profile"] = outline;
+            }
+            return symbol != null;
         }
 
         internal Element Copy(Element source)
@@ -94,7 +115,7 @@ namespace Autodesk.Revit.DB
             Element copy = Add((Element)Activator.CreateInstance(source.GetType(), true));
             foreach (var value in source.Values)
                 copy.Values[value.Key] = value.Value;
-            foreach (Parameter p in source.ParameterList)
+            foreach (Parameter p in source.ParameterList.Where(p => p.Key == null))
                 copy.AddParameter(p.Definition.Name, p.Value, p.Definition.ParameterType, p.IsReadOnly);
             foreach (var entity in source.Entities)
                 copy.Entities[entity.Key] = entity.Value;
@@ -207,6 +228,8 @@ namespace Autodesk.Revit.DB
             Application.Raise(new Events.DocumentSavedEventArgs { Document = this });
         }
 
+        public void SaveAs(string path) => SaveAs(path, new SaveAsOptions());
+
         public void SaveAs(string path, SaveAsOptions options)
         {
             if (File.Exists(path) && !options.OverwriteExistingFile)
@@ -228,7 +251,7 @@ namespace Autodesk.Revit.DB
             {
                 lines.Add("element " + e.Id + " " + e.GetType().Name);
                 lines.AddRange(e.Values.Select(v => "  " + v.Key + " = " + WriteValue(v.Value)));
-                lines.AddRange(e.ParameterList.Where(p => p.Value != null).Select(p => "  param " + p.Definition.Name + " = " + WriteValue(p.Value)
+                lines.AddRange(e.ParameterList.Where(p => p.Value != null && p.Key == null).Select(p => "  param " + p.Definition.Name + " = " + WriteValue(p.Value)
                     + (p.IsReadOnly ? " readonly" : "") + (p.Definition.ParameterType != ParameterType.Invalid ? " type " + p.Definition.ParameterType : "")));
                 lines.AddRange(e.Entities.Values.SelectMany(x => x.Lines()).Select(l => "  " + l));
                 lines.Add("end");

@@ -82,9 +82,10 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(BuiltInParameter parameter) => ParameterList.FirstOrDefault(p => p.BuiltIn == parameter);
         public Parameter get_Parameter(Guid sharedParameter) => ParameterList.FirstOrDefault(p => p.SharedGuid == sharedParameter);
         public Parameter LookupParameter(string name) => ParameterList.FirstOrDefault(p => p.Definition.Name == name);
+        public IList<Parameter> GetParameters(string name) => ParameterList.Where(p => p.Definition.Name == name).ToList();
         public ElementId GetTypeId() => Get<ElementId>("Type") ?? ElementId.InvalidElementId;
         public ParameterMap ParametersMap => new ParameterMap(ParameterList);
-        public Location Location => Values.TryGetValue("Location", out object l) ? (l is Curve c ? (Location)new LocationCurve(c) : new LocationPoint((XYZ)l)) : null;
+        public Location Location => Values.TryGetValue("Location", out object l) ? (l is Curve c ? (Location)new LocationCurve(c, this) : new LocationPoint((XYZ)l)) : null;
 
         /// <summary>
         /// The materials of the element's parameters and of its type's layers.
@@ -187,18 +188,22 @@ namespace Autodesk.Revit.DB
 
         // The definition's GUID for a shared parameter, else empty.
         internal Guid SharedGuid { get; set; }
-        internal object Value => value;
+
+        // The key of the element's Values that holds the value, for a parameter that shows one of them (of an XYZ
+        // its X, set on all three); else the parameter holds its own value.
+        internal string Key { get; set; }
+        internal object Value => Key == null ? value : Element.Values.TryGetValue(Key, out object v) && v is XYZ p ? p.X : Element.Values.TryGetValue(Key, out v) ? v : null;
         public Element Element { get; }
         public Definition Definition { get; }
         public StorageType StorageType { get; }
         public bool IsReadOnly { get; }
-        public bool HasValue => value != null;
+        public bool HasValue => Value != null;
 
-        public double AsDouble() => value is double d ? d : 0.0;
-        public int AsInteger() => value is int i ? i : 0;
-        public string AsString() => value as string;
-        public ElementId AsElementId() => value as ElementId ?? ElementId.InvalidElementId;
-        public string AsValueString() => StorageType == StorageType.ElementId ? Element.Document.GetElement(AsElementId())?.Name : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        public double AsDouble() => Value is double d ? d : 0.0;
+        public int AsInteger() => Value is int i ? i : 0;
+        public string AsString() => Value as string;
+        public ElementId AsElementId() => Value as ElementId ?? ElementId.InvalidElementId;
+        public string AsValueString() => StorageType == StorageType.ElementId ? Element.Document.GetElement(AsElementId())?.Name : Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
 
         /// <summary>
         /// The unit the document shows the value in: lengths and forces follow the document's unit system.
@@ -217,7 +222,10 @@ namespace Autodesk.Revit.DB
         {
             if (IsReadOnly || type != StorageType)
                 return false;
-            value = v;
+            if (Key != null)
+                Element.Values[Key] = Element.Values.TryGetValue(Key, out object old) && old is XYZ ? new XYZ((double)v, (double)v, (double)v) : v;
+            else
+                value = v;
             return true;
         }
     }

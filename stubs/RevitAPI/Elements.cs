@@ -106,6 +106,14 @@ namespace Autodesk.Revit.DB
         }
         public ElementId CutForegroundPatternId { get => Get<ElementId>("CutPattern") ?? ElementId.InvalidElementId; set => Values["CutPattern"] = value; }
         public ElementId SurfaceForegroundPatternId { get => Get<ElementId>("SurfacePattern") ?? ElementId.InvalidElementId; set => Values["SurfacePattern"] = value; }
+        public ElementId CutBackgroundPatternId { get => Get<ElementId>("CutBackgroundPattern") ?? ElementId.InvalidElementId; set => Values["CutBackgroundPattern"] = value; }
+        public ElementId SurfaceBackgroundPatternId { get => Get<ElementId>("SurfaceBackgroundPattern") ?? ElementId.InvalidElementId; set => Values["SurfaceBackgroundPattern"] = value; }
+        public Color CutForegroundPatternColor { get => ColorOf("CutColor"); set => Values["CutColor"] = new XYZ(value.Red, value.Green, value.Blue); }
+        public Color CutBackgroundPatternColor { get => ColorOf("CutBackgroundColor"); set => Values["CutBackgroundColor"] = new XYZ(value.Red, value.Green, value.Blue); }
+        public Color SurfaceForegroundPatternColor { get => ColorOf("SurfaceColor"); set => Values["SurfaceColor"] = new XYZ(value.Red, value.Green, value.Blue); }
+        public Color SurfaceBackgroundPatternColor { get => ColorOf("SurfaceBackgroundColor"); set => Values["SurfaceBackgroundColor"] = new XYZ(value.Red, value.Green, value.Blue); }
+        public int Transparency { get => Get<int>("Transparency"); set => Values["Transparency"] = value; }
+        private Color ColorOf(string key) { var c = Get<XYZ>(key) ?? XYZ.Zero; return new Color((byte)c.X, (byte)c.Y, (byte)c.Z); }
 
         public static ElementId Create(Document document, string name)
         {
@@ -154,9 +162,22 @@ namespace Autodesk.Revit.DB
         public double ThermalConductivity { get; set; }
     }
 
+    /// <summary>
+    /// A structural asset kept in its Values; its class and values are also parameters of it (those of an XYZ show its X).
+    /// </summary>
     public class PropertySetElement : Element
     {
         private static readonly string[] AssetValues = { "Behavior", "YoungModulus", "PoissonRatio", "ShearModulus", "ThermalExpansionCoefficient", "Density", "ConcreteCompression", "MinimumYieldStress", "MinimumTensileStrength" };
+        private static readonly BuiltInParameter[] AssetParameters = { BuiltInParameter.STRUCTURAL_ASSET_BEHAVIOR, BuiltInParameter.STRUCTURAL_ASSET_YOUNG_MODULUS, BuiltInParameter.STRUCTURAL_ASSET_POISSON_RATIO,
+            BuiltInParameter.STRUCTURAL_ASSET_SHEAR_MODULUS, BuiltInParameter.STRUCTURAL_ASSET_THERMAL_EXPANSION, BuiltInParameter.STRUCTURAL_ASSET_DENSITY,
+            BuiltInParameter.STRUCTURAL_ASSET_CONCRETE_COMPRESSION, BuiltInParameter.STRUCTURAL_ASSET_YIELD_STRESS, BuiltInParameter.STRUCTURAL_ASSET_TENSILE_STRENGTH };
+
+        internal PropertySetElement()
+        {
+            AddParameter(BuiltInParameter.STRUCTURAL_ASSET_CLASS.ToString(), null, ParameterType.Integer).Key = "StructuralAssetClass";
+            for (int i = 0; i < AssetValues.Length; i++)
+                AddParameter(AssetParameters[i].ToString(), null, i == 0 ? ParameterType.Integer : ParameterType.Number).Key = "Asset." + AssetValues[i];
+        }
 
         public static PropertySetElement Create(Document document, StructuralAsset asset)
         {
@@ -216,7 +237,9 @@ namespace Autodesk.Revit.DB
 
     public class LocationCurve : Location
     {
-        internal LocationCurve(Curve curve) { Curve = curve; }
-        public Curve Curve { get; }
+        private readonly Element element;
+        private Curve curve;
+        internal LocationCurve(Curve curve, Element element) { this.curve = curve; this.element = element; }
+        public Curve Curve { get => curve; set => element.Values["Location"] = curve = value; }
     }
 }

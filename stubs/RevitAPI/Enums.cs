@@ -11,7 +11,6 @@ namespace Autodesk.Revit.DB
         REBAR_ELEM_HOOK_START_ROTATION,
         REBAR_ELEM_HOOK_END_ROTATION,
         REBAR_SHAPE_HOOK_ANGLE,
-        STRUCTURAL_ASSET_CLASS,
         STRUCTURAL_MATERIAL_PARAM,
         STRUCTURAL_BEND_DIR_ANGLE,
         STRUCTURAL_BEAM_END0_ELEVATION,
@@ -43,6 +42,19 @@ namespace Autodesk.Revit.DB
         VIEW_DETAIL_LEVEL,
         WINDOW_WIDTH,
         WINDOW_HEIGHT,
+        SCHEDULE_BASE_LEVEL_PARAM,
+        STRUCTURAL_MATERIAL_TYPE = FAMILY_STRUCT_MATERIAL_TYPE,
+        // The values of a property set's structural asset (see PropertySetElement).
+        STRUCTURAL_ASSET_CLASS = -1150464,
+        STRUCTURAL_ASSET_BEHAVIOR = -1140322,
+        STRUCTURAL_ASSET_YOUNG_MODULUS = -1140401,
+        STRUCTURAL_ASSET_POISSON_RATIO = -1140412,
+        STRUCTURAL_ASSET_SHEAR_MODULUS = -1140413,
+        STRUCTURAL_ASSET_THERMAL_EXPANSION = -1140415,
+        STRUCTURAL_ASSET_DENSITY = -1152313,
+        STRUCTURAL_ASSET_YIELD_STRESS = -1140318,
+        STRUCTURAL_ASSET_TENSILE_STRENGTH = -1140319,
+        STRUCTURAL_ASSET_CONCRETE_COMPRESSION = -1140314,
     }
 
     public enum BuiltInCategory
@@ -75,6 +87,8 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         PG_MATERIALS = -5000000,
+        PG_GENERAL,
+        PG_CONSTRUCTION,
     }
 
     public enum ParameterType
@@ -85,6 +99,15 @@ namespace Autodesk.Revit.DB
         Number,
         Length,
         Material,
+        Angle,
+        Area,
+        Volume,
+        Force,
+        LinearForce,
+        AreaForce,
+        Moment,
+        MomentOfInertia,
+        MassPerUnitLength,
     }
 
     public enum StructuralAssetClass
@@ -111,5 +134,6 @@ namespace Autodesk.Revit.DB.Structure
         Concrete,
         Wood,
         Other,
+        PrecastConcrete,
     }
 }

@@ -216,6 +216,10 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
 
         public Schema Schema { get; }
+        public Guid SchemaGUID => Schema?.GUID ?? Guid.Empty;
+
+        public T Get<T>(string fieldName) => Get<T>(Schema.GetField(fieldName));
+        public void Set<T>(string fieldName, T value) => Set(Schema.GetField(fieldName), value);
 
         public T Get<T>(Field field) => (T)field.Copy(Value(field, typeof(T)));
 

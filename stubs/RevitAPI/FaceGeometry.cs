@@ -32,6 +32,12 @@ namespace Autodesk.Revit.DB
         public XYZ XVec { get; }
         public XYZ YVec { get; }
         public XYZ Normal => XVec.CrossProduct(YVec);
+
+        public static Plane CreateByNormalAndOrigin(XYZ normal, XYZ origin)
+        {
+            XYZ x = (Math.Abs(normal.Normalize().Z) < 0.9 ? XYZ.BasisZ : XYZ.BasisX).CrossProduct(normal).Normalize();
+            return new Plane(origin, x, normal.Normalize().CrossProduct(x));
+        }
     }
 
     public class UV

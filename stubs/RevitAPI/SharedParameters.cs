@@ -43,6 +43,8 @@ namespace Autodesk.Revit.DB
 
         public int Size => List.Count;
         public Definition get_Item(string name) => List.FirstOrDefault(d => d.Name == name);
+        [System.Runtime.CompilerServices.IndexerName("Definition")]
+        public Definition this[string name] => get_Item(name);
 
         public Definition Create(ExternalDefinitionCreationOptions options)
         {
@@ -74,6 +76,8 @@ namespace Autodesk.Revit.DB
 
         public int Size => groups.Count;
         public DefinitionGroup get_Item(string name) => groups.FirstOrDefault(g => g.Name == name);
+        [System.Runtime.CompilerServices.IndexerName("Group")]
+        public DefinitionGroup this[string name] => get_Item(name);
 
         public DefinitionGroup Create(string name)
         {

@@ -59,7 +59,7 @@ namespace REX.ContentGenerator.Converters
         public void InitGlobal()
         {
             List<string> alrdyMsg = new List<string>();
-            Dictionary<string, bool> dict = this._Settings.RevitDocument.Settings.Categories;
+            Categories dict = this._Settings.RevitDocument.Settings.Categories;
             this._SectionFactory.InitList();
             this._MaterialFactory.InitList();
             this._MaterialPropertySetFactory.InitList();

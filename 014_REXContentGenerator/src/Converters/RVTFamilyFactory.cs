@@ -15,6 +15,11 @@ using System.IO;
 using REX.ContentGenerator.Geometry;
 
 using EElementType = REX.ContentGenerator.Families.EElementType;
+using ContourElem = REX.ContentGenerator.Geometry.ContourElem;
+using EContElemType = REX.ContentGenerator.Geometry.EContElemType;
+using ContourArc = REX.ContentGenerator.Geometry.ContourArc;
+using ContourLine = REX.ContentGenerator.Geometry.ContourLine;
+using ContourCircle = REX.ContentGenerator.Geometry.ContourCircle;
 
 namespace REX.ContentGenerator.Converters
 {
