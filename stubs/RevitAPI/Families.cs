@@ -54,9 +54,11 @@ namespace Autodesk.Revit.DB
 
         public FamilyParameter get_Parameter(string name) => Parameters.FirstOrDefault(p => p.Definition.Name == name);
 
+        // A new parameter's value is nothing, zero or no material.
         public FamilyParameter AddParameter(string name, BuiltInParameterGroup group, ParameterType type, bool isInstance)
         {
-            Symbols.ForEach(s => s.AddParameter(name, null, type));
+            object value = type == ParameterType.Text ? "" : type == ParameterType.Integer ? 0 : type == ParameterType.Material ? ElementId.InvalidElementId : (object)0.0;
+            Symbols.ForEach(s => s.AddParameter(name, value, type));
             return get_Parameter(name);
         }
 

@@ -554,7 +554,7 @@ namespace REX.ContentGenerator.Converters
             if (nfs == null)
                 return null;
             ApplyParams2CertifyFamily(nfs, fpf);
-            SetIdentityData(nfs, obj, fpf, false);
+            SetIdentityData(nfs, obj, fsf, false);
             return nfs;
         }
     }
