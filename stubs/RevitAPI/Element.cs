@@ -192,7 +192,7 @@ namespace Autodesk.Revit.DB
         // The key of the element's Values that holds the value, for a parameter that shows one of them (of an XYZ
         // its X, set on all three); else the parameter holds its own value.
         internal string Key { get; set; }
-        internal object Value => Key == null ? value : Element.Values.TryGetValue(Key, out object v) && v is XYZ p ? p.X : Element.Values.TryGetValue(Key, out v) ? v : null;
+        internal object Value => Key == null ? value : Element.Values.TryGetValue(Key, out object v) && v is XYZ p ? p.X : v;
         public Element Element { get; }
         public Definition Definition { get; }
         public StorageType StorageType { get; }

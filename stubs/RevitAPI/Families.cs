@@ -3,7 +3,6 @@
 // its types and makes and renames types; solid forms (extrusions and sweeps of closed loops) are made in it and
 // their faces can be referred to. Saved with SaveAs, the file is loaded into a project (Document.LoadFamily).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -30,12 +29,11 @@ namespace Autodesk.Revit.DB
         public Definition Definition { get; }
     }
 
-    public class FamilyTypeSet : IEnumerable
+    public class FamilyTypeSet
     {
         private readonly List<FamilySymbol> types;
         internal FamilyTypeSet(List<FamilySymbol> types) { this.types = types; }
         public int Size => types.Count;
-        public IEnumerator GetEnumerator() => types.GetEnumerator();
     }
 
     /// <summary>
@@ -178,11 +176,10 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class CombinableElementArray : IEnumerable
+    public class CombinableElementArray
     {
         internal readonly List<CombinableElement> Members = new List<CombinableElement>();
         public void Append(CombinableElement element) => Members.Add(element);
-        public IEnumerator GetEnumerator() => Members.GetEnumerator();
     }
 }
 
