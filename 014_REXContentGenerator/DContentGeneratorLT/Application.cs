@@ -37,16 +37,21 @@ namespace REX.DContentGeneratorLT
     internal class Extension : REXExtension
     {
         private SelectionControl control;
+        private REXExtensionForm form;
+        private REXExtensionSettings settings;
 
         public Extension(REXApplication App) : base(App)
         {
         }
 
         public override REXExtensionControl GetControl() => control;
+        public override REXExtensionForm GetForm() => form;
+        public override REXExtensionSettings GetSettings() => settings ?? (settings = new ModuleSettings(this));
 
         public override bool OnInitialize()
         {
             control = new SelectionControl(this);
+            form = new REXExtensionForm(this);
             return base.OnInitialize();
         }
 
@@ -66,6 +71,18 @@ namespace REX.DContentGeneratorLT
             }
             return base.OnCommand(ref CommandStruct);
         }
+    }
+
+    /// <summary>
+    /// The content modules have no settings file: the control mode stays the one their caller sets.
+    /// </summary>
+    internal class ModuleSettings : REXExtensionSettings
+    {
+        public ModuleSettings(REXExtension Ext) : base(Ext)
+        {
+        }
+
+        public override bool LoadSettings() => true;
     }
 
     /// <summary>
@@ -105,7 +122,7 @@ namespace REX.DContentGeneratorLT
                 list.Items.Clear();
                 foreach (var database in settings.GetSettings((ECategoryType)page.Tag).Databases)
                     foreach (REXFamilyType family in database.Value)
-                        if (family.TypeName.IndexOf(filter.Text, StringComparison.OrdinalIgnoreCase) >= 0)
+                        if (family.Description.GetName().IndexOf(filter.Text, StringComparison.OrdinalIgnoreCase) >= 0)
                             list.Items.Add(new Entry { Database = database.Key, Family = family });
             }
         }
@@ -126,7 +143,7 @@ namespace REX.DContentGeneratorLT
             public string Database;
             public REXFamilyType Family;
 
-            public override string ToString() => Database + ": " + Family.TypeName;
+            public override string ToString() => Database + ": " + Family.Description.GetName();
         }
     }
 }

@@ -91,8 +91,7 @@ namespace Autodesk.Revit.DB
         internal Categories(Document document) { this.document = document; }
 
         public Category get_Item(BuiltInCategory category) => new Category(category) { Document = document };
-
-        [System.Runtime.CompilerServices.IndexerName("Category")]
+        [System.Runtime.CompilerServices.IndexerName("Of")]
         public Category this[BuiltInCategory category] => get_Item(category);
 
         public IEnumerator GetEnumerator() => Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>()
@@ -120,20 +119,8 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    /// <summary>
-    /// A plane to sketch in: its Values "Origin" and "Normal".
-    /// </summary>
-    public class SketchPlane : Element
+    public partial class SketchPlane : Element
     {
-        internal XYZ Normal => Get<XYZ>("Normal");
-
-        public static SketchPlane Create(Document document, Plane plane)
-        {
-            var sketch = document.Add(new SketchPlane());
-            sketch.Values["Origin"] = plane.Origin;
-            sketch.Values["Normal"] = plane.Normal;
-            return sketch;
-        }
     }
 
     public static class ElementTransformUtils

@@ -108,12 +108,14 @@ namespace Autodesk.Revit.DB
         public ElementId SurfaceForegroundPatternId { get => Get<ElementId>("SurfacePattern") ?? ElementId.InvalidElementId; set => Values["SurfacePattern"] = value; }
         public ElementId CutBackgroundPatternId { get => Get<ElementId>("CutBackgroundPattern") ?? ElementId.InvalidElementId; set => Values["CutBackgroundPattern"] = value; }
         public ElementId SurfaceBackgroundPatternId { get => Get<ElementId>("SurfaceBackgroundPattern") ?? ElementId.InvalidElementId; set => Values["SurfaceBackgroundPattern"] = value; }
-        public Color CutForegroundPatternColor { get => ColorOf("CutColor"); set => Values["CutColor"] = new XYZ(value.Red, value.Green, value.Blue); }
-        public Color CutBackgroundPatternColor { get => ColorOf("CutBackgroundColor"); set => Values["CutBackgroundColor"] = new XYZ(value.Red, value.Green, value.Blue); }
-        public Color SurfaceForegroundPatternColor { get => ColorOf("SurfaceColor"); set => Values["SurfaceColor"] = new XYZ(value.Red, value.Green, value.Blue); }
-        public Color SurfaceBackgroundPatternColor { get => ColorOf("SurfaceBackgroundColor"); set => Values["SurfaceBackgroundColor"] = new XYZ(value.Red, value.Green, value.Blue); }
+        public Color CutForegroundPatternColor { get => Colour("CutForegroundColor"); set => Colour("CutForegroundColor", value); }
+        public Color CutBackgroundPatternColor { get => Colour("CutBackgroundColor"); set => Colour("CutBackgroundColor", value); }
+        public Color SurfaceForegroundPatternColor { get => Colour("SurfaceForegroundColor"); set => Colour("SurfaceForegroundColor", value); }
+        public Color SurfaceBackgroundPatternColor { get => Colour("SurfaceBackgroundColor"); set => Colour("SurfaceBackgroundColor", value); }
         public int Transparency { get => Get<int>("Transparency"); set => Values["Transparency"] = value; }
-        private Color ColorOf(string key) { var c = Get<XYZ>(key) ?? XYZ.Zero; return new Color((byte)c.X, (byte)c.Y, (byte)c.Z); }
+
+        private Color Colour(string key) { var c = Get<XYZ>(key) ?? new XYZ(0, 0, 0); return new Color((byte)c.X, (byte)c.Y, (byte)c.Z); }
+        private void Colour(string key, Color value) => Values[key] = new XYZ(value.Red, value.Green, value.Blue);
 
         public static ElementId Create(Document document, string name)
         {
@@ -239,7 +241,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly Element element;
         private Curve curve;
-        internal LocationCurve(Curve curve, Element element) { this.curve = curve; this.element = element; }
+        internal LocationCurve(Curve curve, Element element = null) { this.curve = curve; this.element = element; }
         public Curve Curve { get => curve; set => element.Values["Location"] = curve = value; }
     }
 }

@@ -87,8 +87,8 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         PG_MATERIALS = -5000000,
-        PG_GENERAL,
-        PG_CONSTRUCTION,
+        PG_CONSTRUCTION = -5000006,
+        PG_GENERAL = -5000093,
     }
 
     public enum ParameterType
@@ -99,9 +99,9 @@ namespace Autodesk.Revit.DB
         Number,
         Length,
         Material,
-        Angle,
         Area,
         Volume,
+        Angle,
         Force,
         LinearForce,
         AreaForce,

@@ -218,10 +218,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public Schema Schema { get; }
         public Guid SchemaGUID => Schema?.GUID ?? Guid.Empty;
 
+        public T Get<T>(Field field) => (T)field.Copy(Value(field, typeof(T)));
         public T Get<T>(string fieldName) => Get<T>(Schema.GetField(fieldName));
         public void Set<T>(string fieldName, T value) => Set(Schema.GetField(fieldName), value);
-
-        public T Get<T>(Field field) => (T)field.Copy(Value(field, typeof(T)));
 
         /// <summary>
         /// A double of a field with a unit type, in the given display unit.

@@ -25,19 +25,13 @@ namespace Autodesk.Revit.DB
         public Transform Transform { get; }
     }
 
-    public class Plane
+    public partial class Plane
     {
         internal Plane(XYZ origin, XYZ xVec, XYZ yVec) { Origin = origin; XVec = xVec; YVec = yVec; }
         public XYZ Origin { get; }
         public XYZ XVec { get; }
         public XYZ YVec { get; }
         public XYZ Normal => XVec.CrossProduct(YVec);
-
-        public static Plane CreateByNormalAndOrigin(XYZ normal, XYZ origin)
-        {
-            XYZ x = (Math.Abs(normal.Normalize().Z) < 0.9 ? XYZ.BasisZ : XYZ.BasisX).CrossProduct(normal).Normalize();
-            return new Plane(origin, x, normal.Normalize().CrossProduct(x));
-        }
     }
 
     public class UV

@@ -29,6 +29,13 @@ namespace Autodesk.Revit.DB
         public Definition Definition { get; }
     }
 
+    public class FamilyType
+    {
+        internal FamilyType(FamilySymbol symbol) { Symbol = symbol; }
+        internal FamilySymbol Symbol { get; }
+        public string Name => Symbol.Name;
+    }
+
     public class FamilyTypeSet
     {
         private readonly List<FamilySymbol> types;
@@ -47,8 +54,8 @@ namespace Autodesk.Revit.DB
 
         private List<FamilySymbol> Symbols => document.Elements.OfType<FamilySymbol>().ToList();
         public FamilyTypeSet Types => new FamilyTypeSet(Symbols);
-        public FamilySymbol CurrentType => Symbols.LastOrDefault();
-        public IList<FamilyParameter> Parameters => (CurrentType?.ParameterList ?? new List<Parameter>()).Select(p => new FamilyParameter(p.Definition)).ToList();
+        public FamilyType CurrentType => Symbols.Count == 0 ? null : new FamilyType(Symbols.Last());
+        public IList<FamilyParameter> Parameters => (CurrentType?.Symbol.ParameterList ?? new List<Parameter>()).Select(p => new FamilyParameter(p.Definition)).ToList();
 
         public FamilyParameter get_Parameter(string name) => Parameters.FirstOrDefault(p => p.Definition.Name == name);
 
@@ -62,23 +69,21 @@ namespace Autodesk.Revit.DB
 
         public void RemoveParameter(FamilyParameter parameter) => Symbols.ForEach(s => s.ParameterList.RemoveAll(p => p.Definition.Name == parameter.Definition.Name));
 
-        public void RenameCurrentType(string name) => CurrentType.Name = name;
+        public void RenameCurrentType(string name) => CurrentType.Symbol.Name = name;
 
         /// <summary>
         /// A new type: a copy of the current one, or the family's first.
         /// </summary>
-        public void NewType(string name)
+        public FamilyType NewType(string name)
         {
             if (CurrentType != null)
-                CurrentType.Duplicate(name);
-            else
-            {
-                Family family = document.Elements.OfType<Family>().First();
-                var type = document.Add(new FamilySymbol());
-                type.Name = name;
-                type.Values["Family"] = family.Id;
-                type.Values["Category"] = family.Values["Category"];
-            }
+                return new FamilyType((FamilySymbol)CurrentType.Symbol.Duplicate(name));
+            Family family = document.Elements.OfType<Family>().First();
+            var type = document.Add(new FamilySymbol());
+            type.Name = name;
+            type.Values["Family"] = family.Id;
+            type.Values["Category"] = family.Values["Category"];
+            return new FamilyType(type);
         }
 
         /// <summary>
@@ -122,7 +127,11 @@ namespace Autodesk.Revit.DB
 
     public enum ProfilePlaneLocation { Start }
 
-    public class CurveLoopsProfile
+    public class SweepProfile
+    {
+    }
+
+    public class CurveLoopsProfile : SweepProfile
     {
         internal CurveLoopsProfile(CurveArrArray loops) { Loops = loops.Arrays.Select(a => a.Curves.ToList()).ToList(); }
         internal List<List<Curve>> Loops { get; }
@@ -181,6 +190,31 @@ namespace Autodesk.Revit.DB
         internal readonly List<CombinableElement> Members = new List<CombinableElement>();
         public void Append(CombinableElement element) => Members.Add(element);
     }
+
+    public partial class Plane
+    {
+        public static Plane CreateByNormalAndOrigin(XYZ normal, XYZ origin)
+        {
+            XYZ x = (Math.Abs(normal.Z) < 0.9 ? XYZ.BasisZ : XYZ.BasisX).CrossProduct(normal).Normalize();
+            return new Plane(origin, x, normal.CrossProduct(x).Normalize());
+        }
+    }
+
+    /// <summary>
+    /// A plane to sketch in: its Values "Origin" and "Normal".
+    /// </summary>
+    public partial class SketchPlane
+    {
+        internal XYZ Normal => Get<XYZ>("Normal");
+
+        public static SketchPlane Create(Document document, Plane plane)
+        {
+            SketchPlane sketch = document.Add(new SketchPlane());
+            sketch.Values["Origin"] = plane.Origin;
+            sketch.Values["Normal"] = plane.Normal;
+            return sketch;
+        }
+    }
 }
 
 namespace Autodesk.Revit.Creation
@@ -207,9 +241,9 @@ namespace Autodesk.Revit.Creation
             return extrusion;
         }
 
-        public Sweep NewSweep(bool solid, CurveArray path, SketchPlane sketchPlane, CurveLoopsProfile profile, int profileLocationCurveIndex, ProfilePlaneLocation profilePlaneLocation)
+        public Sweep NewSweep(bool solid, CurveArray path, SketchPlane sketchPlane, SweepProfile profile, int profileLocationCurveIndex, ProfilePlaneLocation profilePlaneLocation)
         {
-            Sweep sweep = Form(new Sweep(), solid, profile.Loops);
+            Sweep sweep = Form(new Sweep(), solid, ((CurveLoopsProfile)profile).Loops);
             sweep.Values["Path"] = path.Curves[0];
             return sweep;
         }
