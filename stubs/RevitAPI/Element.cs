@@ -188,18 +188,22 @@ namespace Autodesk.Revit.DB
 
         // The definition's GUID for a shared parameter, else empty.
         internal Guid SharedGuid { get; set; }
-        internal object Value => value;
+
+        // The key of the element's Values that holds the value, for a parameter that shows one of them (of an XYZ
+        // its X, set on all three); else the parameter holds its own value.
+        internal string Key { get; set; }
+        internal object Value => Key == null ? value : Element.Values.TryGetValue(Key, out object v) && v is XYZ p ? p.X : v;
         public Element Element { get; }
         public Definition Definition { get; }
         public StorageType StorageType { get; }
         public bool IsReadOnly { get; }
-        public bool HasValue => value != null;
+        public bool HasValue => Value != null;
 
-        public double AsDouble() => value is double d ? d : 0.0;
-        public int AsInteger() => value is int i ? i : 0;
-        public string AsString() => value as string;
-        public ElementId AsElementId() => value as ElementId ?? ElementId.InvalidElementId;
-        public string AsValueString() => StorageType == StorageType.ElementId ? Element.Document.GetElement(AsElementId())?.Name : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        public double AsDouble() => Value is double d ? d : 0.0;
+        public int AsInteger() => Value is int i ? i : 0;
+        public string AsString() => Value as string;
+        public ElementId AsElementId() => Value as ElementId ?? ElementId.InvalidElementId;
+        public string AsValueString() => StorageType == StorageType.ElementId ? Element.Document.GetElement(AsElementId())?.Name : Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
 
         /// <summary>
         /// The unit the document shows the value in: lengths and forces follow the document's unit system.
@@ -218,7 +222,10 @@ namespace Autodesk.Revit.DB
         {
             if (IsReadOnly || type != StorageType)
                 return false;
-            value = v;
+            if (Key != null)
+                Element.Values[Key] = Element.Values.TryGetValue(Key, out object old) && old is XYZ ? new XYZ((double)v, (double)v, (double)v) : v;
+            else
+                value = v;
             return true;
         }
     }

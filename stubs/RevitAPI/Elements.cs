@@ -164,9 +164,22 @@ namespace Autodesk.Revit.DB
         public double ThermalConductivity { get; set; }
     }
 
+    /// <summary>
+    /// A structural asset kept in its Values; its class and values are also parameters of it (those of an XYZ show its X).
+    /// </summary>
     public class PropertySetElement : Element
     {
         private static readonly string[] AssetValues = { "Behavior", "YoungModulus", "PoissonRatio", "ShearModulus", "ThermalExpansionCoefficient", "Density", "ConcreteCompression", "MinimumYieldStress", "MinimumTensileStrength" };
+        private static readonly BuiltInParameter[] AssetParameters = { BuiltInParameter.STRUCTURAL_ASSET_BEHAVIOR, BuiltInParameter.STRUCTURAL_ASSET_YOUNG_MODULUS, BuiltInParameter.STRUCTURAL_ASSET_POISSON_RATIO,
+            BuiltInParameter.STRUCTURAL_ASSET_SHEAR_MODULUS, BuiltInParameter.STRUCTURAL_ASSET_THERMAL_EXPANSION, BuiltInParameter.STRUCTURAL_ASSET_DENSITY,
+            BuiltInParameter.STRUCTURAL_ASSET_CONCRETE_COMPRESSION, BuiltInParameter.STRUCTURAL_ASSET_YIELD_STRESS, BuiltInParameter.STRUCTURAL_ASSET_TENSILE_STRENGTH };
+
+        internal PropertySetElement()
+        {
+            AddParameter(BuiltInParameter.STRUCTURAL_ASSET_CLASS.ToString(), null, ParameterType.Integer).Key = "StructuralAssetClass";
+            for (int i = 0; i < AssetValues.Length; i++)
+                AddParameter(AssetParameters[i].ToString(), null, i == 0 ? ParameterType.Integer : ParameterType.Number).Key = "Asset." + AssetValues[i];
+        }
 
         public static PropertySetElement Create(Document document, StructuralAsset asset)
         {

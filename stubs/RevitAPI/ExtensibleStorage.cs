@@ -216,7 +216,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
 
         public Schema Schema { get; }
-        public Guid SchemaGUID => Schema.GUID;
+        public Guid SchemaGUID => Schema?.GUID ?? Guid.Empty;
 
         public T Get<T>(Field field) => (T)field.Copy(Value(field, typeof(T)));
         public T Get<T>(string fieldName) => Get<T>(Schema.GetField(fieldName));
