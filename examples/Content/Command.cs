@@ -46,17 +46,19 @@ namespace REX.Example.Content
                 return Result.Cancelled;
             Document document = commandData.Application.ActiveUIDocument.Document;
             var converter = new RVTFamilyConverter(document, true);
-            Element created;
-            using (var transaction = new Transaction(document, "Content"))
+            // A catalogue lists sections for no element kind: the example makes beams of them.
+            if (chosen.CategoryType != ECategoryType.MATERIAL)
+                chosen.ElementType = EElementType.BEAM;
+            Element created = converter.GetElement(chosen);
+            if (created == null)
             {
-                transaction.Start();
-                created = converter.GetElement(chosen, chosen.CategoryType);
-                transaction.Commit();
+                message = "nothing was created for " + chosen.Description.GetName();
+                return Result.Failed;
             }
             Console.WriteLine("created " + created.Id + " " + created.Name);
             foreach (Parameter parameter in created.Parameters)
                 Console.WriteLine("  " + parameter.Definition.Name + " = " + parameter.AsValueString());
-            Print("read back", converter.GetFamily(created, chosen.CategoryType));
+            Print("read back", converter.GetFamily(created));
             return Result.Succeeded;
         }
 
