@@ -34,19 +34,21 @@ namespace REX.DContentGeneratorLT
         }
     }
 
-    internal class Extension : REXExtension
+    /// <summary>
+    /// What the content modules' extensions share: no settings file of their own, so the control mode stays the one
+    /// their caller sets; plain data and results; a form.
+    /// </summary>
+    internal abstract class ModuleExtension : REXExtension
     {
-        private SelectionControl control;
-        private REXExtensionForm form;
         private REXExtensionSettings settings;
         private REXData data;
         private REXResults results;
+        protected REXExtensionForm form;
 
-        public Extension(REXApplication App) : base(App)
+        protected ModuleExtension(REXApplication App) : base(App)
         {
         }
 
-        public override REXExtensionControl GetControl() => control;
         public override REXData GetData() => data;
         public override REXResults GetResults() => results;
         public override REXExtensionForm GetForm() => form;
@@ -56,8 +58,33 @@ namespace REX.DContentGeneratorLT
         {
             data = new REXData(this);
             results = new REXResults(this);
-            control = new SelectionControl(this);
             form = new REXExtensionForm(this);
+            return base.OnInitialize();
+        }
+
+        private class ModuleSettings : REXExtensionSettings
+        {
+            public ModuleSettings(REXExtension Ext) : base(Ext)
+            {
+            }
+
+            public override bool LoadSettings() => true;
+        }
+    }
+
+    internal class Extension : ModuleExtension
+    {
+        private SelectionControl control;
+
+        public Extension(REXApplication App) : base(App)
+        {
+        }
+
+        public override REXExtensionControl GetControl() => control;
+
+        public override bool OnInitialize()
+        {
+            control = new SelectionControl(this);
             return base.OnInitialize();
         }
 
@@ -77,18 +104,6 @@ namespace REX.DContentGeneratorLT
             }
             return base.OnCommand(ref CommandStruct);
         }
-    }
-
-    /// <summary>
-    /// The content modules have no settings file: the control mode stays the one their caller sets.
-    /// </summary>
-    internal class ModuleSettings : REXExtensionSettings
-    {
-        public ModuleSettings(REXExtension Ext) : base(Ext)
-        {
-        }
-
-        public override bool LoadSettings() => true;
     }
 
     /// <summary>

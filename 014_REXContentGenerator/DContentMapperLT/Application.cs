@@ -35,37 +35,30 @@ namespace REX.DContentMapperLT
         }
     }
 
-    internal class Extension : REXExtension
+    internal class Extension : DContentGeneratorLT.ModuleExtension
     {
         private MapControl control;
-        private REXExtensionForm form;
-        private REXExtensionSettings settings;
-        private REXData data;
-        private REXResults results;
 
         public Extension(REXApplication App) : base(App)
         {
         }
 
         public override REXExtensionControl GetControl() => control;
-        public override REXData GetData() => data;
-        public override REXResults GetResults() => results;
-        public override REXExtensionForm GetForm() => form;
-        public override REXExtensionSettings GetSettings() => settings ?? (settings = new DContentGeneratorLT.ModuleSettings(this));
 
         public override bool OnInitialize()
         {
+            bool initialized = base.OnInitialize();
             IMapConverter converter = (IMapConverter)ThisContext.Extension.References[ContentMapper.keyFamilyConverter];
             ContentMapper mapper = converter is RVTFamilyConverter rvt ? (ContentMapper)rvt.ContentMapper : ((REXFamilyConverter)converter).ContentMapper;
-            data = new REXData(this);
-            results = new REXResults(this);
             control = new MapControl(this, converter, mapper.DialogSettings, (ThisContext.Engine.Preferences as IREXPreferences2)?.RegionalSettings);
-            form = new REXExtensionForm(this) { Text = "Content mapping", Width = 640, Height = 420 };
+            form.Text = "Content mapping";
+            form.Width = 640;
+            form.Height = 420;
             Button ok = new Button { Name = "OK", Text = "OK", Dock = DockStyle.Bottom };
             ok.Click += (s, e) => { REXCommand run = new REXCommand(REXCommandType.rxCommRunClose); Command(ref run); };
             form.Controls.Add(new Panel { Name = "MainPanel", Dock = DockStyle.Fill });
             form.Controls.Add(ok);
-            return base.OnInitialize();
+            return initialized;
         }
 
         public override void OnRun()
