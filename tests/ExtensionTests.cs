@@ -22,7 +22,7 @@ namespace REX.Tests
     // through REXDirectRevitExecute on a stand-in document, as the host runner joins them.
     public class ExtensionTests
     {
-        static readonly string Template = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..",
+        internal static readonly string Template = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..",
             "examples", "Host", "Templates", "English", "Structural Analysis-DefaultMetric.rte"));
         static readonly System.Text.Encoding Latin1 = System.Text.Encoding.GetEncoding(28591);
         static readonly string Settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "settings.xml");
@@ -115,6 +115,28 @@ namespace REX.Tests
             Assert.True(cancel.FormShown);
             Assert.Equal(Result.Cancelled, cancel.Result);
             Assert.DoesNotContain("B1:", cancel.Output);
+        }
+
+        // J19: Cancel after a run gives Cancelled, and the host's events no longer reach the extension.
+        [Fact]
+        public void CancelAfterARunIsCancelled()
+        {
+            ExternalCommandData data = Host();
+            string message = "";
+            Run run = Pump(() =>
+            {
+                Result result = new Command().Execute(data, ref message, new ElementSet());
+                data.Application.ActiveUIDocument.Document.SaveAs(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rvt"), new SaveAsOptions());
+                return result;
+            }, form =>
+            {
+                var command = new REXCommand(REXCommandType.rxCommRun);
+                form.ThisExtension.Command(ref command);
+                Press(form, "Cancel");
+            });
+            Assert.Contains("B1: 1 x 6 m = 6 m", run.Output);
+            Assert.Equal(Result.Cancelled, run.Result);
+            Assert.DoesNotContain("event", run.Output);
         }
 
         // J19: the run context of the host runs the extension without its form.

@@ -589,6 +589,7 @@ namespace REX.Common
 					{
 						//Modal dialog
 						Result = (ThisExtension.GetForm().ShowDialog(ThisExtension.GetWindowForParent()) == DialogResult.OK ? true : false);
+						if (!Result) ThisContext.Extension.Result = REXResultType.Cancel;
 						//Result = true when errors are reported
 						if (ThisExtension.System.SystemBase.Errors.Is == true)
 						{

@@ -21,6 +21,7 @@ namespace REX.Example
             var cancel = new Button { Name = "Cancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
             var ok = new Button { Name = "OK", Text = "OK" };
             ok.Click += (s, e) => Command(REXCommandType.rxCommRunClose);
+            cancel.Click += (s, e) => Command(REXCommandType.rxCommFileClose);
             buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(new Panel { Name = "MainPanel", Dock = DockStyle.Fill });
             Controls.Add(buttons);
@@ -46,7 +47,7 @@ namespace REX.Example
         {
             var menu = new MenuStrip { Name = REXUI.NameMenu, Dock = DockStyle.Top };
             var file = new ToolStripMenuItem("File") { Name = "MenuItemFile" };
-            file.DropDownItems.Add(Item("MenuItemOpen", "Open...", (s, e) => { if (ThisExtension.System.LoadFromFile(true)) ThisExtension.OnSetDialogs(); }));
+            file.DropDownItems.Add(Item("MenuItemOpen", "Open...", (s, e) => ThisExtension.System.LoadFromFile(true)));
             file.DropDownItems.Add(Item("MenuItemSave", "Save as...", (s, e) => { ThisExtension.OnSetData(); ThisExtension.System.SaveToFile(true); }));
             file.DropDownItems.Add(Item("MenuItemClose", "Close", (s, e) => Command(REXCommandType.rxCommFileClose)));
             var calculation = new ToolStripMenuItem("Calculation") { Name = "MenuItemCalculations" };
