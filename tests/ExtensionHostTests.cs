@@ -58,6 +58,21 @@ namespace REX.Tests
             Assert.Contains("B1: 1 x 6 m = 6 m", cleared.Output);
         }
 
+        // J23: an element whose first parameter is text stores, loads back and clears like any other and keeps the text.
+        [Fact]
+        public void AnElementWhoseFirstParameterIsTextKeepsIt()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rvt");
+            File.WriteAllText(path, File.ReadAllText(Template) + "element 90 FamilyInstance\n  Type = id 51\n  Category = category OST_StructuralFraming\n"
+                + "  Location = line 0 0 3; 6 0 3\n  param Comments = text keep me\nend\n");
+            Document document = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(path);
+            Assert.Contains("saved to element 90", Start(new RunCommand(), Picking(document, 90)).Output);
+            Document reopened = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(Saved(document));
+            Assert.Contains("loaded from element 90", Start(new ClearCommand(), Picking(reopened, 90)).Output);
+            Assert.DoesNotContain("loaded from", Start(new RunCommand(), Picking(reopened, 90)).Output);
+            Assert.Equal("keep me", reopened.GetElement(new ElementId(90)).LookupParameter("Comments").AsString());
+        }
+
         // J23: the shared parameters of the installed parameter file are bound to the project's elements and hold
         // an extension's data, as projects of older versions keep them.
         [Fact]

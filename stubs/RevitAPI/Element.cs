@@ -80,7 +80,7 @@ namespace Autodesk.Revit.DB
         public ParameterSet Parameters => new ParameterSet(ParameterList);
 
         public Parameter get_Parameter(BuiltInParameter parameter) => ParameterList.FirstOrDefault(p => p.BuiltIn == parameter);
-        public Parameter get_Parameter(Guid sharedParameter) => ParameterList.FirstOrDefault(p => p.SharedGuid == sharedParameter);
+        public Parameter get_Parameter(Guid sharedParameter) => sharedParameter == Guid.Empty ? null : ParameterList.FirstOrDefault(p => p.SharedGuid == sharedParameter);
         public Parameter LookupParameter(string name) => ParameterList.FirstOrDefault(p => p.Definition.Name == name);
         public IList<Parameter> GetParameters(string name) => ParameterList.Where(p => p.Definition.Name == name).ToList();
         public ElementId GetTypeId() => Get<ElementId>("Type") ?? ElementId.InvalidElementId;
