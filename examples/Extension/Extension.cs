@@ -57,6 +57,7 @@ namespace REX.Example
             Layout.AddLayout(new REXLayoutItem(REXLayoutItem.LayoutType.Layout, "Result", "Input", "Result", options, Page(total)));
             span.UnitType = EUnitType.UT_Length;
             span.UnitEngine = ThisContext.Engine.Units;
+            span.RememberCorrect = true;
         }
 
         public override void OnSetDialogs()
@@ -152,11 +153,14 @@ namespace REX.Example
         }
 
         /// <summary>
-        /// A file that was not loaded gets the engine's message: newer data, or not a file of this extension.
+        /// A loaded file (opened, or the template being edited) shows in the dialogs; a file that was not loaded gets
+        /// the engine's message: newer data, or not a file of this extension.
         /// </summary>
         public override void OnDataLoaded(bool Result)
         {
-            if (!Result)
+            if (Result)
+                OnSetDialogs();
+            else
                 ShowMessageBox(data.Status == REXExtensionData.OperationStatus.OperationStatusNewExtension
                     ? System.SystemMessage(REXSystem.SystemMesageType.NewerExtensionData)
                     : REXTexts.GetSystemText(System.SystemBase, REXTexts.REXErrorFileFilter));
