@@ -50,14 +50,15 @@ namespace Autodesk.REX.Framework
         public string VersionName { get; private set; }
 
         /// <summary>
-        /// The engine's settings (languages, regionals), read by LoadSettings.
+        /// The engine's settings (languages, regionals), read when the environment is made and by LoadSettings.
         /// </summary>
         public REXSettings Settings { get; private set; }
 
         public REXEnvironment(string VersionName)
         {
             this.VersionName = VersionName ?? "";
-            Settings = new REXSettings();
+            if (!LoadSettings())
+                Settings = new REXSettings();
         }
 
         #region Folders

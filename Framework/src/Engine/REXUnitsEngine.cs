@@ -280,9 +280,9 @@ namespace Autodesk.REX.Framework.Engine
         #region Product feeders
 
         /// <summary>
-        /// Asks the product's feeder about each category in turn and takes its answer: precision, form,
-        /// exponential display, the display unit (by the unit's name in "Units" or the product's unit id
-        /// in "Id") and whether the unit name shows ("Suffix").
+        /// Asks the product's feeder about each category that has an id of the product and takes its answer:
+        /// precision, form, exponential display, the display unit (by the unit's name in "Units" or the
+        /// product's unit id in "Id") and whether the unit name shows ("Suffix").
         /// </summary>
         public void SetCategories(REXInterfaceType interfaceType)
         {
@@ -290,17 +290,18 @@ namespace Autodesk.REX.Framework.Engine
             foreach (REXUnitCategory category in categories.Values)
             {
                 REXUnitInterface face;
-                category.Interfaces.TryGetValue(product, out face);
+                if (!category.Interfaces.TryGetValue(product, out face) || string.IsNullOrEmpty(face.Id))
+                    continue;
                 REXUnitsCategorySettingsEventArgs e = new REXUnitsCategorySettingsEventArgs();
                 e.Name = category.Name;
-                e.ExternalUnitId = face != null && !string.IsNullOrEmpty(face.Id) ? face.Id : category.Name;
+                e.ExternalUnitId = face.Id;
                 e.Precision = category.Current.Precision;
                 e.Exponential = category.Current.Exponential;
                 e.DisplayType = category.Current.Type;
                 e.Data["Id"] = category.Current.Unit;
                 e.Data["Units"] = category.Current.Unit;
                 e.Data["Suffix"] = "";
-                if (face != null && !string.IsNullOrEmpty(face.Data))
+                if (!string.IsNullOrEmpty(face.Data))
                     e.Data["Data"] = face.Data;
                 if (CategoryEventHandler == null)
                     continue;
