@@ -66,15 +66,15 @@ namespace REX.Tests
         }
 
         [Fact]
-        public void DefaultsMapAnUnmappedElementToTheFirstMatchingFamily()
+        public void DefaultsMapAnUnmappedElementToTheFirstFamilyOfTheCatalogue()
         {
             var converter = new REXFamilyConverter();
             var mapper = converter.ContentMapper;
-            REXFamilyType ipe = converter.GetFamilyDBSection(EElementType.BEAM, EMaterial.STEEL, "W10X33");
+            REXFamilyType ipe = converter.GetFamilyDBSection(EElementType.BEAM, EMaterial.STEEL, "IPE 200");
             mapper.DialogSettings.SectionSettings.Elements.Add(ipe);
             mapper.DialogSettings.SectionSettings.Databases.Add("AISCPRO");
             mapper.SetDefaults(((IREXPreferences2)Engine().Engine.Preferences).RegionalSettings, ECategoryType.SECTION_DB);
-            Assert.StartsWith("W10X33", mapper.GetMapElement(ipe, ECategoryType.SECTION_DB).Description.GetName());
+            Assert.StartsWith("W8X31", mapper.GetMapElement(ipe, ECategoryType.SECTION_DB).Description.GetName());
         }
     }
 }

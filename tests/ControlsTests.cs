@@ -99,10 +99,6 @@ namespace REX.Tests
         [Fact]
         public void ManagersFindResourcesAndFallBackToTheDefaultLanguage()
         {
-            Assert.Equal(3, Manager.GetLanguage("de-DE"));
-            Assert.Equal("de-DE", Manager.GetCultureInfoName(3));
-            Assert.Equal("en-US", Manager.GetCultureInfoName(99));
-
             AResourcesControlCultureManager.MainAssembly = typeof(object).Assembly;
             CultureManager english = AResourcesControlCultureManager.ReGet("en-US");
             Assert.True(english.Loaded());

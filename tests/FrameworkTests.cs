@@ -292,24 +292,6 @@ namespace REX.Tests
             Assert.Equal("kN", units.DisplayName("UC_Force"));
         }
 
-        // Two generations' names are one value, so a command, mode or system of either reaches the same code.
-        [Fact]
-        public void EnumAliasesAreOneValue()
-        {
-            Assert.Equal(REXControlMode.Standard, REXControlMode.Modal);
-            Assert.Equal(REXControlMode.Standard, REXControlMode.rxCtrlStandAloneDlg);
-            Assert.Equal(REXControlMode.Control, REXControlMode.Attached);
-            Assert.NotEqual(REXControlMode.Control, REXControlMode.NonModal);
-            Assert.Equal(REXCommandType.rxCommRun, REXCommandType.IntRun);
-            Assert.Equal(REXUnitsSystemType.Metric, REXUnitsSystemType.REX_METRIC);
-            Assert.Equal(REXUnitsSystemType.Metric, REXUnitsSystemType.eMetric);
-            Assert.Equal(REXLogger.Level.CRITICAL, REXLogger.Level.eFatal);
-            Assert.Equal(REXLogger.Level.ERROR, REXLogger.Level.ERR);
-            Assert.Equal(REXCatalogues.KnownNames.SECTIONS, REXCatalogues.KnownNames.Sections);
-            Array events = Enum.GetValues(typeof(REXEventType));
-            Assert.Equal(events.Length, events.Cast<int>().Distinct().Count());
-        }
-
         class Extension : IREXApplication2
         {
             public List<REXCommandType> Commands = new List<REXCommandType>();

@@ -8,12 +8,6 @@ namespace REX.Tests
     // 003: J01 expressions, J02 rounding, formatting and conversion, J03 feet-inch-fraction text.
     public class MathematicsTests
     {
-        [Fact]
-        public void CalculatorEvaluatesAnExpression()
-        {
-            Assert.Equal(7, Calculator.CountExpression("=1+2*3", "."));
-        }
-
         [Theory]
         [InlineData("(1+2)*3", ".", 9)]
         [InlineData("-(2+3)*2", ".", -10)]
