@@ -69,6 +69,11 @@ namespace REX.Tests
             AssertPoint(6, 4, 1.75, Ends(wall)[1]);
             Assert.Equal(REXSectionType.RECTANGLE, wall.sectionWidth.type);
             Assert.Equal(new[] { 0.2, 3.5 }, new[] { wall.sectionWidth.Dimens.b, wall.sectionWidth.Dimens.h }.Select(v => Math.Round(v, 6)));
+
+            // A column placed 0.5 above its level (to the stand-in's default top, 10 feet above the level) starts there.
+            FamilyInstance raised = document.Create.NewFamilyInstance(new XYZ(2, 3, 0.5) / Foot, Get<FamilySymbol>(document, 31), Get<Level>(document, 2), StructuralType.Column);
+            AssertPoint(2, 3, 0.5, Ends(analyser.GetElem(raised))[0]);
+            AssertPoint(2, 3, 10 * Foot, Ends(analyser.GetElem(raised))[1]);
         }
 
         [Fact]

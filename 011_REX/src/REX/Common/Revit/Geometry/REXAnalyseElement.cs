@@ -943,7 +943,7 @@ namespace REX.Common.Revit.Geometry
                 if (!slanted && boxLoc.Size == 2)
                 {
                     var delta = boxLoc[1].Z - boxLoc[0].Z;
-                    startPoint = new XYZ(startPoint.X, startPoint.Y, boxLoc[0].Z);
+                    startPoint = new XYZ(startPoint.X, startPoint.Y, REXGeometryRvt.TransformSinglePt2Global(boxLoc[0], transform).Z);
                     endPoint = REXGeometryRvt.Multiply(REXGeometryRvt.GetUnitVector(newStartPoint), delta);
                     endPoint = REXGeometryRvt.Add(startPoint, endPoint);
                 }
