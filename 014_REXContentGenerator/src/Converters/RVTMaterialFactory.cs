@@ -138,17 +138,17 @@ namespace REX.ContentGenerator.Converters
                 if (dbname != null && dbname.ToString() != "")
                     desc.DBName = dbname.ToString();
 
-                foreach (DTableDataObject ddo in source.ParamsCollection.DataList)
-                {
-                    desc.Description.SetValue(ddo.column, ddo.data);
-                }
-
                 //generic material parametres
                 REXMaterialCharacteristics matCharacts = GetMaterialParams(el as Material);
                 REXMaterialProperties matProps = GetMaterialProperties(el as Material);
 
                 desc.Characteristics = matCharacts;
                 desc.Description = matProps;
+
+                foreach (DTableDataObject ddo in source.ParamsCollection.DataList)
+                {
+                    desc.Description.SetValue(ddo.column, ddo.data);
+                }
 
                 return desc;
             }
