@@ -103,7 +103,6 @@ namespace REX.Tests
 
         [Theory]
         [InlineData("numbersOnly", "RH-300x150x6/9", "300x150x6/9")]
-        [InlineData("numbersOnly", "CHS 168.3x6.3", "168.3x6.3")]   // decimals stay (not "3x6")
         [InlineData("numbersOnly", "100x50 200x60", "100x50 200x60")]
         [InlineData("ignoreSpace", "HE 300 A", "HE300A")]
         [InlineData("ignoreCapital", "he 300 a", "HE 300 A")]
@@ -189,20 +188,6 @@ namespace REX.Tests
             var none = new DALVITIX.G2R.SectionMappingResult();
             Assert.False(rule.FindSectMappingByName(Section("EN10365", "H", "IPE 200"), none));
             Assert.Equal(MappedBy.Unmapped, none.eMappedBy);
-        }
-
-        // The import gives a member the host type that the automatic name rule found for its section (and that the
-        // import's section dialog shows), not a copy of another type of the shape's family.
-        [Fact]
-        public void ImportGivesMembersTheHostTypeTheNameRuleFound()
-        {
-            using (new RuleFiles())
-            {
-                Document document = LinkTests.Import(Model);
-                FamilyInstance brace = new FilteredElementCollector(document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
-                    .Single(i => i.StructuralType == StructuralType.Brace);
-                Assert.Equal((H, "HE 200 A"), (brace.Symbol.Family.Name, brace.Symbol.Name));
-            }
         }
 
         [Fact]

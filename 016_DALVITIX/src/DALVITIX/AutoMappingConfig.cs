@@ -16,8 +16,8 @@ namespace DALVITIX
 {
     public class AutoMappingConfig
     {
-        private static string pattern1 = @"[0-9.]+[xX][0-9.]+[xX][0-9 ./]+";
-        private static string pattern2 = @"[0-9.]+[xX][0-9.]+";
+        private static string pattern1 = @"[0-9]{1,}[x|X][0-9]{1,}[x|X][0-9 /]{1,}";
+        private static string pattern2 = @"[0-9]{1,}[x|X][0-9]{1,}";
         private static Regex rx1 = new Regex(pattern1, RegexOptions.Compiled | RegexOptions.IgnoreCase);
         private static Regex rx2 = new Regex(pattern2, RegexOptions.Compiled | RegexOptions.IgnoreCase);
 

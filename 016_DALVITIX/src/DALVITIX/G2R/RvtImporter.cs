@@ -2092,7 +2092,7 @@ namespace DALVITIX.G2R
                             }
                         }
                     }
-                    else if (smr.eMappedBy == MappedBy.Auto_Norbevia_fam) {
+                    else if (smr.eMappedBy == MappedBy.Auto_Norbevia_fam || smr.eMappedBy == MappedBy.Automatic) {
                         Gen.Section gsec = ImptDatabase.RevisedSections[keys.GenSectionKey];
                         string shape = gsec.shape;
                         FamilySymbol symbol = null;
