@@ -50,15 +50,19 @@ namespace Autodesk.REX.Framework
         public string VersionName { get; private set; }
 
         /// <summary>
-        /// The engine's settings (languages, regionals), read when the environment is made and by LoadSettings.
+        /// The engine's settings (languages, regionals), read by LoadSettings or on first use.
         /// </summary>
-        public REXSettings Settings { get; private set; }
+        public REXSettings Settings
+        {
+            get { if (settings == null && !LoadSettings()) settings = new REXSettings(); return settings; }
+            private set { settings = value; }
+        }
+
+        private REXSettings settings;
 
         public REXEnvironment(string VersionName)
         {
             this.VersionName = VersionName ?? "";
-            if (!LoadSettings())
-                Settings = new REXSettings();
         }
 
         #region Folders
