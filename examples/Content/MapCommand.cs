@@ -13,8 +13,8 @@ namespace REX.Example.Content
 {
     /// <summary>
     /// Maps the document's beam and column types to the sections of the regional catalogues: the user map (in the
-    /// temporary folder) is read, unmapped types get the first matching family, the mapping dialog lets the user
-    /// change them, and the map is saved and printed.
+    /// temporary folder) is read, unmapped types get the first family of the catalogue (SetDefaults), the mapping
+    /// dialog lets the user change them, and the map is saved and printed.
     ///   HostRunner --open project.rvt bin/ContentExample.dll REX.Example.Content.MapCommand
     /// </summary>
     [Transaction(TransactionMode.Manual)]
