@@ -52,6 +52,14 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void ParallelVectorsAndUncheckedLinesGiveTheirAngleAndCrossing()
+        {
+            Assert.Equal(0, REXGeometry.AngleBetween(new REXxyz(0.1, 0.1, 0.3), new REXxyz(0.2, 0.2, 0.6)), 9);
+            Assert.True(REXGeometry.IsIntersectionLine3D(new REXxyz(0, 0, 0), new REXxyz(1, 0, 0), new REXxyz(2, -1, 0), new REXxyz(2, 1, 0), false, out REXxyz cross));
+            Near(new REXxyz(2, 0, 0), cross);
+        }
+
+        [Fact]
         public void SectionIsRecognisedAndItsPropertiesComputed()
         {
             var rectangle = Points(0, 0, 0.3, 0, 0.3, 0.5, 0, 0.5);

@@ -99,7 +99,7 @@ namespace REX.Common.Geometry
             double cosAngle = 1.0;
             if (length1 * length2 > 0)
                 cosAngle = DotProduct(vector1, vector2) / (length1 * length2);
-            return Math.Acos(cosAngle);
+            return Math.Acos(Math.Max(-1.0, Math.Min(1.0, cosAngle)));
         }
         public static double[] GetXYZ(double[] pts, int index)
         {
@@ -1026,13 +1026,13 @@ namespace REX.Common.Geometry
             {                 // get the closest points on the infinite lines
                 sN = (b * e - c * d);
                 tN = (a * e - b * d);
-                if (sN<0)        // sc < 0 => the s=0 edge is visible
+                if (check && sN<0)        // sc < 0 => the s=0 edge is visible
                 {
                     sN = 0;
                     tN = e;
                     tD = c;
                 }
-                else if (sN>sD)  // sc > 1  => the s=1 edge is visible
+                else if (check && sN>sD)  // sc > 1  => the s=1 edge is visible
                 {
                     sN = sD;
                     tN = e + b;
