@@ -31,6 +31,7 @@ namespace REX.Tests
             Assert.Equal("1234.57", REXConversion.Format(1234.5678, 0.01, false, true, "."));
             Assert.Equal("1.23e+003", REXConversion.Format(1234.5678, 0.01, true, true, "."));
             Assert.Equal("1235", REXConversion.Format(1234.0, 5, false, true, "."));
+            Assert.Equal("1234.57", REXConversion.Format(1234.5678, 0.25, false, true, "."));
             Assert.Equal(2.5, REXConversion.StringToValue("2,5", true, ","));
             Assert.Equal(0, REXConversion.StringToValue("x", true, "."));
         }

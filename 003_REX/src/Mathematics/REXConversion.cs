@@ -202,7 +202,7 @@ namespace REX.Mathematics
 				string Formatstr_1 = string.Format(REXConversion.FormatPrecisionString, Precision);
 				Formatstr_1 = Formatstr_1.Replace(decSeparator, ".").Remove(Formatstr_1.Length - 1) + "0";
 
-				Formatstr_1 = Formatstr_1.Replace("1", "0");
+				Formatstr_1 = Formatstr_1.Replace("1", "0").Replace("2", "0").Replace("3", "0").Replace("4", "0").Replace("5", "0").Replace("6", "0").Replace("7", "0").Replace("8", "0").Replace("9", "0");
 				if (Exponential)
 				{
 					if (Formatstr_1.IndexOf(".") > 0)
