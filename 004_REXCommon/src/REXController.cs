@@ -492,7 +492,10 @@ namespace REX.Common
                     localCommon = Autodesk.REX.Framework.REXAssemblies.Resolve(null, new ResolveEventArgs("REX.Foundation, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"), verName, System.Reflection.Assembly.GetExecutingAssembly())
                         .CreateInstance("REX.Common.REXLocalCommon") as Autodesk.REX.Framework.IREXLocalCommon;
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine("REXLocalCommon could not be created: " + ex);
+                }
             }
             return localCommon;
         }
