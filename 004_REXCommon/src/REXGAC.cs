@@ -31,9 +31,9 @@ namespace REX.Common
             string Path = "";
             foreach (AssemblyName Ref in Assembly.GetExecutingAssembly().GetReferencedAssemblies())
             {
-                if (Ref.FullName.Substring(0, Ref.FullName.IndexOf(",")) == args.Name.Substring(0, args.Name.IndexOf(",")))
+                if (Ref.FullName.Substring(0, Ref.FullName.IndexOf(",")) == args.Name.Split(',')[0])
                 {
-                    Path = System.IO.Path.Combine(REXGACPath, args.Name.Substring(0, args.Name.IndexOf(","))) + ".dll";
+                    Path = System.IO.Path.Combine(REXGACPath, args.Name.Split(',')[0]) + ".dll";
                     break;
                 }
             }
