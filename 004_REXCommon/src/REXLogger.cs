@@ -86,7 +86,7 @@ namespace REX.Common
 
         private void LogTo(REXErrors.ErrorCode eCode, string msg, LogCategory cat)
         {
-            LogTo(Level.ERROR, msg, cat);
+            LogTo(Level.ERROR, REXErrors.GetMessage(eCode) + " : " + msg, cat);
         }
 
         public static void Log(REXErrors.ErrorCode err)
@@ -380,15 +380,17 @@ namespace REX.Common
                 return false;
             }
 
+            EventLog e = null;
             try
             {
-                EventLog e = new EventLog();
+                e = new EventLog();
                 // Registers srcName under LOG_NAME only when neither EventLog.Exists check finds a
                 // log. Entries are still written with LOG_REX as their source and srcName as a
                 // message prefix.
                 if ( ! EventLog.Exists(LOG_NAME) && ! EventLog.Exists(srcName))
                 {
                     EventLog.CreateEventSource(new EventSourceCreationData(srcName, LOG_NAME));
+                    e.Log = LOG_NAME;
                     e.ModifyOverflowPolicy(OverflowAction.OverwriteOlder, 1);
                 }
 
@@ -445,6 +447,13 @@ namespace REX.Common
             catch
             {
                 return false;
+            }
+            finally
+            {
+                if (e != null)
+                {
+                    e.Dispose();
+                }
             }
         }
 
