@@ -134,9 +134,9 @@ namespace REX.Common.XML
         /// <param name="Name">Name</param> 
         public static bool IsNode(XmlNode Node, string Name)
         {
-            // Both names are lowercased with the current culture before comparing, so the match
+            // Both names are lowercased with the invariant culture before comparing, so the match
             // ignores case.
-            return Node.Name.ToLower() == Name.ToLower();
+            return Node.Name.ToLowerInvariant() == Name.ToLowerInvariant();
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace REX.Common.XML
             XmlAttribute Query = Node.Attributes[Name];
             if (Query == null)
             {
-                Query = Node.Attributes[Name.ToLower()];
+                Query = Node.Attributes[Name.ToLowerInvariant()];
             }
             // Null when neither spelling exists.
             return Query;
@@ -179,7 +179,7 @@ namespace REX.Common.XML
             XmlAttribute Query = Node.Attributes[Name];
             if (Query == null)
             {
-                Query = Node.Attributes[Name.ToLower()];
+                Query = Node.Attributes[Name.ToLowerInvariant()];
             }
             if (Query != null)
             {
@@ -200,7 +200,7 @@ namespace REX.Common.XML
             XmlAttribute Query = Node.Attributes[Name];
             if (Query == null)
             {
-                Query = Node.Attributes[Name.ToLower()];
+                Query = Node.Attributes[Name.ToLowerInvariant()];
             }
             int Int;
             // Missing attributes and text that is not a whole number both return 0, so they cannot
@@ -223,7 +223,7 @@ namespace REX.Common.XML
             XmlAttribute Query = Node.Attributes[Name];
             if (Query == null)
             {
-                Query = Node.Attributes[Name.ToLower()];
+                Query = Node.Attributes[Name.ToLowerInvariant()];
             }
             double Dod;
             // Parsing uses en-US number rules without user overrides, whatever the machine's
@@ -247,7 +247,7 @@ namespace REX.Common.XML
             XmlAttribute Query = Node.Attributes[Name];
             if (Query == null)
             {
-                Query = Node.Attributes[Name.ToLower()];
+                Query = Node.Attributes[Name.ToLowerInvariant()];
             }
             // Only the exact lowercase text "true" counts; "True", "1" and a missing attribute all
             // give false.
@@ -269,7 +269,7 @@ namespace REX.Common.XML
             XmlAttribute Att = Node.Attributes[Name];
             if (Att == null)
             {
-                Att = Node.Attributes[Name.ToLower()];
+                Att = Node.Attributes[Name.ToLowerInvariant()];
             }
             // A nonzero integer text gives a boxed int, other non-empty text gives the string, and
             // "0", an empty value or a missing attribute give null. Example: "5" gives 5, "0"
@@ -315,7 +315,11 @@ namespace REX.Common.XML
         public static bool CompareObjectsValues(object V1, object V2, bool List)
         {
             // Values of different runtime types never match, so int 5 and string "5" compare
-            // unequal; a null in either argument throws NullReferenceException here.
+            // unequal; a null in either argument gives false.
+            if (V1 == null || V2 == null)
+            {
+                return false;
+            }
             if (V1.GetType().Equals(V2.GetType()))
             {
                 if (V1.GetType().Equals(typeof(int)) && (int)V1 == (int)V2)
