@@ -50,7 +50,7 @@ namespace REX.Common.Geometry
 		public TransformDbl GetTransformDbl()
 		{
 			if(X != null && Y != null && Normal != null)
-				return new TransformDbl() { Origin = Location.getDblArray(), BasisX = X.getDblArray(), BasisY = Y.getDblArray(), BasisZ = Normal.getDblArray() };
+				return new TransformDbl() { Origin = (Location != null ? Location : new REXxyz()).getDblArray(), BasisX = X.getDblArray(), BasisY = Y.getDblArray(), BasisZ = Normal.getDblArray() };
 			return null;
 		}
 		public REXxyz GetGlobalPoint(REXxyz pt)
@@ -235,6 +235,7 @@ namespace REX.Common.Geometry
 		public REXCompoundSectionProfile(REXCompoundSectionProfile compoundProfile)
 		{
 			Profiles = new List<REXSectionProfile>();
+			Transform = compoundProfile.Transform;
 			foreach (REXSectionProfile profile in compoundProfile.Profiles)
 			{
 				Profiles.Add(new REXSectionProfile(profile));
