@@ -95,6 +95,18 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void RotatedRectangleGivesItsAngleAndSides()
+        {
+            double c = Math.Cos(Math.PI / 6), s = Math.Sin(Math.PI / 6);
+            var section = new REXSectionGeometry();
+            Assert.True(section.Analyse(Points(0, 0, 0.3 * c, 0.3 * s, 0.3 * c - 0.5 * s, 0.3 * s + 0.5 * c, -0.5 * s, 0.5 * c), REXAnalizeType.CONCRETE));
+            Assert.Equal(REXSectionType.RECTANGLE, section.Params.type);
+            Assert.Equal(Math.PI / 6, section.Params.angle, 9);
+            Assert.Equal(0.3, section.Params.Dimens.b, 9);
+            Assert.Equal(0.5, section.Params.Dimens.h, 9);
+        }
+
+        [Fact]
         public void SlabModelHoldsContoursHolesAndNodes()
         {
             var slab = new REXSlabModel();

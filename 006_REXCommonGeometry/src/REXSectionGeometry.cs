@@ -971,7 +971,7 @@ namespace REX.Common.Geometry
                         vect = REXGeometry.GetUnitVector(vect);
                         REXxyz horizontOx = new REXxyz(1, 0, 0);
 
-                        minAngle = Math.Acos(vect.x * horizontOx.z + vect.y * horizontOx.y + vect.z * horizontOx.z);
+                        minAngle = Math.Acos(vect.x * horizontOx.x + vect.y * horizontOx.y + vect.z * horizontOx.z);
 
                         if (minAngle > Math.PI / 4)
                         {
@@ -983,7 +983,7 @@ namespace REX.Common.Geometry
                         REXxyz vect = REXGeometry.GetUnitVector(REXGeometry.Subtract(points[nextPt], points[indexPtY_min]));
                         REXxyz horizontOx = new REXxyz(1, 0, 0);
                         
-                        minAngle = Math.Acos(vect.x * horizontOx.z + vect.y * horizontOx.y + vect.z * horizontOx.z); // 计算朝向角度 （-90，90）
+                        minAngle = Math.Acos(vect.x * horizontOx.x + vect.y * horizontOx.y + vect.z * horizontOx.z); // 计算朝向角度 （-90，90）
 
                         if (minAngle > Math.PI / 4)
                         {
@@ -1282,11 +1282,13 @@ namespace REX.Common.Geometry
                     {
                         angPattern = dimens.b;
                         lenPattern = dimens.h;
+                        angle += (Math.PI / 2);
                     }
                     else if (type == REXSectionType.OTHER)
                     {
                         dimens.b = angPattern;
                         dimens.h = lenPattern;
+                        angle -= (Math.PI / 2);
                     }
                     else if (pos == 0) 
                     {
