@@ -474,12 +474,14 @@ namespace REX.Common.Geometry
                     if (edge == null)
                     {
                         edge = new REXSlabEdge(this, NodesList[cont], NodesList[next], ++ParentSlab.EdgesFreeNumber);
+                        ParentSlab.EdgesList.Add(edge);
                     }
                     edge.ContextId = ContextId;  //Set the context to be’s identify a saparate element
-                    NodesList[cont].ParentEdgesList.Add(edge);
-                    NodesList[next].ParentEdgesList.Add(edge);
+                    if (!NodesList[cont].ParentEdgesList.Contains(edge))
+                        NodesList[cont].ParentEdgesList.Add(edge);
+                    if (!NodesList[next].ParentEdgesList.Contains(edge))
+                        NodesList[next].ParentEdgesList.Add(edge);
                     EdgesList.Add(edge);
-                    ParentSlab.EdgesList.Add(edge);
                 }
             }
         }
