@@ -112,7 +112,7 @@ namespace REX.Common.Geometry
 			{
 				ContourArc arc = new ContourArc(new REXxyz(CurrentPoint), new REXxyz(ptEnd), new REXxyz(ptOnArc));
 				CurrentContour.AddElement(arc);
-				CurrentPoint = ptEnd;
+				CurrentPoint = new REXxyz(ptEnd);
 			}
 			else throw new Exception("Contour is not initialized");
 		}

@@ -305,7 +305,7 @@ namespace REX.ContentGenerator.Geometry
             {
                 ContourArc arc = new ContourArc(new REXxyz(_CurrentPoint), new REXxyz(pt), new REXxyz(middle));
                 _CurrentContour.AddElement(arc);
-                _CurrentPoint = pt;
+                _CurrentPoint = new REXxyz(pt);
             }
         }
 
