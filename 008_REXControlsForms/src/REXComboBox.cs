@@ -65,6 +65,10 @@ namespace REX.Controls.Forms
 		/// nothing.
 		/// </summary>
 		private bool DropDownOpened = false;
+		/// <summary>
+		/// The parent whose MouseMove is hooked and which holds the edit box, or null.
+		/// </summary>
+		private Control _hookedParent = null;
 
 		/// <summary>
 		/// The one engine that holds values, ranges, colours and validation state; the control it
@@ -185,34 +189,36 @@ namespace REX.Controls.Forms
 			else {
 				// Unselected text is drawn in ForeColor, or in SystemBrushes.GrayText when the
 				// control is disabled.
-				Brush brush = new SolidBrush(ForeColor);
-				if (!Enabled) {
-					brush = SystemBrushes.GrayText;
-				}
-				if (e.Index > -1) {
-					// ComboBoxEdit marks the edit portion, which gets BackColor so the validation
-					// colour shows there and not in the list rows.
-					if ((e.State & DrawItemState.ComboBoxEdit) != 0) {
-						e.Graphics.FillRectangle(new SolidBrush(BackColor), e.Bounds);						
+				using (SolidBrush foreBrush = new SolidBrush(ForeColor)) {
+					Brush brush = foreBrush;
+					if (!Enabled) {
+						brush = SystemBrushes.GrayText;
+					}
+					if (e.Index > -1) {
+						// ComboBoxEdit marks the edit portion, which gets BackColor so the validation
+						// colour shows there and not in the list rows.
+						if ((e.State & DrawItemState.ComboBoxEdit) != 0) {
+							using (Brush fill = new SolidBrush(BackColor)) { e.Graphics.FillRectangle(fill, e.Bounds); }
+						}
+						else {
+							using (Brush fill = new SolidBrush(ColorBackgroundNeutral)) { e.Graphics.FillRectangle(fill, e.Bounds); }
+						}
+						if (!Enabled && OnDisableAction == EOnDisable.Hide) {
+							return;
+						}
+						e.Graphics.DrawString(GetItemText(Items[e.Index]), e.Font, brush, e.Bounds);
 					}
 					else {
-						e.Graphics.FillRectangle(new SolidBrush(ColorBackgroundNeutral), e.Bounds);
-					}
-					if (!Enabled && OnDisableAction == EOnDisable.Hide) {
-						return;
-					}
-					e.Graphics.DrawString(GetItemText(Items[e.Index]), e.Font, brush, e.Bounds);
-				}
-				else {
-					e.Graphics.FillRectangle(new SolidBrush(BackColor), e.Bounds);
-					if (!Enabled && OnDisableAction == EOnDisable.Hide) {
-						return;
-					}
-					if (string.IsNullOrEmpty(stringDropDown)) {
-						e.Graphics.DrawString(Text, e.Font, brush, e.Bounds);
-					}
-					else {
-						e.Graphics.DrawString(stringDropDown, e.Font, brush, e.Bounds);
+						using (Brush fill = new SolidBrush(BackColor)) { e.Graphics.FillRectangle(fill, e.Bounds); }
+						if (!Enabled && OnDisableAction == EOnDisable.Hide) {
+							return;
+						}
+						if (string.IsNullOrEmpty(stringDropDown)) {
+							e.Graphics.DrawString(Text, e.Font, brush, e.Bounds);
+						}
+						else {
+							e.Graphics.DrawString(stringDropDown, e.Font, brush, e.Bounds);
+						}
 					}
 				}
 			}
@@ -267,16 +273,23 @@ namespace REX.Controls.Forms
 		}
 
 		/// <summary>
-		/// Only a tooltip that is currently showing is hidden and disposed; it is then replaced
-		/// with a new ToolTip and the tracker is cleared before base disposal runs.
+		/// A tooltip that is currently showing is hidden and the tracker is cleared; when
+		/// disposing, the parent's MouseMove is unhooked and the tooltip and edit box are disposed
+		/// before base disposal runs.
 		/// </summary>
 		protected override void Dispose(bool disposing) {
 			if (_controlToolTip != null) {
 				_toolTip.Hide(_controlToolTip);
-				_toolTip.Dispose();
-				_toolTip = new ToolTip();
 				_controlToolTip = null;
 
+			}
+			if (disposing) {
+				if (_hookedParent != null) {
+					_hookedParent.MouseMove -= new System.Windows.Forms.MouseEventHandler(this.Parent_MouseMove);
+					_hookedParent = null;
+				}
+				_toolTip.Dispose();
+				_editBox.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -303,6 +316,11 @@ namespace REX.Controls.Forms
 		/// added and the combo stays visible.
 		/// </summary>
 		private void ApplyParent() {
+			if (_hookedParent != null && _hookedParent != Parent) {
+				_hookedParent.MouseMove -= new System.Windows.Forms.MouseEventHandler(this.Parent_MouseMove);
+				_hookedParent.Controls.Remove(_editBox);
+				_hookedParent = null;
+			}
 			if (Parent == null) {
 				return;
 			}
@@ -310,6 +328,7 @@ namespace REX.Controls.Forms
 				if (!Parent.Controls.Contains(_editBox)) {
 					Parent.Controls.Add(_editBox);
 					Parent.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Parent_MouseMove);
+					_hookedParent = Parent;
 					_editBox.Text = this.Text;
 					_editBox.Location = Location;
 					_editBox.Size = Size;
@@ -354,6 +373,7 @@ namespace REX.Controls.Forms
 				maxWidth = Math.Min(Math.Max(maxWidth, tryWidth), DropDownWidthLimit);
 				
 			}
+			parentGraphics.Dispose();
 
 			if(this.DropDownWidth != maxWidth)
 			{
@@ -609,7 +629,7 @@ namespace REX.Controls.Forms
 
 		[Browsable(true)]
 		[Category("Appearance")]
-		[global::System.ComponentModel.DefaultValue(typeof(Color), "LightBlue")]
+		[global::System.ComponentModel.DefaultValue(typeof(Color), "Control")]
 		public Color ColorBackgroundStandard {
 			get {
 				return EditControlEngine.BackgroundDisabledStandard;
