@@ -553,7 +553,7 @@ namespace REX.Controls.Forms
 		/// </summary>
 		[Browsable(true)]
 		[Category("Appearance")]
-		[global::System.ComponentModel.DefaultValue(typeof(SystemColors), "Window")]
+		[global::System.ComponentModel.DefaultValue(typeof(Color), "Window")]
 		public Color ColorBackgroundNeutral {
 			get {
 				return EditControlEngine.BackgroundNeutral;

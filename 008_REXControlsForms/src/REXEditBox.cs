@@ -58,7 +58,7 @@ namespace REX.Controls.Forms
         /// <summary>
         /// Neutral background color
         /// </summary>
-        [Category("Appearance"), Browsable(true), DefaultValue(typeof(SystemColors), "Window")]
+        [Category("Appearance"), Browsable(true), DefaultValue(typeof(Color), "Window")]
         public Color ColorBackgroundNeutral
         {
             get { return EditControlEngine.BackgroundNeutral; }
@@ -104,7 +104,7 @@ namespace REX.Controls.Forms
         /// Stored in the engine's BackgroundDisabledStandard slot, which is separate from the one
         /// ColorBackgroundDisabled uses. The constructor sets it to SystemColors.Control.
         /// </summary>
-        [Category("Appearance"), Browsable(true), DefaultValue(typeof(Color), "LightBlue")]
+        [Category("Appearance"), Browsable(true), DefaultValue(typeof(Color), "Control")]
         public Color ColorBackgroundStandard
         {
             get { return EditControlEngine.BackgroundDisabledStandard; }
