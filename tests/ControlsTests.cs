@@ -97,6 +97,12 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void ACorrectTextIsReportedValid()
+        {
+            Assert.True(Field(EControlType.TEXT).ValidateControl("C30/37"));
+        }
+
+        [Fact]
         public void ManagersFindResourcesAndFallBackToTheDefaultLanguage()
         {
             AResourcesControlCultureManager.MainAssembly = typeof(object).Assembly;

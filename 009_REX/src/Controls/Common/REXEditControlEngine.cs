@@ -900,6 +900,7 @@ namespace REX.Controls.Common
 				        engine.SetOrigText(text);						
 				        CorrectValue = text;
 				        SetBackColor(_default_bg_neutral_color);
+				        valid = true;
 				    }
 			        else
 			        {
@@ -1586,9 +1587,11 @@ namespace REX.Controls.Common
 		/// <param name="values">ordered complex values, which will be set to the Control</param>
 		public void SetComplexValue(List<string> values)
 		{
+			bool freezeSaved = _freeze;
 			FreezeValidating(false);
 			SetComplexValue(GetStringFromList(values));
 			UnFreezeValidating();
+			_freeze = freezeSaved;
 		}
 
 		/// <summary>
@@ -2022,7 +2025,7 @@ namespace REX.Controls.Common
 					}
 					else
 					{
-						_valueBuffor = GetValue();
+						_valueBuffor = GetDataBaseValue();
 					}
 					_minValBuffor = GetBaseMinValue();
 					_maxValBuffor = GetBaseMaxValue();
