@@ -60,6 +60,17 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void FieldWithoutSeparatorReadsAndShowsAPlainNumber()
+        {
+            var field = Field(EControlType.DECIMAL);
+            field.Separator = "";
+            field.SetValue("25");
+            Assert.Equal(EControlState.eOK, field.ControlState);
+            Assert.Equal(25, field.GetValue());
+            Assert.Equal("25.00", field.Text);
+        }
+
+        [Fact]
         public void ListAndTextFieldsKeepWhatIsTyped()
         {
             var list = Field(EControlType.DECIMAL, "m");
