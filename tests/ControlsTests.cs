@@ -89,6 +89,21 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void FeetInchListIsSplitOnlyAtItsSeparatorAndInchRoundingSurvivesSettingTheTypeAgain()
+        {
+            var list = Field(EControlType.IMPERIAL_FRACTIONAL_FEET_INCHES);
+            list.Complex = true;
+            list.ComplexSeparator = "$";
+            list.SetValue("3' - 6\"$4' - 0\"");
+            Assert.Equal(new List<double> { 42, 48 }, list.GetComplexDoubleValue());
+
+            var inches = Field(EControlType.IMPERIAL_FRACTIONAL_INCHES);
+            inches.DataType = EControlType.IMPERIAL_FRACTIONAL_INCHES;
+            inches.SetValue("42.53");
+            Assert.Equal("42 1/2\"", inches.Text);
+        }
+
+        [Fact]
         public void WrongTextAndValuesOutOfRangeAreRejectedOrRestored()
         {
             var field = Field(EControlType.DECIMAL, "m");

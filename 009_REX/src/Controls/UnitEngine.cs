@@ -99,7 +99,11 @@ namespace REX.Controls
 				case EControlType.TEXT: body = new UnitText(); break;
 			}
 			if (body != null)
+			{
+				if (type == EControlType.IMPERIAL_FRACTIONAL_INCHES)
+					increment *= 12.0;
 				this.SetRoundingIncrement(increment);
+			}
 		}
 
 		public void SetState(EControlState st)
@@ -613,13 +617,13 @@ namespace REX.Controls
 				string minus_mark = "$";
 				string space_mark = "#";
 				if (sep == tmp)
-					tmp += "&";
+					tmp = "&";
 
-				if (sep == tmp)
-					minus_mark += "&";
+				if (sep == minus_mark)
+					minus_mark = "&";
 
 				if (space_mark == sep)
-					space_mark += "&";
+					space_mark = "&";
 							
 					
 				txt = body.RemoveFormulaUnitsAndReplaceMainUnit(txt, tmp);
@@ -714,7 +718,7 @@ namespace REX.Controls
 			if (_complexSeparator == "")
 				_complexSeparator = ";";
 
-			if (body.Separator == _complexSeparator)
+			if (body != null && body.Separator == _complexSeparator)
 			{
 				if (_complexSeparator == ";")
 					_complexSeparator = ",";
