@@ -46,7 +46,7 @@ namespace REX.Controls
             /// A null setting resolves to the decimal separator of the system default UI culture,
             /// not of the thread culture.
             /// </summary>
-            public string Separator { get { if (_separator == null) { return UserCurrentUICulture.NumberFormat.NumberDecimalSeparator; } else { return _separator; } } set { _separator = value; } }
+            public string Separator { get { if (string.IsNullOrEmpty(_separator)) { return UserCurrentUICulture.NumberFormat.NumberDecimalSeparator; } else { return _separator; } } set { _separator = value; } }
             public double RoundingIncrement { get { return _rounding_increment; } set { _rounding_increment = value; } }
             public short RoundingFractional { get { return _rounding_fractial; } set { _rounding_fractial = value; } }
             public string UnitSymbol { get { return _display_units; } set { _display_units = value; } }
