@@ -37,7 +37,7 @@ namespace REX.Controls
 			if (RoundingFractional >= 0)
 			{
 				long TenthOfInches = (int)Math.Round (val / RoundIncrement);
-				Design.Inches = (int)Math.Round (TenthOfInches / Design.Denom);
+				Design.Inches = (int)Math.Floor (TenthOfInches / Design.Denom);
 
 				Design.Feet = Math.Floor (Design.Inches / 12.0);
 				Design.Numer   = TenthOfInches - Design.Inches * Design.Denom;
