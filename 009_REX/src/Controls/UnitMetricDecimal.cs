@@ -94,7 +94,7 @@ namespace REX.Controls
 		public override double Round(double val)
 		{
 			if (val > long.MaxValue)
-				return double.NegativeInfinity;
+				return double.PositiveInfinity;
 
 			if (val < long.MinValue)
 				return double.NegativeInfinity;
