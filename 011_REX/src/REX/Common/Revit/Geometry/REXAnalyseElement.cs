@@ -1050,7 +1050,7 @@ namespace REX.Common.Revit.Geometry
                 {
                     if (!originalGeometry)
                     {
-                        fInstance.GetSweptProfile();
+                        aprofile = fInstance.GetSweptProfile();
                     }
                 }
                 catch
@@ -1654,7 +1654,7 @@ namespace REX.Common.Revit.Geometry
                     bool checkTransform_ = false;
                     this.m_typeCurveObj = this.GetGeomElement(geoElem, loclines, faces, true, true);
                     if (loclines.Count == 0 || faces.Count == 0 ||
-                        this.m_typeCurveObj != REXCurveType.IS_OTHER) return null;
+                        this.m_typeCurveObj == REXCurveType.NULL) return null;
 
                     this.m_transform = CreateTransformFromCurves(loclines);
 
@@ -2797,6 +2797,8 @@ namespace REX.Common.Revit.Geometry
 
                     return new REXElementArc(this){
                         Length = rexARC.Length,
+                        radius = rexARC.radius,
+                        sideOrient = rexARC.sideOrient,
                         rvtCenterPoint = centerArc
                     };
                 }
