@@ -295,7 +295,7 @@ namespace REX.Common.Revit.Geometry
                     if (endVec != null)
                     {
                         retVal.BasisX = endVec;
-                        retVal.BasisY = retVal.BasisZ.CrossProduct(retVal.BasisY);
+                        retVal.BasisY = retVal.BasisZ.CrossProduct(retVal.BasisX);
                     }
                     else
                     {
@@ -713,7 +713,7 @@ namespace REX.Common.Revit.Geometry
                 if (triangle.LineIntersect(pt, finPt, out intPt))
                 {
                     double dist = REXGeometry.GetDistance(pt, intPt);
-                    if (distance < 0 || distance < dist)
+                    if (distance < 0 || distance > dist)
                     {
                         distance = dist;
                         retVal = intPt;
