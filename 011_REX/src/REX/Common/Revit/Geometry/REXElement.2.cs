@@ -264,9 +264,10 @@ namespace REX.Common.Revit.Geometry
                                     || (fstPtSect.PointsAreAlmostEqual(fstPt)
                                     && strPtSect.PointsAreAlmostEqual(strPt)))
                                 {
+                                    bool forward = strPtSect.PointsAreAlmostEqual(fstPt);
                                     for (int k = 1; k < array.Size; k++)
                                     {
-                                        XYZ pt = array[k];
+                                        XYZ pt = forward ? array[k] : array[array.Size - 1 - k];
                                         AddPt(pt, section, false);
                                     }
                                     listArray.RemoveAt(i);
@@ -1513,6 +1514,8 @@ namespace REX.Common.Revit.Geometry
                             case typeAction.AddHole:
                                 objSub = objPass;
                                 objPass = new ShapeObject();
+                                m_Shape.Remove(m_Shape[count]);
+                                count--;
                                 break;
                             default:
                                 return false;
