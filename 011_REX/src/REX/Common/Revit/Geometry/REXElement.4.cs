@@ -65,8 +65,8 @@ namespace REX.Common.Revit.Geometry
                     endOrigin = endOrigin.GetUnitVector();
                     endOrigin = endOrigin.TransformVector2Local(transform);
 
-                    startOriginTmp = locationCurveTmp[0].TransformVector2Local(transform);
-                    endOriginTmp = locationCurveTmp[locationCurveTmp.Count - 1].TransformVector2Local(transform);
+                    startOriginTmp = locationCurveTmp[0].TransformSinglePt2Local(transform);
+                    endOriginTmp = locationCurveTmp[locationCurveTmp.Count - 1].TransformSinglePt2Local(transform);
 
                     yAxis1 = new XYZ(0, 0, 1);
                     yAxis2 = new XYZ(0, 0, 1);
@@ -281,8 +281,8 @@ namespace REX.Common.Revit.Geometry
 
         protected void SetGeometryStartEnd(GeometryElement geometry, TransformRvt transform)
         {
-            m_GeomCenterEndPoint = new XYZ(m_EndPoint.X, m_EndPoint.Y, m_EndPoint.Z);
-            m_GeomCenterStartPoint = new XYZ(m_StartPoint.X, m_StartPoint.Y, m_StartPoint.Z);
+            m_GeomCenterEndPoint = m_EndPoint == null ? null : new XYZ(m_EndPoint.X, m_EndPoint.Y, m_EndPoint.Z);
+            m_GeomCenterStartPoint = m_StartPoint == null ? null : new XYZ(m_StartPoint.X, m_StartPoint.Y, m_StartPoint.Z);
             if (m_StartPoint == null || m_EndPoint == null || m_typeCurveObj != REXCurveType.IS_LINE)
                 return;
             try
@@ -299,8 +299,11 @@ namespace REX.Common.Revit.Geometry
                 XYZ line = tr_snd.Subtract(tr_fst);
                 line = line.GetUnitVector();
 
-                if (GetGeometryCenter(geometry, line, out m_GeomCenterStartPoint, out m_GeomCenterEndPoint))
+                XYZ startCenter, endCenter;
+                if (GetGeometryCenter(geometry, line, out startCenter, out endCenter))
                 {
+                    m_GeomCenterStartPoint = startCenter;
+                    m_GeomCenterEndPoint = endCenter;
                     if (transform != null)
                     {
                         m_GeomCenterStartPoint = m_GeomCenterStartPoint.TransformSinglePt2Global(transform);
@@ -412,7 +415,7 @@ namespace REX.Common.Revit.Geometry
                                 PlanarFace pFace = F as PlanarFace;
                                 if (null != pFace)
                                 {
-                                    if (System.Math.Abs(normalPass.DotProduct(pFace.FaceNormal) - 1d) < REXGeometry.EpsilonLength)
+                                    if (System.Math.Abs(System.Math.Abs(normalPass.DotProduct(pFace.FaceNormal)) - 1d) < REXGeometry.EpsilonLength)
                                     {
                                         buff.Add(pFace);
                                     }
