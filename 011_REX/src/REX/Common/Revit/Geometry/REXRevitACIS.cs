@@ -53,6 +53,9 @@ namespace REX.Common.Revit.Geometry
 
                 st.Start();
 
+                try
+                {
+
                 var viewTypes = REXGeometryRvt.FilterElements(doc, typeof(ViewFamilyType));
 
                 ElementId typeId = null;
@@ -143,8 +146,11 @@ namespace REX.Common.Revit.Geometry
                     filename += ".sat";
 
                 doc.Export(folder, filename, elementsId, options);
-
-                st.RollBack();
+                }
+                finally
+                {
+                    st.RollBack();
+                }
             }
 
             private static bool ContainsElement(IEnumerable<Element> elements, Element elem)
