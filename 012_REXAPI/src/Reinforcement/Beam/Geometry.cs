@@ -135,6 +135,7 @@ namespace REX.API.Reinforcement.Beam
             m_Type = SectionType.Other;
             m_B = 0;
             m_H = 0;
+            m_L = 0;
             m_Hs = 0;
             m_Span.Clear();
             m_Supp.Clear();
