@@ -75,6 +75,7 @@ namespace REX.API.Reinforcement.Beam
             m_Number = 0;
             m_LengthStart = 0;
             m_LengthEnd = 0;
+            m_Checked = false;
         }
         #endregion
     }
