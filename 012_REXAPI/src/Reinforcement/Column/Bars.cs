@@ -60,6 +60,8 @@ namespace REX.API.Reinforcement.Column
             m_DowelDim1 		 = 0;
             m_DowelDim2 		 = 0;
             m_DowelDim3 		 = 0;
+            m_BundlesExist       = false;
+            m_BundleBarCount     = 0;
 		}
         #endregion
 
