@@ -43,6 +43,9 @@ namespace REX.API.Reinforcement.Column
             m_Dim_h1 = 0;
             m_Dim_l1 = 0;
             m_Dim_l2 = 0;
+            m_HeightColumn = 0;
+            m_HeightBeam = 0;
+            m_HeightSlab = 0;
         }
 
 		#endregion
