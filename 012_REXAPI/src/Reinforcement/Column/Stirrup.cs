@@ -49,6 +49,8 @@ namespace REX.API.Reinforcement.Column
             m_HookBar		= null;
 			m_HookBar2		= null;
 			m_Cover			= null;
+			m_StirDistrToBeam	= false;
+			m_Spiral		= false;
 		}
 
 		#endregion
