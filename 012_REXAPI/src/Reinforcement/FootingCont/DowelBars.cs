@@ -98,6 +98,7 @@ namespace REX.API.Reinforcement.FootingCont
 			m_HookTop		      = null;
 			m_HookBottom	      = null;
 			m_Cover			      = null;
+			m_Checked		      = false;
 			m_Space			      = 0;
 			m_AnchorageLenInWalll = 0;
 			m_AnchorageLenInFooting = 0;
