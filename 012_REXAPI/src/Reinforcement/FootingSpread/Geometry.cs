@@ -262,6 +262,8 @@ namespace REX.API.Reinforcement.FootingSpread
             m_Height = 0;
 
             m_HeightAdd = 0;
+
+            m_TurnColumn = 0;
         }
 
         #endregion Methods
