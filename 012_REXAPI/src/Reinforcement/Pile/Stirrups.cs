@@ -241,6 +241,8 @@ namespace REX.API.Reinforcement.Pile
 
             m_LapSplice = 0;
 
+            m_StirrupType = default(StirrupType);
+
             m_DistributionType = DistributionType.Simple;
 
             m_L1 = 0;
@@ -252,6 +254,10 @@ namespace REX.API.Reinforcement.Pile
             m_S2 = 0;
 
             m_Sn = 0;
+
+            m_S = 0;
+
+            m_SpiralOffset = 0;
 
             m_CheckedConstruct = false;
 
