@@ -141,6 +141,7 @@ namespace REX.API.Reinforcement.PileCap
         public void Clear()
         {
             m_BarShape = BarShape.Simple;
+            m_Checked = false;
             m_Cover = null;
             m_Bar = null;
             m_Hook = null;
