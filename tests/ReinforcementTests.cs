@@ -45,5 +45,22 @@ namespace REX.Tests
             var shortStream = new MemoryStream(new byte[] { 3, 0, 0, 0 });
             Assert.False(new ReinforcementSettings().Read(ref shortStream));
         }
+
+        [Fact]
+        public void AnOlderStreamIsReadByItsOwnVersion()
+        {
+            var stream = new MemoryStream();
+            var wr = new BinaryWriter(stream);
+            wr.Write(1); wr.Write("EN1992");
+            for (int n = 0; n < 4; n++) wr.Write(0);
+            wr.Write(true); wr.Write("B500B"); wr.Write(500.0);
+            wr.Write(true); wr.Write("B500A"); wr.Write(435.0);
+            wr.Write(false); wr.Write(false); wr.Write(false); wr.Write(false); wr.Write("");
+            wr.Write(1); wr.Write(12.0); wr.Write(0);
+            var read = new ReinforcementSettings();
+            Assert.True(read.Read(ref stream));
+            Assert.Equal("B500A", read.TranSteelName);
+            Assert.Equal(new[] { 12.0 }, read.REXdiams);
+        }
     }
 }

@@ -229,7 +229,8 @@ namespace REX.API.Reinforcement
             {
                 Stream.Seek(0, SeekOrigin.Begin);
                 BinaryReader rd = new BinaryReader(Stream);
-                int i = rd.ReadInt32();
+                int ver = rd.ReadInt32();
+                int i;
                 ReinfCode = rd.ReadString();
 
                 Levels.Clear();
@@ -280,7 +281,7 @@ namespace REX.API.Reinforcement
                     for (i = 0; i < cnt; i++)
                         ROBOTdiams.Add(rd.ReadDouble());
 
-                if (Version > 1)
+                if (ver > 1)
                 {
                     RstBarRebarBarFamilyId.Clear();
                     cnt = rd.ReadInt32();
@@ -332,7 +333,7 @@ namespace REX.API.Reinforcement
                     FormworkOnly =rd.ReadBoolean();
                 }
 
-                if(Version>2)
+                if(ver>2)
                     WarningMessage = rd.ReadString();
 
                 return true;
