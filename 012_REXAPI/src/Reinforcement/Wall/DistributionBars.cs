@@ -261,6 +261,7 @@ namespace REX.API.Reinforcement.Wall
             m_Ab = 0.0;
             m_At = 0.0;
             m_Sh = 0.0;
+            m_Lh = 0.0;
             m_Al = 0.0;
             m_Ar = 0.0;
             m_Sv = 0.0;
