@@ -295,6 +295,7 @@ namespace REX.API.Reinforcement.Wall
         /// </summary>
         public void Clear()
         {
+            m_Checked = false;
             m_Type = SeismicType.SingleStirrup;
             m_Width = 0.0;
             m_Space = 0.0;
