@@ -81,6 +81,7 @@ namespace REX.Tests
             Assert.Equal(0.2032, w.Dimensions.H, 12);
             Assert.Equal(110 * Math.Pow(0.0254, 4), w.Characteristics.IY, 15);
             Assert.Equal(31 * 0.45359237 / 0.3048, w.Characteristics.MASS, 9);
+            Assert.Equal(6894.76, ((ConversionSettings)new REXFamilyConverter().Settings).GetUnitCoeff("psi"), 2);
         }
 
         [Fact]

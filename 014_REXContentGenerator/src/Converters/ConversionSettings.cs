@@ -357,7 +357,7 @@ namespace REX.ContentGenerator.Converters
                 case "lb/ft":
                     return GetUnitCoeff("lb") / GetUnitCoeff("ft");
                 case "psi":
-                    return GetUnitCoeff("lb") / Math.Pow(GetUnitCoeff("in"), 2);
+                    return (GetUnitCoeff("kip") / 1000) / Math.Pow(GetUnitCoeff("in"), 2);
                 case "kG/mm":
                     return 1000;
                 default:
@@ -635,7 +635,7 @@ namespace REX.ContentGenerator.Converters
         private CompositeLevel GetResource(ECategoryType category)
         {
             string name = this.GetResourceName(category);
-            if (name == "") return null;
+            if (name == "" || Resources == null) return null;
             return Resources.GetChildOfName(name);
         }
 
@@ -678,6 +678,7 @@ namespace REX.ContentGenerator.Converters
         }
         private CompositeLevel GetGeneralResource()
         {
+            if (Resources == null) return null;
             return Resources.GetChildOfName(xmlGeneralRes);
         }
         public string GetDesc4Unknown()
