@@ -244,7 +244,10 @@ namespace REX.ContentGenerator.Converters
             REXxyz first = ptStart - ptMiddle;
             REXxyz second = ptEnd - ptMiddle;
             double dot = first.DotProduct(second);
-            double angle = Math.Acos(dot / (first.GetLength() * second.GetLength()));
+            double len = first.GetLength() * second.GetLength();
+            if (len == 0.0)
+                return 0.0;
+            double angle = Math.Acos(Math.Max(-1.0, Math.Min(1.0, dot / len)));
             return angle;  //[rad]
         }
 
