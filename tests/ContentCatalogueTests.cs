@@ -67,6 +67,9 @@ namespace REX.Tests
             Assert.Equal("Shape.H>=200", high.FormatSQL("200", "Shape", true, EnumDataTypes.eDbl));
             Assert.Equal("UCase(NAME)='HEA 200'", new REXContentParamFilter("NAME", "").FormatSQL("'hea 200'", "", false, EnumDataTypes.eString));
             Assert.Equal("", new REXContentParamFilter("H", 0.2, true, true, true).FormatSQL("200", "", true, EnumDataTypes.eDbl));
+            var other = new REXContentParamFilter("H", 0.2, true, true, false);
+            Assert.True(other.Validate(0.3));
+            Assert.Equal(6, new REXFamilyConverter().GetFilteredFamilies(Sections, "EUROPRO", other, ECategoryType.SECTION_DB).Count);
 
             var c = new REXFamilyConverter();
             var either = new REXContentLogicFilter(REXContentLogicFilter.ELogicOperator.Or, high, new REXContentParamFilter("NAME", "HEA 200"));

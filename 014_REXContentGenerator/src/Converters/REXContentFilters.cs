@@ -169,7 +169,7 @@ namespace REX.ContentGenerator.Converters
             }
             else
             {
-                return false;
+                return comp != 0;
             }
         }
 
@@ -234,7 +234,7 @@ namespace REX.ContentGenerator.Converters
                 // Reached only with More and Less set and Equal clear, since the all-three case
                 // returned earlier, so equ is empty here.
                 string equ = this.Equal ? " = " : "";
-                return paramName + " > " + equ + constraint + " AND " + paramName + " < " + equ + constraint;
+                return "(" + paramName + " > " + equ + constraint + " OR " + paramName + " < " + equ + constraint + ")";
             }
             else
             {
