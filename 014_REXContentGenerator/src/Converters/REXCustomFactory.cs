@@ -34,6 +34,8 @@ namespace REX.ContentGenerator.Converters
             )
         {
             List<REXFamilyType> families = GetAllFamilies(DBdesc.Directory, DBdesc.DBName, null);
+            if (families == null)
+                return null;
             REXCustomDescription desc = DBdesc as REXCustomDescription;
             return GetFamilyOfDescription(families, desc, _Settings);
         }
@@ -89,6 +91,8 @@ namespace REX.ContentGenerator.Converters
         {
             REXDBDescription rdb = obj.Description as REXDBDescription;
             List<REXFamilyType> families = GetAllFamilies(dir, dbname, null);
+            if (families == null)
+                return new List<REXDBDescription>();
             REXCustomDescription desc = rdb as REXCustomDescription;
             return GetDescriptionsOfDescription(families, desc, _Settings, true);
         }
@@ -200,7 +204,7 @@ namespace REX.ContentGenerator.Converters
                 //Values
                 foreach (CompositeLevel xdata in xmlRecord)
                 {
-                    string value = xdata.value.ToString();
+                    string value = xdata.value != null ? xdata.value.ToString() : null;
                     prm = _Settings.GetParamsForDatabaseName(xdata.level, m_CategoryName);
                     if (prm != null)
                     {
