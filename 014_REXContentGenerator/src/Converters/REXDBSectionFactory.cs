@@ -322,7 +322,8 @@ namespace REX.ContentGenerator.Converters
 
         override public void FillFamilyTypeProperties( REXFamilyType fam, DTableDataObjectCollection col, string path, string dbName )
         {
-            string str = GetProperties(path, dbName).GetString("material");
+            REXDBParams DBParameters = GetProperties(path, dbName);
+            string str = DBParameters != null ? DBParameters.GetString("material") : null;
             if (str == "wood")
             {
                 fam.Material = EMaterial.WOOD;
@@ -335,7 +336,8 @@ namespace REX.ContentGenerator.Converters
 
         override public void FillFamilyTypeProperties(REXFamilyType fam, IDbTableRow row, string path, string dbName)
         {
-            string str = GetProperties(path, dbName).GetString("material");
+            REXDBParams DBParameters = GetProperties(path, dbName);
+            string str = DBParameters != null ? DBParameters.GetString("material") : null;
             if (str == "wood")
             {
                 fam.Material = EMaterial.WOOD;
