@@ -617,14 +617,20 @@ namespace REX.ContentGenerator.Converters
                 // the factory reads, so the switch applies to every factory while this call runs.
                 // It is returned to the saved access once the families are read.
                 _Settings.SetTempDBAccess(GeneralFunctions.GetDBAccess(path));
-                string dbname, dir;
-                // Splits the full path into the database name and its directory, both of which are
-                // handed to the factory.
-                GeneralFunctions.GetDBNameAndDir(path, out dbname, out dir);
-                REXFamilyFactory factory = GetFactory(type);
-                List<REXFamilyType> res = factory.GetAllFamilies(dbname, dir, filter);
-                _Settings.ReturnToSavedDBAccess();
-                return res;
+                try
+                {
+                    string dbname, dir;
+                    // Splits the full path into the database name and its directory, both of which are
+                    // handed to the factory.
+                    GeneralFunctions.GetDBNameAndDir(path, out dbname, out dir);
+                    REXFamilyFactory factory = GetFactory(type);
+                    List<REXFamilyType> res = factory.GetAllFamilies(dbname, dir, filter);
+                    return res;
+                }
+                finally
+                {
+                    _Settings.ReturnToSavedDBAccess();
+                }
             }
             catch { }
             return null;
@@ -650,12 +656,18 @@ namespace REX.ContentGenerator.Converters
                     return null;
                 }
                 _Settings.SetTempDBAccess(GeneralFunctions.GetDBAccess(path));
-                string dbname, dir;
-                GeneralFunctions.GetDBNameAndDir(path, out dbname, out dir);
-                REXFamilyFactory factory = this.CustomFactories[customCategory];
-                List<REXFamilyType> res = factory.GetAllFamilies(dbname, dir,filter);
-                _Settings.ReturnToSavedDBAccess();
-                return res;
+                try
+                {
+                    string dbname, dir;
+                    GeneralFunctions.GetDBNameAndDir(path, out dbname, out dir);
+                    REXFamilyFactory factory = this.CustomFactories[customCategory];
+                    List<REXFamilyType> res = factory.GetAllFamilies(dbname, dir, filter);
+                    return res;
+                }
+                finally
+                {
+                    _Settings.ReturnToSavedDBAccess();
+                }
             }
             catch { }
             return null;
