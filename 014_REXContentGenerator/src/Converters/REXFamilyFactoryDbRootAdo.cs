@@ -701,7 +701,10 @@ namespace REX.ContentGenerator.Converters
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                _Settings.Error(ex.Message);
+            }
             if (_Settings.ReleaseDBAfterEachAction)
             {
                 ReleaseDBRootDB(DBdesc.Directory, DBdesc.DBName);
@@ -768,7 +771,10 @@ namespace REX.ContentGenerator.Converters
 
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                _Settings.Error(ex.Message);
+            }
             if (_Settings.ReleaseDBAfterEachAction)
             {
                 ReleaseDBRootDB(dir, dbname);
@@ -818,7 +824,10 @@ namespace REX.ContentGenerator.Converters
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                _Settings.Error(ex.Message);
+            }
             if (_Settings.ReleaseDBAfterEachAction)
             {
                 ReleaseDBRootDB(dir, dbname);
@@ -892,7 +901,10 @@ namespace REX.ContentGenerator.Converters
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                _Settings.Error(ex.Message);
+            }
             if (_Settings.ReleaseDBAfterEachAction)
             {
                 ReleaseDBRootDB(dir, dbname);
@@ -1052,9 +1064,9 @@ namespace REX.ContentGenerator.Converters
         /// <param name="path"></param>
         public void ReleaseDBRootDB(string path)
         {
-            if (DbRootDictionary != null && DbRootDictionary.ContainsKey(path))
+            lock (locker2)
             {
-                lock (locker3)
+                if (DbRootDictionary != null && DbRootDictionary.ContainsKey(path))
                 {
                     DbRootDictionary[path].Release();
                     DbRootDictionary.Remove(path);
@@ -1077,15 +1089,15 @@ namespace REX.ContentGenerator.Converters
             {
                 return null;
             }
-            if (DbRootDictionary != null)
-            {
-                if (DbRootDictionary.ContainsKey(path))
-                {
-                    return DbRootDictionary[path].Interface;
-                }
-            }
             lock (locker2)
             {
+                if (DbRootDictionary != null)
+                {
+                    if (DbRootDictionary.ContainsKey(path))
+                    {
+                        return DbRootDictionary[path].Interface;
+                    }
+                }
                 if (DbRootDictionary == null)
                 {
                     DbRootDictionary = new Dictionary<string, DbDatabaseClass>();
