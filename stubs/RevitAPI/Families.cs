@@ -115,6 +115,7 @@ namespace Autodesk.Revit.DB
     public class ReferencePlane : Element
     {
         public XYZ Normal => (Get<XYZ>("FreeEnd") - Get<XYZ>("BubbleEnd")).CrossProduct(Get<XYZ>("CutVector")).Normalize();
+        public XYZ BubbleEnd => Get<XYZ>("BubbleEnd");
         public Reference GetReference() => new Reference(this);
     }
 

@@ -393,12 +393,12 @@ namespace REX.ContentGenerator.Converters
                         normal = new XYZ(1, 0, 0);
                         normal2 = new XYZ(0, 0, 1);
 
-                        origin = new XYZ(leftRp.Normal.X, 0, 0);
+                        origin = new XYZ(leftRp.BubbleEnd.X, 0, 0);
 
-                        distance = rightRp.Normal.X - leftRp.Normal.X;
+                        distance = rightRp.BubbleEnd.X - leftRp.BubbleEnd.X;
                         cords = ECoords.YZ;
-                        d0 = leftRp.Normal.X;
-                        d1 = rightRp.Normal.X;
+                        d0 = leftRp.BubbleEnd.X;
+                        d1 = rightRp.BubbleEnd.X;
 
                         left_r = leftRp.GetReference();
                         right_r = rightRp.GetReference();
