@@ -333,6 +333,7 @@ namespace REX.ContentGenerator.Converters
                 
                 this._CustomFactories.Add( name, factory );
                 factory.InitList();
+                retVal = true;
             }
 
             return retVal;
