@@ -558,7 +558,7 @@ namespace REX.ContentGenerator.Converters
 
             //first check if there are families from imported library with the same name
             string pathFamily = GetFamilyNamePathBased(templatePath);
-            if (this.IfNameExist(pathFamily))
+            if (m_Families.GetChildOfName(pathFamily) != null)
             {
                 Guid g = Guid.NewGuid();
                 string tmpFile = _Settings.getTempDir();
