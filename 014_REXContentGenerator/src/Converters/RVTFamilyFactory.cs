@@ -61,7 +61,7 @@ namespace REX.ContentGenerator.Converters
         public RVTFamilyFactory(RvtConversionSettings Settings)
         {
             _Settings = Settings;
-            ActiveDocument = _Settings.RevitDocument;
+            ActiveDocument = _Settings?.RevitDocument;
             FamiliesDict = new Dictionary<string, REXFamilyType>();
             Labels = new List<REXFamilyType_Label>();
         }
@@ -380,7 +380,7 @@ namespace REX.ContentGenerator.Converters
             {
                 Recalculate(fam.Description, true, GetCategory(), false);
             }
-            else
+            else if (fam.Description == null)
                 return null;
             if(certified || _Settings.BufferElements)
                 AddFamily2ProjectDictionary(obj, idElement, fam);
@@ -682,6 +682,8 @@ namespace REX.ContentGenerator.Converters
             foreach (DTableDataObject data in desc.ParamsCollection.DataList)
             {
                 FieldParams fp = _Settings.GetParamsForField(data.column, GetSubCategory());
+                if (fp == null)
+                    continue;
                 string dataValue;
                 if (GeneralFunctions.GetDataType(fp.unitName) == EnumDataTypes.eDbl)
                     dataValue = data.data != null? GeneralFunctions.GetDouble(data.GetDouble()) : "";
@@ -1104,8 +1106,8 @@ namespace REX.ContentGenerator.Converters
                 return false;
             double angle = REXGeometryRvt.DotProduct(GetNormal(coords), ed.FaceNormal);
             if (Math.Abs(Math.Abs(angle) - 1) < REXGeometry.EpsilonLength) //okolo 1 gdy kat miedzy wektorami jest f. bliski 0 lub pi radianow
-                return false;
-            return true;
+                return true;
+            return false;
         }
 
         protected bool IsEdgeOnLevel(Edge ed, double lev, ECoords coords)
@@ -1144,6 +1146,8 @@ namespace REX.ContentGenerator.Converters
             foreach (GeometryObject obj in gel)
             {
                 Solid sol = obj as Solid;
+                if (sol == null)
+                    continue;
                 Face f = GetFaceOfLevel(lev, sol, coords);
                 if (f != null)
                     return f;
