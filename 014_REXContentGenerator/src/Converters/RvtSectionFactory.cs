@@ -284,7 +284,7 @@ namespace REX.ContentGenerator.Converters
         public override REXFamilyType GetFamily( Element obj, ECategoryType desc, bool recalculate = true )
         {
             RVTFamilyFactory Fact = GetFactory( desc );
-            return Fact.GetFamily( obj, desc, true );
+            return Fact.GetFamily( obj, desc, recalculate );
         }
 
         public override Element GetElement( REXFamilyType obj, ECategoryType desc, bool copyFamily, bool recalculate = true )
@@ -296,7 +296,7 @@ namespace REX.ContentGenerator.Converters
         public override List<Element> GetElements( List<REXFamilyType> list, ECategoryType desc, bool recalculate = true )
         {
             RVTFamilyFactory Fact = GetFactory( desc );
-            return Fact.GetElements(list, desc, true);
+            return Fact.GetElements(list, desc, recalculate);
         }
 
         protected CompositeLevel GetLevel( EElementType cat, ECategoryType type, string family )
