@@ -26,7 +26,7 @@ namespace REX.Tests
         }
 
         // Shows the EUROPRO sections in the selection dialog and answers it once it is shown.
-        static REXContentDialogSettings Show(Action<Form> answer, out DialogResult result)
+        static REXContentDialogSettings Show(Action<Form> answer, out DialogResult result, REXContentDialogManager manager = null)
         {
             var settings = new REXContentDialogSettings();
             settings.SetOneCategoryVisible(ECategoryType.SECTION_DB);
@@ -43,7 +43,7 @@ namespace REX.Tests
                     answer(form);
                 };
                 timer.Start();
-                result = new REXContentDialogManager(Engine()).ShowContentDialog(settings, null);
+                result = (manager ?? new REXContentDialogManager(Engine())).ShowContentDialog(settings, null);
             }
             return settings;
         }
@@ -63,6 +63,18 @@ namespace REX.Tests
             settings = Show(form => ExtensionTests.Press(form, "ButtonCancel"), out result);
             Assert.Equal(DialogResult.Cancel, result);
             Assert.Null(settings.SectionDBSettings.SelectedElement);
+        }
+
+        [Fact]
+        public void SelectionDialogShowsAgainAfterItWasDisposed()
+        {
+            var manager = new REXContentDialogManager(Engine());
+            for (int i = 0; i < 2; i++)
+            {
+                Show(form => ExtensionTests.Press(form, "ButtonCancel"), out DialogResult result, manager);
+                Assert.Equal(DialogResult.Cancel, result);
+                manager.DisposeContentDialog();
+            }
         }
 
         [Fact]

@@ -14,15 +14,25 @@ namespace REX.ContentGenerator.Dialog {
         private SelectionForm _SelectionForm;
         private IREXApplication _ApplicationInstance;
         private REXContext _Context;
+        private static bool _ResolveHandlerAdded;
+        private static readonly object _ResolveLock = new object();
 
         public REXContentDialogManager(REXContext context) {
             _Context = context;
-            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler( CurrentDomain_AssemblyResolve );
+            lock ( _ResolveLock ) {
+                if ( !_ResolveHandlerAdded ) {
+                    AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler( SharedAssemblyResolve );
+                    _ResolveHandlerAdded = true;
+                }
+            }
 
             REXEnvironment env = new REXEnvironment( REXConst.ENG_DedicatedVersionName );
             string path = System.IO.Path.Combine( env.GetPath( REXEnvironment.PathType.DedicatedLibraries ), "AREXContentGenerator\\DContentGeneratorLT" );
             REXAssemblies.AssembliesPaths.Add( path );
             REXAssemblies.AssembliesPaths.Add( path );
+        }
+        private static System.Reflection.Assembly SharedAssemblyResolve( object sender, ResolveEventArgs args ) {
+            return REXAssemblies.Resolve( sender, args, REXConst.ENG_DedicatedVersionName, System.Reflection.Assembly.GetExecutingAssembly() );
         }
         private System.Reflection.Assembly CurrentDomain_AssemblyResolve( object sender, ResolveEventArgs args ) {
             return REXAssemblies.Resolve( sender, args, REXConst.ENG_DedicatedVersionName, System.Reflection.Assembly.GetExecutingAssembly() );
@@ -109,6 +119,8 @@ namespace REX.ContentGenerator.Dialog {
 
                 if (_SelectionForm!=null)
                     _SelectionForm.Dispose();
+                _SelectionForm = null;
+                _ApplicationInstance = null;
             }
         }
         /// <summary>
