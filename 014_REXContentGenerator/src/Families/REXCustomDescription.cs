@@ -178,7 +178,7 @@ namespace REX.ContentGenerator.Families
 					}
 					else
 					{
-						FieldParams p = settings.GetParamsForField( property.Name, category );
+						FieldParams p = settings.GetParamsForField( String.IsNullOrEmpty( root ) ? property.Name : root + "." + property.Name, category );
 						if ( p != null && p.template )
 						{
 							String val2 = "";
