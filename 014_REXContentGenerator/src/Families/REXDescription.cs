@@ -266,7 +266,7 @@ namespace REX.ContentGenerator.Families
           Object val2 = desc.GetValue( property.Name );
           if ( val1 == null && val2 == null )
           {
-            return 0;
+            continue;
           }
           else if ( val1 == null || val2 == null )
           {
