@@ -225,6 +225,7 @@ namespace REX.ContentGenerator.Families
 
             ismapped = pattern.ismapped;
             Element = pattern.Element;
+            Description = pattern.Description == null ? null : (REXDescription)pattern.Description.Clone();
             lang = pattern.lang;
         }
 
@@ -271,13 +272,17 @@ namespace REX.ContentGenerator.Families
             if (ft == null)
                 return 1;
             if (ft.CategoryType != CategoryType)
-                return 1;
+                return CategoryType.CompareTo(ft.CategoryType);
             if (ft.ElementType != ElementType)
-                return 1;
+                return ElementType.CompareTo(ft.ElementType);
             if (ft.Material != Material)
-                return 1;
+                return Material.CompareTo(ft.Material);
 
-            return ft.Description.CompareTo(Description);
+            if (Description == null)
+                return ft.Description == null ? 0 : -1;
+            if (ft.Description == null)
+                return 1;
+            return Description.CompareTo(ft.Description);
         }
 
         /// <summary>
