@@ -53,6 +53,17 @@ namespace REX.Tests
             Near(new[] { 1900, 1800043.8596, 840833.3333, 28.6842 }, new[] { t.Characteristics.A, t.Characteristics.IY, t.Characteristics.IZ, t.Dimensions.vz });
         }
 
+        [Fact]
+        public void OutlineOfUnknownTypeHasItsMainAxisParameters()
+        {
+            // 6 x 4 rectangle, centre (3, 2)
+            var desc = new REXSectionParamDescription();
+            desc.Contour.StartContour(0, 0);
+            desc.Contour.LineTo(6, 0); desc.Contour.LineTo(6, 4); desc.Contour.LineTo(0, 4); desc.Contour.LineTo(0, 0);
+            desc.CalculateMainAxisParams();
+            Near(new[] { 3.0, 3, 2, 2 }, new[] { desc.Dimensions.vpy, desc.Dimensions.vy, desc.Dimensions.vpz, desc.Dimensions.vz });
+        }
+
         [Theory]
         [InlineData(ESectionType.I, "b=100 h=180 tf=10 tw=6")]
         [InlineData(ESectionType.RECT_HOLLOW, "b=120 h=80 t=5")]

@@ -252,7 +252,7 @@ namespace REX.ContentGenerator.Families
 							Dimensions.tw = par.Dimens.tw;
 							Dimensions.vpz = (par.Dimens.h + 2 * Dimensions.tf) / 2;
 							Dimensions.vz = Dimensions.vpz;
-							Dimensions.vpy = par.Dimens.b / 2;
+							Dimensions.vpy = par.Dimens.bf / 2;
 							Dimensions.vy = Dimensions.vpy;
 						}
 						break;
@@ -552,9 +552,9 @@ namespace REX.ContentGenerator.Families
 					if (BB.Min !=null && BB.Max != null)
 					{
                                 Dim.vpy =( x - BB.Min.x);
-						Dim.vy = (BB.Max.x - BB.Max.y - x);
+						Dim.vy = (BB.Max.x - x);
 						Dim.vpz = (y - BB.Min.y);
-						Dim.vz = BB.Max.y - BB.Max.y - y;
+						Dim.vz = BB.Max.y - y;
 					}
 					break;	
 			}
