@@ -37,6 +37,16 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void ArcLongerThanAHalfCircleIsFollowed()
+        {
+            // three quarters of a unit disc: the arc from (1,0) through (-1,0) to (0,-1) in 30 chords, closed through (0,0)
+            var c = new Contour_Compound2D();
+            c.StartContour(1, 0);
+            c.ArcTo(new REXxyz(0, -1), new REXxyz(-1, 0)); c.LineTo(0, 0); c.LineTo(1, 0);
+            Near(new[] { 15 * Math.Sin(Math.PI / 20) }, Props(c));
+        }
+
+        [Fact]
         public void CatalogueIOutlineHasItsProperties()
         {
             // IPE 200 of the EURO catalogue, code 10 (rolled I); a plain polygon: 2724.8 mm2 (28.5 cm2 with its root radii)

@@ -234,6 +234,11 @@ namespace REX.ContentGenerator.Geometry
             REXxyz v2 = endPt - center;
             REXxyz vstr = mid - center;
             double a = REXGeometry.AngleBetween(v1.getDblArray(), v2.getDblArray());
+            double turn = (mid - start).CrossProduct(endPt - mid).z;
+            if (turn * v1.CrossProduct(v2).z < 0)
+            {
+                a = 2.0 * Math.PI - a;
+            }
             List<REXxyz> ret = new List<REXxyz>();
             int max = 10;
             if (Math.Abs(a) > 0.5 * Math.PI)
@@ -241,7 +246,7 @@ namespace REX.ContentGenerator.Geometry
                 max = max * Convert.ToInt32(Math.Abs(a) / (0.5 * Math.PI));
             }
             double step = a / (double)max;
-            if (v1.CrossProduct(vstr).z > 0)
+            if (turn > 0)
             {
                 step *= -1;
             }
