@@ -80,6 +80,7 @@ namespace REX.ContentGenerator.Geometry
         public ContourCont(ContourCont pattern)
         {
             this.Hole = pattern.Hole;
+            this.Parent = pattern.Parent;
             this.ElemList = new List<ContourElem>();
             this.ContList = new List<ContourCont>();
             this._type = EContElemType.contour;
@@ -97,6 +98,12 @@ namespace REX.ContentGenerator.Geometry
                 {
                     this.ElemList.Add(new ContourArc(obj as ContourArc));
                 }
+            }
+            foreach (ContourCont child in pattern.ContList)
+            {
+                ContourCont childCopy = new ContourCont(child);
+                childCopy.Parent = this;
+                this.ContList.Add(childCopy);
             }
         }
 
