@@ -64,7 +64,7 @@ namespace REX.ContentGenerator.Geometry
             {
                 end = new REXxyz(CurrentPoint.x + pt.x, CurrentPoint.y + pt.y, CurrentPoint.z + pt.z);
             }
-            ContourLine line = new ContourLine(this.CurrentPoint, end);
+            ContourLine line = new ContourLine(new REXxyz(this.CurrentPoint), end);
             AddElement(line);
             CurrentPoint = end;
         }
@@ -73,7 +73,7 @@ namespace REX.ContentGenerator.Geometry
         {
             ContourArc arc = new ContourArc(new REXxyz(CurrentPoint), new REXxyz(pt), new REXxyz(middle));
             AddElement(arc);
-            CurrentPoint = pt;
+            CurrentPoint = new REXxyz(pt);
         }
         #endregion
 
