@@ -93,6 +93,17 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void CopyOfAnOutlineKeepsItsAxesApart()
+        {
+            var c = new Contour_Compound2D();
+            c.AxisLine(0, 0, 1, 0);
+            var copy = new Contour_Compound2D(c);
+            copy.MultiplyLengthDim(1000);
+            Assert.Equal(1000, copy.Axis.Single().End.x);
+            Assert.Equal(1, c.Axis.Single().End.x);
+        }
+
+        [Fact]
         public void OtherOutlinesAreNotRecognised()
         {
             var trapezium = new List<REXxyz> { new REXxyz(0, 0), new REXxyz(4, 0), new REXxyz(3, 2), new REXxyz(1, 2) };

@@ -87,7 +87,7 @@ namespace REX.ContentGenerator.Geometry
 
         }
 
-        public Contour_Compound2D(Contour_Compound2D pattern)
+        public Contour_Compound2D(Contour_Compound2D pattern) : this()
         {
             if (pattern == null)
                 return;
@@ -188,6 +188,21 @@ namespace REX.ContentGenerator.Geometry
             Shape = new List<ContourCont>();
             _Dimensions = new List<ContourDimension>();
             _Axis = new List<ContourLine>();
+            if (pattern.Axis != null)
+                foreach (ContourLine axis in pattern.Axis)
+                    _Axis.Add(new ContourLine(axis));
+            if (pattern.Dimensions != null)
+                foreach (ContourDimension dim in pattern.Dimensions)
+                {
+                    ContourDimensionLine line = dim as ContourDimensionLine;
+                    ContourDimensionRadius radius = dim as ContourDimensionRadius;
+                    if (line != null)
+                        _Dimensions.Add(new ContourDimensionLine(new REXxyz(line.Start), new REXxyz(line.End), line.Level, line.Up, line.Parameter, line.Extend2Right));
+                    else if (radius != null)
+                        _Dimensions.Add(new ContourDimensionRadius(new REXxyz(radius.Start), new REXxyz(radius.End), radius.Up, radius.Parameter));
+                    else
+                        _Dimensions.Add(new ContourDimension(dim.Parameter, new REXxyz(dim.Start)));
+                }
 
 
             foreach (ContourCont cont in pattern.Shape)
