@@ -86,7 +86,7 @@ namespace REX.ContentGenerator.Geometry
                     
                     pattern_fit = FitProfilePattern(ref subprofile, patternProfile,
                         (trans == null) && transform, out subTrans);
-                    if (trans == null)
+                    if (trans == null && pattern_fit)
                     {
                         trans = subTrans;
                     }
