@@ -35,6 +35,8 @@ namespace REX.ContentGenerator.Map
         protected REXContentMapDialogSettings _Settings;
         protected REXFamilyConverter _REXConverter;
         private IREXApplication _ApplicationInstance;
+        private static bool _ResolverRegistered;
+        private static readonly object _ResolverLock = new object();
 
         private REXFamilyConverter REXConverter
         {
@@ -64,13 +66,20 @@ namespace REX.ContentGenerator.Map
             _Converter = converter;
             _Settings = new REXContentMapDialogSettings(this);
 
-            var PathToREXLegend = System.IO.Path.Combine(new REXEnvironment(REXConst.ENG_DedicatedVersionName).GetPath(REXEnvironment.PathType.dplatform), "AREXContentGenerator\\" + keyExtensionModuleName);
-            REXAssemblies.AssembliesPaths.Add(PathToREXLegend);
+            lock (_ResolverLock)
+            {
+                if (!_ResolverRegistered)
+                {
+                    var PathToREXLegend = System.IO.Path.Combine(new REXEnvironment(REXConst.ENG_DedicatedVersionName).GetPath(REXEnvironment.PathType.dplatform), "AREXContentGenerator\\" + keyExtensionModuleName);
+                    REXAssemblies.AssembliesPaths.Add(PathToREXLegend);
 
-            System.AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
+                    System.AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
+                    _ResolverRegistered = true;
+                }
+            }
         }
 
-        private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
+        private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
             return REXAssemblies.Resolve(sender, args, REXConst.ENG_DedicatedVersionName, System.Reflection.Assembly.GetExecutingAssembly());
         }
