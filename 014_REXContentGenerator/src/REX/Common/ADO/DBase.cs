@@ -46,8 +46,9 @@ namespace REX.Common.ADO
 				dataAdapter.Fill(ds);
 				table = ds.Tables[0];
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				System.Diagnostics.Trace.TraceError("Cannot open table " + tableName + ": " + ex);
 			}
 			return table;
 		}
