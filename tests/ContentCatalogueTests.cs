@@ -34,6 +34,15 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void NotEqualConditionKeepsToItsColumn()
+        {
+            var pattern = new DTableDataObjectCollection();
+            pattern.AddItem2Collection(5.0, "H", false, new DataTypesComparer(true, true, false), "");
+            pattern.AddItem2Collection(2.0, "B", false, DataTypesComparer.NewEqual(), "");
+            Assert.Equal("Where (H >  5  OR H <  5 ) AND B= 2 ", pattern.GetSQLQuestion());
+        }
+
+        [Fact]
         public void AccessCatalogueAnswersThroughItsErrorPath()
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;

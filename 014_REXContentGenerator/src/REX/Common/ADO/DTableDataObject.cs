@@ -52,9 +52,10 @@ namespace REX.Common.ADO
 		}
 
 		public DTableDataObject(DTableDataObject obj)
-			: this(obj.data, obj.column, obj.primary, obj.automat)
+			: this(obj.data, obj.column, obj.primary, obj.comparer.more, obj.comparer.less, obj.comparer.equal, obj.automat, obj.TableName)
 		{
 			TableName = obj.TableName;
+			dataType = obj.dataType;
 		}
 
 		public string GetSQLDataFormat()
@@ -103,7 +104,7 @@ namespace REX.Common.ADO
 			else if (comparer.more && comparer.less) // interval
 			{
 				string eq = comparer.equal?" = ":"";
-				return sColumnName + " > " + eq + sData + " AND " + sColumnName + " < " + eq + sData;
+				return "(" + sColumnName + " > " + eq + sData + " OR " + sColumnName + " < " + eq + sData + ")";
 			}
 			return "";
 		}
