@@ -66,8 +66,9 @@ namespace REX.Common.ADO
 						Incr = 1;
 				}			
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				System.Diagnostics.Trace.TraceError(ex.ToString());
 			}
 			_DBaseFactory.getBase().closeConnection();
 			return Incr;
@@ -105,8 +106,9 @@ namespace REX.Common.ADO
 						Incr = 1;
 				}	
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				System.Diagnostics.Trace.TraceError(ex.ToString());
 			}
 			_DBaseFactory.getBase().closeConnection();
 			return Incr;
@@ -191,6 +193,7 @@ namespace REX.Common.ADO
             }
             catch (Exception)
             {
+                _DBaseFactory.getBase().closeConnection();
                 return false;
             }
             _DBaseFactory.getBase().closeConnection();
@@ -277,8 +280,9 @@ namespace REX.Common.ADO
 					result.AddItem2Collection(dr.DataType, dr.ColumnName, dr.AutoIncrement);
 				}
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				System.Diagnostics.Trace.TraceError(ex.ToString());
 			}
 			_DBaseFactory.getBase().closeConnection();
 
@@ -295,7 +299,10 @@ namespace REX.Common.ADO
 				OleDbConnection conn = _DBaseFactory.getBase().getConnection();
 				string SQLWhere = in_pattern.GetSQLQuestion();
 				if (SQLWhere == "") // all parameter compare to false
+				{
+					_DBaseFactory.getBase().closeConnection();
 					return searchedObj;
+				}
 
                 if (SQLWhere == "*")// all parameter compare to true (*2 workspace)
 					SQLWhere = ""; 
@@ -326,7 +333,10 @@ namespace REX.Common.ADO
 				OleDbConnection conn = _DBaseFactory.getBase().getConnection();
 				string SQLWhere = in_pattern.GetSQLQuestion(true);
 				if (SQLWhere == "")
+				{
+					_DBaseFactory.getBase().closeConnection();
 					return searchedObj;
+				}
 
                 if (SQLWhere == "*")
 					SQLWhere = ""; 			
@@ -362,7 +372,10 @@ namespace REX.Common.ADO
 			{
 				OleDbConnection conn = _DBaseFactory.getBase().getConnection();
 				if (in_condition == "") // all parameter compare to false
+				{
+					_DBaseFactory.getBase().closeConnection();
 					return searchedObj;
+				}
 
                 if (in_condition == "*")
 					in_condition = ""; 
