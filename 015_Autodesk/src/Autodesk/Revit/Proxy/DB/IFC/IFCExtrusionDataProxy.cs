@@ -32,6 +32,11 @@ namespace Autodesk.Revit.Proxy.DB.IFC
 			GC.KeepAlive(this);
 		}
 
+		~IFCExtrusionDataProxy()
+		{
+			Dispose(false);
+		}
+
 		private void ReleaseOnDispose()
 		{
 			ReleaseUnmanagedResources(disposing: true);
@@ -132,6 +137,11 @@ namespace Autodesk.Revit.Proxy.DB.IFC
 			// over as given.
 			m_pOwnedObject = (global::CanExportExtrusionInfo*)global::Module1.ljn(exporterIFC, extrusionAxes, customAxis, scale);
 			GC.KeepAlive(this);
+		}
+
+		~IFCExtrusionCalculatorOptionsProxy()
+		{
+			Dispose(false);
 		}
 
 		private void ReleaseOnDispose()

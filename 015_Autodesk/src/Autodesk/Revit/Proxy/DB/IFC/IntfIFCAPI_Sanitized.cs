@@ -23,6 +23,11 @@ internal class IFCGeometryInfoProxy : System.IDisposable
 		}
 	}
 
+	~IFCGeometryInfoProxy()
+	{
+		Dispose(disposing: false);
+	}
+
 	private void ReleaseOnDispose()
 	{
 		ReleaseUnmanagedResources(disposing: true);
@@ -130,6 +135,11 @@ internal class IFCExtrusionCreationDataProxy : System.IDisposable
 		System.GC.KeepAlive(this);
 	}
 
+	~IFCExtrusionCreationDataProxy()
+	{
+		Dispose(disposing: false);
+	}
+
 	private void ReleaseOnDispose()
 	{
 		ReleaseUnmanagedResources(disposing: true);
@@ -214,6 +224,11 @@ internal class LevelInfoWeakRef : System.IDisposable
 	/// </summary>
 	private unsafe LevelInfoWeakHandle* m_weakPtr;
 
+	~LevelInfoWeakRef()
+	{
+		Dispose(disposing: false);
+	}
+
 	private void ReleaseOnDispose()
 	{
 		deleteWeakPointer();
@@ -288,6 +303,11 @@ internal class IFCLevelInfoProxy : System.IDisposable
 	/// Pointer to the native object
 	/// </summary>
 	protected unsafe global::IFCLevelInfo* m_pOwnedObject;
+
+	~IFCLevelInfoProxy()
+	{
+		Dispose(disposing: false);
+	}
 
 	private void ReleaseOnDispose()
 	{
@@ -429,6 +449,11 @@ internal class IFCConnectedWallDataProxy : System.IDisposable
 		}
 	}
 
+	~IFCConnectedWallDataProxy()
+	{
+		Dispose(disposing: false);
+	}
+
 	private void ReleaseOnDispose()
 	{
 		ReleaseUnmanagedResources(disposing: true);
@@ -502,6 +527,11 @@ internal class ExporterIFCWeakRef : System.IDisposable
 	/// </summary>
 	private unsafe ExporterIFCWeakHandle* m_weakPtr;
 
+	~ExporterIFCWeakRef()
+	{
+		Dispose(disposing: false);
+	}
+
 	private void ReleaseOnDispose()
 	{
 		deleteWeakPointer();
@@ -561,6 +591,11 @@ internal class ExporterIFCProxy : System.IDisposable
 	/// Pointer to the native object
 	/// </summary>
 	protected unsafe global::ExporterIFC* m_pOwnedObject;
+
+	~ExporterIFCProxy()
+	{
+		Dispose(disposing: false);
+	}
 
 	private void ReleaseOnDispose()
 	{
@@ -774,6 +809,11 @@ internal class IFCGuidKeyProxy : System.IDisposable
 		System.GC.KeepAlive(this);
 	}
 
+	~IFCGuidKeyProxy()
+	{
+		Dispose(disposing: false);
+	}
+
 	private void ReleaseOnDispose()
 	{
 		ReleaseUnmanagedResources(disposing: true);
@@ -861,6 +901,11 @@ internal class HybridImportWeakRef : System.IDisposable
 	internal unsafe HybridImportWeakRef()
 	{
 		m_weakPtr = null;
+	}
+
+	~HybridImportWeakRef()
+	{
+		Dispose(disposing: false);
 	}
 
 	private void ReleaseOnDispose()
@@ -979,6 +1024,11 @@ internal class IFCHybridImportProxy : System.IDisposable
 	/// Pointer to the native object
 	/// </summary>
 	protected unsafe global::IFCHybridImport* m_pOwnedObject;
+
+	~IFCHybridImportProxy()
+	{
+		Dispose(disposing: false);
+	}
 
 	private void ReleaseOnDispose()
 	{
@@ -1166,6 +1216,11 @@ internal class ImporterIFCWeakRef : System.IDisposable
 	/// </summary>
 	private unsafe ImporterIFCWeakHandle* m_weakPtr;
 
+	~ImporterIFCWeakRef()
+	{
+		Dispose(disposing: false);
+	}
+
 	private void ReleaseOnDispose()
 	{
 		deleteWeakPointer();
@@ -1225,6 +1280,11 @@ internal class ImporterIFCProxy : System.IDisposable
 	/// Pointer to the native object
 	/// </summary>
 	protected unsafe global::ImporterIFC* m_pOwnedObject;
+
+	~ImporterIFCProxy()
+	{
+		Dispose(disposing: false);
+	}
 
 	private void ReleaseOnDispose()
 	{
