@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Security;
+using System.Threading;
 using Autodesk.Revit.Proxy.DB;
 using Autodesk.Revit.Proxy.DB.IFC;
 using Autodesk.Revit.Proxy.Exceptions;
@@ -1070,16 +1071,16 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Stores the source buffer pointer into this record, then decrements the reference count held
+	/// Stores the source buffer pointer into this record, then increments the reference count held
 	/// 16 bytes before that pointer. The count header sits just ahead of the data, so a buffer at
-	/// 0x1010 has its counter at 0x1000. No increment happens here, so the caller must already hold
-	/// a reference for this copy or the buffer can be freed while still in use.
+	/// 0x1010 has its counter at 0x1000. The increment gives this copy its own reference, so the
+	/// buffer stays alive until every record sharing it has released it.
 	/// </summary>
 	internal unsafe static CounterRecord* AssignBkuBuffer(CounterRecord* h, CounterRecord* source)
 	{
 		long buffer = *(long*)source;
 		*(long*)h = buffer;
-		Module1.DecrementRefCount((OdRefCounter*)(buffer - 16L));
+		Interlocked.Increment(ref *(int*)(buffer - 16L));
 		return h;
 	}
 
