@@ -412,8 +412,8 @@ namespace DALVITIX.Common
 
                 if (nrow > 0)
                 {
-                    // The column count comes from the first row only, and later rows are read with
-                    // the same count.
+                    // The column count comes from the first row only, and later rows are read up
+                    // to the same count.
                     cells = rows[0].Split('\t');
                     ncol = cells.GetLength(0);
                 }
@@ -442,7 +442,7 @@ namespace DALVITIX.Common
                 cells = rows[i].Split('\t');
                 cptr2 = 0;
 
-                for (int j = left; j < left + ncol; j++)
+                for (int j = left; j < left + ncol && cptr2 < cells.Length; j++)
                 {
                     value2 = cells[cptr2++];
                     // Strips line-break characters left by the newline split, such as the \r of
@@ -490,7 +490,7 @@ namespace DALVITIX.Common
 
                 int cptr1 = 0;
 
-                for (int j = left; j < left + ncol; j++)
+                for (int j = left; j < left + ncol && cptr1 < cells.Length; j++)
                 {
                     // The row-header column takes no pasted value and does not advance cptr1.
                     if (j == (int)Col_Index.IDX)
@@ -916,8 +916,7 @@ namespace DALVITIX.Common
         /// <summary>
         /// Returns false if the name equals the trimmed name of any other data row, or if it is
         /// empty. It shows a message and moves the cursor to the clashing row, or for an empty name
-        /// to the first other row. With a single data row nothing is compared and the result is
-        /// true.
+        /// to the first other row, or to its own row when there is no other row.
         /// </summary>
         private bool IsUniqueName(string revitMatlName, int rowIdx)
         {
@@ -945,6 +944,15 @@ namespace DALVITIX.Common
                         return false;
                     }
                 }
+            }
+
+            if (string.IsNullOrEmpty(revitMatlName))
+            {
+                MessageBox.Show("Revit material name is not defined.");
+
+                gridControl1.CurrentCell.MoveTo(rowIdx, (int)Col_Index.MATERIAL);
+
+                return false;
             }
 
             return true;
