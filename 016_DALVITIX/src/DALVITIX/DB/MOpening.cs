@@ -34,6 +34,8 @@ namespace DALVITIX.DB
 
         public int CompareTo(object obj)
         {
+            if (obj is MOpening)
+                return this.MemberKey.CompareTo(((MOpening)obj).MemberKey);
             return this.MemberKey.CompareTo(obj);
         }
     }
