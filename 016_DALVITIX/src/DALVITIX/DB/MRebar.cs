@@ -68,6 +68,9 @@ namespace DALVITIX.DB
 
         public int CompareTo(object obj)
         {
+            MRebar other = obj as MRebar;
+            if (other != null)
+                return this.MemberKey.CompareTo(other.MemberKey);
             return this.MemberKey.CompareTo(obj);
         }
     }
