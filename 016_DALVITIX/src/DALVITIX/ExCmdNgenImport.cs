@@ -203,9 +203,14 @@ namespace DALVITIX
             // Keeps everything up to the last "Templates" in the default template path and appends
             // the fixed template path; e.g. X\Templates\Y\a.rte becomes
             // X\Templates\English\Structural Analysis-DefaultMetric.rte. If the default path
-            // contains no "Templates", LastIndexOf returns -1 and Substring throws
-            // ArgumentOutOfRangeException.
-            koTemplate = koTemplate.Substring(0, koTemplate.LastIndexOf("Templates")) + "Templates\\English\\Structural Analysis-DefaultMetric.rte";
+            // contains no "Templates", the command fails before any project is created.
+            int templatesIndex = koTemplate.LastIndexOf("Templates");
+            if (templatesIndex < 0)
+            {
+                message = "The structural project template path could not be determined from the default project template.";
+                return Result.Failed;
+            }
+            koTemplate = koTemplate.Substring(0, templatesIndex) + "Templates\\English\\Structural Analysis-DefaultMetric.rte";
 
             // The new project exists only in memory until SaveAs below; cancelling the save dialog
             // returns before anything is written to disk.
