@@ -194,7 +194,10 @@ namespace DALVITIX
         private void Initialize(Autodesk.Revit.UI.ExternalCommandData RvtExtCmdData)
         {
             if (System.AppDomain.CurrentDomain != null)
+            {
+                System.AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(OnAssemblyResolve);
                 System.AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(OnAssemblyResolve);
+            }
 
             RvtManager.Instance.RvtCmdContext = RvtExtCmdData;
 
@@ -378,6 +381,8 @@ namespace DALVITIX
                         myMemb.SetAsCurve();
 
                         myMemb.pe = RvtManager.Instance.RvtDoc.GetElement(AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager(RvtManager.Instance.RvtDoc).GetAssociatedElementId(e1.Id));
+                        if (myMemb.pe == null)
+                            continue;
 
                         using (Transaction lineTransaction = new Transaction(RvtManager.Instance.RvtDoc, "Get Arc Curve"))
                         {
@@ -454,6 +459,7 @@ namespace DALVITIX
                     AnalyticalMember am = mem.ae as AnalyticalMember;
                     if (am == null) continue;
                     FamilySymbol fs = RvtManager.Instance.RvtDoc.GetElement(am.SectionTypeId) as FamilySymbol;
+                    if (fs == null) continue;
 
                     if (!bSectAutomapping.ContainsKey(fs)) bSectAutomapping[fs] = true;
 
@@ -947,6 +953,8 @@ namespace DALVITIX
                             Instance.modelInfo.nMatlOK++;
                         }
                     }
+                    else
+                        Instance.modelInfo.nMatlNG++;
                 }
 
                 foreach (KeyValuePair<Material, MaterialMappingResult> kp in usedMaterials)
@@ -969,6 +977,7 @@ namespace DALVITIX
                 int nMtrlIdx = -1;
 
                 Gen.Material matl = new Gen.Material() { spHeat = 1, heatCo = 1, elast = 0.3048, poisn = 1, thermal = 1, den = 0.0028864875826492811478562892874817, mass = 1 };
+                matl.type = GetMaterialType(mmr.GenMaterial.type);
                 if (mmr.eMappedBy == MappedBy.Automatic)
                 {
                     matl.mName = Utils.GetMgtMaterialName("USER_" + m.Name);
@@ -1050,7 +1059,6 @@ namespace DALVITIX
                     matl.name = mmr.GenMaterial.code;
                     matl.mName = mmr.GenMaterial.db;
                 }
-                matl.type = GetMaterialType(mmr.GenMaterial.type);
                 nMtrlIdx = Gen.ExptDatabase.cmdMaterial.getMaterial(matl);
 
                 if (nMtrlIdx < 0)
