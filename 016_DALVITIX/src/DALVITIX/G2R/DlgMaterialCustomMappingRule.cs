@@ -195,9 +195,9 @@ namespace DALVITIX.G2R
       foreach (var e in materials)
       {
         material = e as Material;
-        if (false == categoryList.Contains(material.MaterialClass))
+        if (false == categoryList.Contains(material.MaterialCategory))
         {
-          categoryList.Add(material.MaterialClass);
+          categoryList.Add(material.MaterialCategory);
         }
       }
 
@@ -437,7 +437,7 @@ namespace DALVITIX.G2R
       isChk = false;
       if (t.Equals(isChk.ToString()))
       {
-        for (i = 2; i < rowCnt; i++)
+        for (i = 2; i <= rowCnt; i++)
         {
           // 범위 내에 속하는 row면 이미 적용되어있으므로 무시.
           if (i == e.RowIndex)
@@ -909,7 +909,7 @@ namespace DALVITIX.G2R
       this.buttonCancel.TabIndex = 15;
       this.buttonCancel.Text = "Cancel";
       this.buttonCancel.UseVisualStyleBackColor = true;
-      this.buttonCancel.MouseClick += new System.Windows.Forms.MouseEventHandler(this.buttonCancel_Click);
+      this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
       // 
       // DlgMaterialCustomMappingRule
       // 
