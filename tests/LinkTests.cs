@@ -134,6 +134,18 @@ namespace REX.Tests
             Assert.Empty(ImptDatabase.RevisedThicknesses.Keys.Cast<object>().Where(k => (int)k == (int)model["THICKNESS"][0]["iTHK"]));
         }
 
+        // Only the wrong thickness is left out: the one after it is still read.
+        [Fact]
+        public void ThicknessAfterAWrongOneIsRead()
+        {
+            JObject model = JObject.Parse(File.ReadAllText(Model));
+            model["THICKNESS"][0]["TYPE"] = "STIFFENED";
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+            File.WriteAllText(path, model.ToString());
+            Read(path);
+            Assert.True(ImptDatabase.RevisedThicknesses.ContainsKey((int)model["THICKNESS"][1]["iTHK"]));
+        }
+
         [Theory]
         [InlineData("m", "kn", 0.3048, 1 / 0.3048 / 1000)]
         [InlineData("MM", "N", 304.8, 1 / 0.3048 / 1e6)]

@@ -93,7 +93,7 @@ internal sealed class ImptDatabase
 
     /// <summary>
     /// Reads the model of the file at path. A missing file or invalid JSON throws; an error inside
-    /// one section is logged by its reader and ends that section only.
+    /// one entry of a section is logged by its reader and leaves out that entry only.
     /// </summary>
     internal void ReadMgtOriginal(string path)
     {

@@ -30,7 +30,14 @@ namespace DALVITIX.G2R
                 {
                     foreach (JToken cur in jtoken)
                     {
-                        this.AddData(cur);
+                        try
+                        {
+                            this.AddData(cur);
+                        }
+                        catch (Exception error)
+                        {
+                            System.Console.WriteLine(error);
+                        }
                     }
                 }
                 else

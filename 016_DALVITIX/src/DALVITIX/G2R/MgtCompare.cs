@@ -78,7 +78,14 @@ namespace DALVITIX.G2R
           {
             foreach (var item in val)
             {
-              AddToOriginalsJson(item, ref Originals);
+              try
+              {
+                AddToOriginalsJson(item, ref Originals);
+              }
+              catch (Exception ex)
+              {
+                Console.WriteLine(ex);
+              }
             }
           }
           else
