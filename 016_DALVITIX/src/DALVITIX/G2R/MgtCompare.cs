@@ -371,15 +371,16 @@ namespace DALVITIX.G2R
       for (int i = 0; i < Reviseds.Count; i++)
       {
         MStory mat = ((MStory)Reviseds[i]);
+        int levelKey = (int)Math.Round(mat.level);
 
-        if (hs.Contains(mat.level))
+        if (hs.Contains(levelKey))
         {
-          if (mat.CompareTo(hs[mat.level]) != 0)
+          if (mat.CompareTo(hs[levelKey]) != 0)
           {
             mat.Flag = MemberStatus.Edit;
             cStory.Add(mat);
           }
-          hs.Remove(mat.level);
+          hs.Remove(levelKey);
         }
         else //new member
         {
