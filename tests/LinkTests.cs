@@ -88,6 +88,17 @@ namespace REX.Tests
             Assert.Equal(3, Count<Rebar>(document));
         }
 
+        // The slab's and the wall's new types take the model's thicknesses (0.2 m and 0.25 m) in feet.
+        [Fact]
+        public void ImportedTypesAreAsThickAsTheModelSays()
+        {
+            Document document = Import(Model);
+            CompoundStructure floor = new FilteredElementCollector(document).OfClass(typeof(Floor)).Cast<Floor>().Single().FloorType.GetCompoundStructure();
+            CompoundStructure wall = new FilteredElementCollector(document).OfClass(typeof(Wall)).Cast<Wall>().Single().WallType.GetCompoundStructure();
+            Assert.Equal(0.2 / 0.3048, floor.GetLayerWidth(floor.StructuralMaterialIndex), 6);
+            Assert.Equal(0.25 / 0.3048, wall.GetLayerWidth(wall.StructuralMaterialIndex), 6);
+        }
+
         [Fact]
         public void ExportWritesTheImportedModelBack()
         {

@@ -201,8 +201,6 @@ namespace DALVITIX.G2R
                             Arc arc = Arc.Create(startPoint, endPoint, arcAdder); curves.Add(arc);
                             var arcAdderNeg = m_arcCenter + Transform.CreateRotation(arcnormal * -1, Math.PI * 0.5).OfVector(((startPoint - endPoint).Normalize()).Multiply(rad));
                             Arc theArc = Arc.Create(endPoint, startPoint, arcAdderNeg); curves.Add(theArc);
-                            // close circle
-                            curves.Add(Arc.Create(startPoint, endPoint, arcAdder));
                         }
                         else if (edgeInfo.ShapeType == EdgeShapetype.ELLIPSE) {
                             XYZ m_arcCenter = new XYZ(edgeInfo.Center[0] / MgtCompareBase.UnitFactor.LengthRatio, edgeInfo.Center[1] / MgtCompareBase.UnitFactor.LengthRatio, edgeInfo.Center[2] / MgtCompareBase.UnitFactor.LengthRatio);
@@ -381,7 +379,7 @@ namespace DALVITIX.G2R
                             }
                         }
                         if (isCircle)
-                            break;
+                            continue;
                         Opening op = RvtManager.Instance.RvtDoc.Create.NewOpening(RvtManager.Instance.RvtDoc.GetElement(hostID), curveArray, true);
                     }
                 }
@@ -544,7 +542,7 @@ namespace DALVITIX.G2R
                 if (null == fi) {
                     return false;
                 }
-                if( false == e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
+                if( e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
                     return false;
                 }
 
@@ -571,7 +569,7 @@ namespace DALVITIX.G2R
             if (null == w) {
                 return false;
             }
-            if (false == e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
+            if (e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
                 return false;
             }
 
@@ -591,7 +589,7 @@ namespace DALVITIX.G2R
                 return false;
             }
 
-            if (false == e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
+            if (e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
                 return false;
             }
 
@@ -615,7 +613,7 @@ namespace DALVITIX.G2R
                 if (null == fi) {
                     return false;
                 }
-                if( false == e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
+                if( e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
                     return false;
                 }
 
@@ -637,7 +635,7 @@ namespace DALVITIX.G2R
             if (null == w) {
                 return false;
             }
-            if (false == e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
+            if (e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
                 return false;
             }
             CompoundStructure cs = w.WallType.GetCompoundStructure();
@@ -650,7 +648,7 @@ namespace DALVITIX.G2R
             if (null == f) {
                 return false;
             }
-            if (false == e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
+            if (e is Autodesk.Revit.DB.Structure.AnalyticalElement) {
                 return false;
             }
             CompoundStructure cs = f.FloorType.GetCompoundStructure();
@@ -2139,7 +2137,7 @@ namespace DALVITIX.G2R
                     FamilySymbol symlink = RvtManager.Instance.RvtDoc.GetElement(revID) as FamilySymbol;
                     
                     bool useDefaultSection = false;
-                    if (!sym.IsActive) {
+                    if (null != sym && !sym.IsActive) {
                         sym.Activate();
                         RvtManager.Instance.RvtDoc.Regenerate();
                     }
