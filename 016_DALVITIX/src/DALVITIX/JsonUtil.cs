@@ -3,6 +3,7 @@
  * or unparseable value gives 0 instead of an exception.
  */
 using System;
+using System.Globalization;
 using Newtonsoft.Json.Linq;
 
 namespace DALVITIX
@@ -17,10 +18,10 @@ namespace DALVITIX
             string str = token.Value<string>(key);
 
             int number;
-            // TryParse uses the current culture, so a string is accepted only if it parses under
-            // that culture. The value itself then comes from Parse with the given provider, when
+            // TryParse uses the given provider, or the current culture when none is passed, so a
+            // string is accepted only if it parses under that format. The value itself then comes from Parse with the given provider, when
             // one is passed. For example, "12" gives 12 and "abc" gives 0.
-            if (!String.IsNullOrEmpty(str) && Int32.TryParse(str, out number))
+            if (!String.IsNullOrEmpty(str) && Int32.TryParse(str, NumberStyles.Integer, provider, out number))
             {
                 if(null == provider)
                 {
@@ -44,7 +45,7 @@ namespace DALVITIX
             double number;
             // Follows the same rule as ParseInt. For example, "1.5" gives 1.5 under a culture that
             // uses '.' as the decimal separator, and "" gives 0.0.
-            if (!String.IsNullOrEmpty(str) && Double.TryParse(str, out number))
+            if (!String.IsNullOrEmpty(str) && Double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, provider, out number))
             {
                 if (null == provider)
                 {
