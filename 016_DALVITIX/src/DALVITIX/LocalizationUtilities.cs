@@ -121,13 +121,15 @@ namespace DALVITIX
             try
             {
                 // HKEY_LOCAL_MACHINE\SOFTWARE\Autodesk\Revit 버전에 따른 CultureId Open
-                RegistryKey rsk = Registry.LocalMachine.OpenSubKey("Software").OpenSubKey("Autodesk").OpenSubKey("Revit").OpenSubKey("nGen Link 2021");
-                if (rsk == null) return false;
+                using (RegistryKey rsk = Registry.LocalMachine.OpenSubKey(@"Software\Autodesk\Revit\nGen Link 2021"))
+                {
+                    if (rsk == null) return false;
 
-                int cultureIndex = Convert.ToInt32(rsk.GetValue("CultureId"));
-                Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(cultureIndex);
-                m_cultureIsSet = true;
-                return true;
+                    int cultureIndex = Convert.ToInt32(rsk.GetValue("CultureId"));
+                    Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(cultureIndex);
+                    m_cultureIsSet = true;
+                    return true;
+                }
             }
             catch (Exception ex)
             {
@@ -173,16 +175,16 @@ namespace DALVITIX
                     break;
             }
 
-            csStructuralColumns = getStringFromRevitResource(IDS_STRUCTURAL_COLUMNS);
-            csStructuralFraming = getStringFromRevitResource(IDS_STRUCTURAL_FRAMING);
-            csAccidental = getStringFromRevitResource(IDS_LOAD_NATURE_ACCIDENTAL);
-            csDead = getStringFromRevitResource(IDS_LOAD_NATURE_DEAD);
-            csLive = getStringFromRevitResource(IDS_LOAD_NATURE_LIVE);
-            csRoofLive = getStringFromRevitResource(IDS_LOAD_NATURE_ROOF_LIVE);
-            csSeismic = getStringFromRevitResource(IDS_LOAD_NATURE_SEISMIC);
-            csSnow = getStringFromRevitResource(IDS_LOAD_NATURE_SNOW);
-            csTemperature = getStringFromRevitResource(IDS_LOAD_NATURE_TEMP);
-            csWind = getStringFromRevitResource(IDS_LOAD_NATURE_WIND);
+            csStructuralColumns = getStringFromRevitResource(IDS_STRUCTURAL_COLUMNS) ?? csStructuralColumns;
+            csStructuralFraming = getStringFromRevitResource(IDS_STRUCTURAL_FRAMING) ?? csStructuralFraming;
+            csAccidental = getStringFromRevitResource(IDS_LOAD_NATURE_ACCIDENTAL) ?? csAccidental;
+            csDead = getStringFromRevitResource(IDS_LOAD_NATURE_DEAD) ?? csDead;
+            csLive = getStringFromRevitResource(IDS_LOAD_NATURE_LIVE) ?? csLive;
+            csRoofLive = getStringFromRevitResource(IDS_LOAD_NATURE_ROOF_LIVE) ?? csRoofLive;
+            csSeismic = getStringFromRevitResource(IDS_LOAD_NATURE_SEISMIC) ?? csSeismic;
+            csSnow = getStringFromRevitResource(IDS_LOAD_NATURE_SNOW) ?? csSnow;
+            csTemperature = getStringFromRevitResource(IDS_LOAD_NATURE_TEMP) ?? csTemperature;
+            csWind = getStringFromRevitResource(IDS_LOAD_NATURE_WIND) ?? csWind;
         }
 
         static string getResourcePath()
