@@ -103,7 +103,11 @@ namespace DALVITIX
         /// <returns>각도</returns>
         public static double mathCrossAngle(double[] Vector1, double[] Vector2)
         {
-            double temp = mathAcos(mathDot(Vector1, Vector2));
+            double[] n1 = new double[3];
+            double[] n2 = new double[3];
+            mathNormalize(Vector1, n1);
+            mathNormalize(Vector2, n2);
+            double temp = mathAcos(mathDot(n1, n2));
             double dPI = 4.0 * Math.Atan(1.0);
             double RAD = 180.0 / (dPI);
             return (temp * RAD);
