@@ -465,6 +465,7 @@ namespace DALVITIX.G2R
     {
       DlgMaterialModifyMappingFile dialog = new DlgMaterialModifyMappingFile(1);
       dialog.ShowDialog();
+      dialog.Dispose();
     }
 
     private void btnAutoMapping_Click(object sender, EventArgs e)

@@ -315,7 +315,7 @@ namespace DALVITIX.R2G
                     result = "Concrete";
                     break;
                 default:
-                    result = "Concrete";
+                    result = "Steel";
                     break;
             }
             return result;
@@ -477,7 +477,7 @@ namespace DALVITIX.R2G
                 String value = gridControl1[0, e.ColIndex].CellValue.ToString();
                 if (value.Equals(false.ToString()))
                 {
-                    for (int i = 2; i < rowCnt; i++)
+                    for (int i = 2; i <= rowCnt; i++)
                     {
                         if (i != e.RowIndex)
                         {
@@ -503,6 +503,7 @@ namespace DALVITIX.R2G
         {
             DALVITIX.Common.DlgMaterialModifyMappingFile mappingFile = new DALVITIX.Common.DlgMaterialModifyMappingFile(0);
             mappingFile.ShowDialog();
+            mappingFile.Dispose();
         }
 
         private void btnAutoMapping_Click(object sender, EventArgs e)
@@ -538,8 +539,11 @@ namespace DALVITIX.R2G
                     if (mapping.MatName.Equals(matlName))
                     {
                         isMatchedMapping = true;
-                        mapping.GenStandard = code;
-                        mapping.GenDBName = product;
+                        if (db.Equals("DB"))
+                        {
+                            mapping.GenStandard = code;
+                            mapping.GenDBName = product;
+                        }
                         break;
                     }
                 }
