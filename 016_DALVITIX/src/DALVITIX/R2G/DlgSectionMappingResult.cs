@@ -226,7 +226,7 @@ namespace DALVITIX.R2G
 						sm.RevitFamilyName = fs.Key.Family.Name;
 						sm.RevitTypeName = fs.Key.Name;
 
-						if( fs.Value.eMappedBy == MappedBy.Custom_Name)
+						if( fs.Value.eMappedBy == MappedBy.Custom_Name || fs.Value.eMappedBy == MappedBy.Manual)
 						{
 							sm.type = MappingType.NAME;
 							sm.GenCodeName = fs.Value.GenSection.code;
@@ -734,6 +734,7 @@ namespace DALVITIX.R2G
                 }
                 buttonOK.Enabled = MappingCompleted();
             }
+			dlg.Dispose();
 			UpdateGrid();
 		}
 
@@ -812,7 +813,7 @@ namespace DALVITIX.R2G
 			bool checked_available = true;
 			if (gridControl1[0, e.ColIndex].CellValue.ToString().Equals("0") == true)
 			{
-				for (int i = 2; i < rowCount; i++)
+				for (int i = 2; i <= rowCount; i++)
                 {
 					if(i == e.RowIndex)
 						continue;
