@@ -748,11 +748,11 @@ namespace DALVITIX
             // trackBar1
             // 
             resources.ApplyResources(this.trackBar1, "trackBar1");
-            this.trackBar1.LargeChange = 1;
+            this.trackBar1.LargeChange = 3;
             this.trackBar1.Maximum = 20;
             this.trackBar1.Minimum = 1;
             this.trackBar1.Name = "trackBar1";
-            this.trackBar1.SmallChange = 3;
+            this.trackBar1.SmallChange = 1;
             this.trackBar1.Value = 10;
             // 
             // label1
