@@ -125,6 +125,7 @@ namespace DALVITIX.대화상자
 			InitializeComponent();
 			StandardButton = okBtn;
 			pictureBox1.Image = (System.Drawing.Image)ResourcesSection.n_gen_banner;
+			target1Rdo.Checked = true;
 		}
 
 		/// <summary>
@@ -304,6 +305,7 @@ namespace DALVITIX.대화상자
 			{
 				UpdateMatlCount();
 			}
+			val.Dispose();
 		}
 
 		private void sectionBtn_Click(object sender, EventArgs e)
@@ -315,6 +317,7 @@ namespace DALVITIX.대화상자
 			{
 				UpdateSectCount();
 			}
+			val.Dispose();
 		}
 
 		private void okBtn_Click(object sender, EventArgs e)
