@@ -176,7 +176,7 @@ namespace DALVITIX.대화상자
 	    /// </summary>
 	    private void materialBtn_Click(object sender, EventArgs e)
 	    {
-		    DlgMaterialCustomMappingRule dlg = new DlgMaterialCustomMappingRule(ExCmdNgen2Rvt.Instance.usedMaterials);
+		    using (DlgMaterialCustomMappingRule dlg = new DlgMaterialCustomMappingRule(ExCmdNgen2Rvt.Instance.usedMaterials))
 			if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
 				UpdateMatlCount();
@@ -188,7 +188,7 @@ namespace DALVITIX.대화상자
 	    /// </summary>
 	    private void sectionBtn_Click(object sender, EventArgs e)
 	    {
-		    DlgSectionMappingResult dlg = new DlgSectionMappingResult(ExCmdNgen2Rvt.Instance.usedSections);
+		    using (DlgSectionMappingResult dlg = new DlgSectionMappingResult(ExCmdNgen2Rvt.Instance.usedSections))
 		    if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 		    {
 			    UpdateSectCount();
