@@ -59,7 +59,8 @@ namespace Gen
                 int EdgeCnt;
                 List<EdgeInfo> edgeInfos = new List<EdgeInfo>();
 
-                CountAndGetMemberType(member.ae.StructuralRole, ref eltype, ref memberType);
+                if (!CountAndGetMemberType(member.ae.StructuralRole, ref eltype, ref memberType))
+                    continue;
 
                 string strType = memberType.ToString();
                 if (strType == "NONE")
