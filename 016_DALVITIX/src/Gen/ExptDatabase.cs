@@ -88,7 +88,7 @@ namespace Gen
         {
             // Export 대화상자 : 설정 변경 가능
             DALVITIX.대화상자.ExportToNorbeviaNGen dlg = new DALVITIX.대화상자.ExportToNorbeviaNGen();
-            if (dlg.ShowDialog() != DialogResult.OK) return false;
+            if (dlg.ShowDialog() != DialogResult.OK) { dlg.Dispose(); return false; }
 
             System.Windows.Forms.SaveFileDialog jsonFileDialog = new System.Windows.Forms.SaveFileDialog();
             System.Windows.Forms.DialogResult result;
@@ -119,11 +119,13 @@ namespace Gen
             }
             else
             {
+                dlg.Dispose();
                 return false;
             }
 
             StreamWriter w1 = new StreamWriter(DALVITIX.ExCmdRvt2DALVITIX.JsonFileName, false, Encoding.Default);
             var jobj = dlg.GetJObject();
+            dlg.Dispose();
             w1.Write(jobj.ToString());
             w1.Close();
             return true;
