@@ -157,6 +157,24 @@ namespace REX.Tests
             Assert.True(ImptDatabase.RevisedThicknesses.ContainsKey((int)model["THICKNESS"][1]["iTHK"]));
         }
 
+        // J36: a material added among others of other types is found again, and writing the command twice writes the
+        // same values (converted once).
+        [Fact]
+        public void MaterialsAreFoundAmongOthersAndWrittenTheSameTwice()
+        {
+            ExCmdRvt2DALVITIX.UnitFactor = new UnitConvFactors("m", "kn");
+            Gen.Material Material(Gen.MaterialType type, string name) => new Gen.Material { type = type, mName = name, elast = 3e10, dataOption = 2 };
+            var materials = new Gen.MgtCmdMaterial("MATERIAL");
+            materials.addMaterial(Material(Gen.MaterialType.CONC, "USER_A"));
+            materials.addMaterial(Material(Gen.MaterialType.STEEL, "USER_B"));
+            materials.addMaterial(Material(Gen.MaterialType.CONC, "USER_C"));
+            Assert.Equal(1, materials.getMaterial(Material(Gen.MaterialType.CONC, "USER_A")));
+            JObject first = new JObject(), second = new JObject();
+            materials.writeCmd(ref first);
+            materials.writeCmd(ref second);
+            Assert.Equal(first.ToString(), second.ToString());
+        }
+
         [Theory]
         [InlineData("m", "kn", 0.3048, 1 / 0.3048 / 1000)]
         [InlineData("MM", "N", 304.8, 1 / 0.3048 / 1e6)]

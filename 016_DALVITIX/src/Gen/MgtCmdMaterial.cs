@@ -134,9 +134,13 @@ namespace Gen
       elast = mat.elast; poisn = mat.poisn; thermal = mat.thermal;
       den = mat.den; mass = mat.mass;
       fu = mat.fu; fy = mat.fy; fc = mat.fc;
-      Plast = "";
-      tUnit = 'C';
-      dataOption = 1;
+      Ex = mat.Ex; Ey = mat.Ey; Ez = mat.Ez;
+      Tx = mat.Tx; Ty = mat.Ty; Tz = mat.Tz;
+      Sxy = mat.Sxy; Sxz = mat.Sxz; Syz = mat.Syz;
+      Pxy = mat.Pxy; Pxz = mat.Pxz; Pyz = mat.Pyz;
+      Plast = mat.Plast;
+      tUnit = mat.tUnit;
+      dataOption = mat.dataOption;
       m_flag = DALVITIX.DB.MemberStatus.Original;
       damp = 0.0;
     }
@@ -147,11 +151,14 @@ namespace Gen
       Material mat = (Material)obj;
       if(type != mat.type)
       {
-        return 1;
+        return type.CompareTo(mat.type);
       }
+      int dbCompare = string.CompareOrdinal(DB, mat.DB);
+      if(dbCompare != 0) return dbCompare;
       if(mat.DB == "")
       {
-        if(!mName.Equals(mat.mName)) return 1;
+        int nameCompare = string.CompareOrdinal(mName, mat.mName);
+        if(nameCompare != 0) return nameCompare;
         if(elast - mat.elast > PRECISION) return 1;
         if(elast - mat.elast < -PRECISION) return -1;
         if(poisn - mat.poisn > PRECISION) return 1;
@@ -195,8 +202,7 @@ namespace Gen
       }
       else
       {
-        if((DB == mat.DB) && (mName == mat.mName)) return 0;
-        return 1;
+        return string.CompareOrdinal(mName, mat.mName);
       }
     }
     #endregion
@@ -258,7 +264,6 @@ namespace Gen
     public int addMaterial(Material m)
     {
       int keyNumber = m_cmdData.Count + 1;
-      m.iMAT = keyNumber;
       if(m.dataOption == (int)Material.DATA_OPTION.DATA4)
       {
         try
@@ -268,6 +273,7 @@ namespace Gen
             if(key.mName.Equals(m.mName) && key.DB.Equals(m.DB)) return key.iMAT;
           }
           m_cmdData.Add(m, keyNumber);
+          m.iMAT = keyNumber;
           return keyNumber;
         }
         catch(ArgumentException)
@@ -280,6 +286,7 @@ namespace Gen
         try
         {
           m_cmdData.Add(m, keyNumber);
+          m.iMAT = keyNumber;
           return keyNumber;
         }
         catch(ArgumentException)
@@ -389,6 +396,7 @@ namespace Gen
     #region Methods (Overloaded Functions)
     void convertRevitMaterialToDisplayUnit(ref Material mat)
     {
+      mat = new Material(mat);
       mat.elast = mat.elast * ExCmdRvt2DALVITIX.UnitFactor.StressRatio;
       mat.den = mat.den * ExCmdRvt2DALVITIX.UnitFactor.UnitWeightRatio;
       mat.Ex = mat.Ex * ExCmdRvt2DALVITIX.UnitFactor.AreaLoadRatio;
