@@ -94,6 +94,7 @@ namespace Gen
                             edgeInfo.RadiusMinor = ellipse.RadiusY * dFactorToMeter;
                             edgeInfo.Center = new double[] { ellipse.Center.X * dFactorToMeter, ellipse.Center.Y * dFactorToMeter, ellipse.Center.Z * dFactorToMeter };
                             edgeInfo.Normal = new double[] { ellipse.Normal.X, ellipse.Normal.Y, ellipse.Normal.Z };
+                            edgeInfo.AxisX = new double[] { ellipse.XDirection.X, ellipse.XDirection.Y, ellipse.XDirection.Z };
 
                         }
 
@@ -152,7 +153,7 @@ namespace Gen
                 node.Add("Center", new JArray(edgeInfo.Center));
                 node.Add("Normal", new JArray(edgeInfo.Normal));
 
-                node.Add("AxisX", new JArray(new double[3]));
+                node.Add("AxisX", new JArray(edgeInfo.AxisX));
 
                 array.Add(node);
             }
