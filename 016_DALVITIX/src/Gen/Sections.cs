@@ -451,7 +451,7 @@ namespace Gen
             {
                 Section sec = (Section)valueList[i];
                 sSectNm = sec.name;
-                if (sec.name.Length > 27)
+                if (sec.name.Length > 26)
                 {
                     sSectNm = sec.name.Substring(0, 26);
                 }
@@ -491,7 +491,7 @@ namespace Gen
                 else
                 {//構造用の断面である
                     sSectNm = "USER_" + sec.sName;
-                    if (sSectNm.Length > 27)
+                    if (sSectNm.Length > 26)
                     {
                         sSectNm = sSectNm.Substring(0, 26);
                     }
