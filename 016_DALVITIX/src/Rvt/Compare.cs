@@ -11,7 +11,9 @@ namespace Rvt
         }
         public int GetHashCode(XYZ key)
         {
-            return (int)(key.X + key.Y + key.Z);
+            // Equality uses a distance tolerance, so any coordinate-based hash could
+            // separate points that compare equal; a constant hash keeps it consistent.
+            return 0;
         }
     }
 
