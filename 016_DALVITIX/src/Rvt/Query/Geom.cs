@@ -85,6 +85,8 @@ namespace Rvt.Query
                 }
             }
 
+            DALVITIX.RvtManager.Instance.RvtDoc.Delete(view.Id);
+
             XYZ minimum = new XYZ(minmax[0], minmax[1], minmax[2]);
             XYZ maximum = new XYZ(minmax[3], minmax[4], minmax[5]);
             return minimum.DistanceTo(maximum);
