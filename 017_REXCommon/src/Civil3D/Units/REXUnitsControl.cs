@@ -147,7 +147,7 @@ namespace REX.Common.Civil3D.Units
                 }
             }
 
-            if(ThisContext.Engine.Units.UnitsSystem == REXUnitsSystemType.Imperial)
+            if(ThisContext.Engine.Units.UnitsSystem != REXUnitsSystemType.Imperial)
                 e.Precision = 1 / Math.Pow(10, (int)Pr);
             else
             {
