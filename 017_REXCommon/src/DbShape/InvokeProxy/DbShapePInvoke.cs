@@ -169,11 +169,11 @@ namespace REX.Common.DbShape.InvokeProxy
 
         public int SetBarShape(int barId, int acceptNullParams)
         {
-            return (int)Obj.Invoke("SetBarShape", barId);
+            return (int)Obj.Invoke("SetBarShape", barId, acceptNullParams);
         }
         public int SetBarShapeTo(int barId, string shapeName, int acceptNullParams)
         {
-            return (int)Obj.Invoke("SetBarShapeTo", barId, shapeName);
+            return (int)Obj.Invoke("SetBarShapeTo", barId, shapeName, acceptNullParams);
         }
         public int CloneBar(int sourceId)
         {
