@@ -115,7 +115,7 @@ namespace REX.Tests
             Assert.Equal("", Pump(() => { Saved(document); return Result.Succeeded; }).Output);
         }
 
-        // J24: an event asked for in one document does not come from another.
+        // J24: an event asked for in one document does not come from another, and comes once.
         [Fact]
         public void EventsAskedForInADocumentComeFromItAlone()
         {
@@ -125,6 +125,9 @@ namespace REX.Tests
             var service = new REXRevitEventService(extension.Revit.UIApplication, extension);
             Assert.True(service.AddEventOn(REXEventType.RevitDocumentSavedAs, asked));
             Assert.Equal("", Pump(() => { Saved(other); return Result.Succeeded; }).Output);
+            Assert.Equal("event RevitDocumentSavedAs\n", Pump(() => { Saved(asked); return Result.Succeeded; }).Output.Replace("\r", ""));
+            // Asked for in the other document too, it still comes once.
+            Assert.True(service.AddEventOn(REXEventType.RevitDocumentSavedAs, other));
             Assert.Equal("event RevitDocumentSavedAs\n", Pump(() => { Saved(asked); return Result.Succeeded; }).Output.Replace("\r", ""));
         }
 

@@ -66,6 +66,12 @@ namespace REX.Common.Events.Revit
                 return true;
             }
 
+            if (eventType != REXEventType.RevitSelectionChanged && (ApplicationRegisteredEvents.Contains(eventType) || DocumentRegisteredEvents.Values.Any(l => l.Contains(eventType))))
+            {
+                registeredEvents.Add(eventType);
+                return true;
+            }
+
             bool found = false;
             switch (eventType)
             {
@@ -167,8 +173,12 @@ namespace REX.Common.Events.Revit
                     found = true;
                     break;
                 case REXEventType.RevitSelectionChanged:
-                    AddEventOnSelectionChanged(RevitApplication.ActiveUIDocument);
-                    found = true;
+                    UIDocument uiDocument = document != null ? new UIDocument(document) : RevitApplication.ActiveUIDocument;
+                    if (uiDocument != null)
+                    {
+                        AddEventOnSelectionChanged(uiDocument);
+                        found = true;
+                    }
                     break;
             }
             if (found)
