@@ -67,6 +67,16 @@ namespace Autodesk.Revit.UI
         internal List<RevitCommandId> Posted => session.Posted;
         public void PostCommand(RevitCommandId command) => Posted.Add(command);
 
+        /// <summary>
+        /// Raised on the host's thread each time its user interface has handled its messages and waits.
+        /// </summary>
+        public event EventHandler<Events.IdlingEventArgs> Idling
+        {
+            add { idling[value] = (s, e) => value(this, new Events.IdlingEventArgs()); System.Windows.Forms.Application.Idle += idling[value]; }
+            remove { if (idling.TryGetValue(value, out EventHandler handler)) System.Windows.Forms.Application.Idle -= handler; idling.Remove(value); }
+        }
+        private readonly Dictionary<EventHandler<Events.IdlingEventArgs>, EventHandler> idling = new Dictionary<EventHandler<Events.IdlingEventArgs>, EventHandler>();
+
         public UIDocument OpenAndActivateDocument(string path)
         {
             ActiveUIDocument = new UIDocument(Application.OpenDocumentFile(path), this);
@@ -89,6 +99,11 @@ namespace Autodesk.Revit.UI
         public UIApplication Application { get; }
         public Selection.Selection Selection { get; }
     }
+}
+
+namespace Autodesk.Revit.UI.Events
+{
+    public class IdlingEventArgs : EventArgs { }
 }
 
 namespace Autodesk.Revit.UI.Selection

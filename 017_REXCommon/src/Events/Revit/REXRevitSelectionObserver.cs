@@ -11,6 +11,8 @@ namespace REX.Common.Events.Revit
         protected object locker;
         private TIMER.Timer timer = null;
         private Dictionary<int, object> Selection;
+        private volatile bool pending;
+        private UIApplication idlingApp;
 
         public delegate void SelectionChanged(REXRevitSelectionObserver sender);
 
@@ -35,16 +37,34 @@ namespace REX.Common.Events.Revit
         }
         public void Start()
         {
+            if (idlingApp == null && Document != null)
+            {
+                idlingApp = Document.Application;
+                idlingApp.Idling += OnIdling;
+            }
             timer.Start();
         }
 
         public void Stop()
         {
             timer.Stop();
+            if (idlingApp != null)
+            {
+                idlingApp.Idling -= OnIdling;
+                idlingApp = null;
+            }
         }
 
         void timer_Elapsed(object sender, TIMER.ElapsedEventArgs e)
         {
+            pending = true;
+        }
+
+        private void OnIdling(object sender, Autodesk.Revit.UI.Events.IdlingEventArgs e)
+        {
+            if (!pending)
+                return;
+            pending = false;
             lock (locker)
             {
                 if (UpdateSelection())
