@@ -66,9 +66,10 @@ namespace REX.Common.Parameters
 
                 Result = OnSaveToString(ref Strings, OperationType);
 
-                if (Result && Strings.Length != 0 && Strings.Length < 5)
+                if (Result && Strings.Length != 0 && Strings.Length <= 5)
                 {
                     string Value = string.Empty;
+                    Result = true;
 
                     for (int i = 0; i < 5; i++)
                     {
@@ -85,7 +86,6 @@ namespace REX.Common.Parameters
                             break;
                         }
                     }
-                    Result = true;
                 }
                 else
                 {
