@@ -269,7 +269,7 @@ namespace REX.Common.Parameters
 
             if (!ValidParameter(Element, REXParameter.ParameterType.Extensions))
             {
-                return base.SetHostId(Element, HostElement);
+                return base.SetHostId(HostElement, Element);
             }
             System.Collections.Generic.List<REXExtensionModule> Extensions = GetExtensions(Element);
             REXExtensionModule Module = null;
@@ -395,9 +395,10 @@ namespace REX.Common.Parameters
                                   REXExtensionData.DataMode DataModeSet)
         {
             string[] Strings = new string[1];
-            if (OnInternalSaveToString(ref Strings, Operation, DataModeSet))
+            bool saved = OnInternalSaveToString(ref Strings, Operation, DataModeSet) && Strings.Length <= 5;
+            if (saved)
             {
-                if (Strings.Length > 0 && Strings.Length < 5)
+                if (Strings.Length > 0)
                 {
                     string empty = "";
                     for (int n = 0; n < 5; ++n)
@@ -415,7 +416,7 @@ namespace REX.Common.Parameters
                     }
                 }
             }
-            return true;
+            return saved;
         }
 
         private bool LoadFromBuffer(ref System.Collections.Generic.List<char> Buffer, REXSystem.DataOperationType Operation,
