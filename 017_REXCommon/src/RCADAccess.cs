@@ -269,7 +269,7 @@ namespace REX.Common
 
                 if (LocalMachine != null)
                 {
-                    RegistryKey ASDApplicationPath = LocalMachine.OpenSubKey("SOFTWARE\\Autodesk\\Structural\\ASD\\RBCT\\" + ver + "\\Directories");
+                    using (RegistryKey ASDApplicationPath = LocalMachine.OpenSubKey("SOFTWARE\\Autodesk\\Structural\\ASD\\RBCT\\" + ver + "\\Directories"))
 
                     if (ASDApplicationPath != null)
                     {
@@ -378,7 +378,7 @@ namespace REX.Common
                     StartInfo.Arguments = Arguments2;
                     StartInfo.FileName = Path.Combine(CurrentAppPath, "Acad.exe");
                     StartInfo.WorkingDirectory = CurrentAppPath;
-                    Process acadProcess = Process.Start(StartInfo);
+                    using (Process acadProcess = Process.Start(StartInfo))
                     acadProcess.WaitForInputIdle();
 
                     for (int r = 0; r < 120; r++)
