@@ -98,6 +98,7 @@ namespace REX.Common.RCad.Units
 
             UnitsControlRef.ThisContext.Engine.Units.CategoryEventHandler += new REXUnitsCategorySettingsHandler(Units_DotCategoryEventHandler);
             UnitsControlRef.ThisContext.Engine.Units.SetCategories(UnitsControlRef.ThisContext.Product.Type);
+            UnitsControlRef.ThisContext.Engine.Units.CategoryEventHandler -= new REXUnitsCategorySettingsHandler(Units_DotCategoryEventHandler);
 
             return true;
         }
@@ -234,6 +235,7 @@ namespace REX.Common.RCad.Units
 
             UnitsControlRef.ThisContext.Engine.Units.CategoryEventHandler += new REXUnitsCategorySettingsHandler(Units_CategoryEventHandler);
             UnitsControlRef.ThisContext.Engine.Units.SetCategories(UnitsControlRef.ThisContext.Product.Type);
+            UnitsControlRef.ThisContext.Engine.Units.CategoryEventHandler -= new REXUnitsCategorySettingsHandler(Units_CategoryEventHandler);
 
             return true;
         }
