@@ -449,7 +449,7 @@ namespace REX.Common
                 int iCaptionUser = CaptionUser.IndexOf(" - [");
                 if (iCaptionUser > 0)
                 {
-                    CaptionUser = CaptionUser.Substring(0, iCaptionUser - 1);
+                    CaptionUser = CaptionUser.Substring(0, iCaptionUser);
                 }
                 CaptionUser = CaptionUser + " - [" + Path.GetFileName(FullPath) + "]";
                 this.ThisExtension.GetForm().Text = CaptionUser;
@@ -589,20 +589,25 @@ namespace REX.Common
             BinaryReader inFile = new BinaryReader(File.Open(FullPath, FileMode.Open, FileAccess.Read));
             bool result = true;
 
-            if (Operation == DataOperationType.All || Operation == REXSystem.DataOperationType.Data)
+            try
             {
-                result = this.ThisExtension.GetData().Load(ref inFile, REXExtensionData.DataMode.ModeFile);
-            }
-
-            if (result)
-            {
-                if (Operation == DataOperationType.All || Operation == REXSystem.DataOperationType.Results)
+                if (Operation == DataOperationType.All || Operation == REXSystem.DataOperationType.Data)
                 {
-                    result = this.ThisExtension.GetResults().Load(ref inFile, REXExtensionData.DataMode.ModeFile);
+                    result = this.ThisExtension.GetData().Load(ref inFile, REXExtensionData.DataMode.ModeFile);
+                }
+
+                if (result)
+                {
+                    if (Operation == DataOperationType.All || Operation == REXSystem.DataOperationType.Results)
+                    {
+                        result = this.ThisExtension.GetResults().Load(ref inFile, REXExtensionData.DataMode.ModeFile);
+                    }
                 }
             }
-
-            inFile.Close();
+            finally
+            {
+                inFile.Close();
+            }
 
             this.ThisExtension.OnDataLoaded(result);
 
