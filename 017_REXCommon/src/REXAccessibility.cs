@@ -8,6 +8,7 @@ using System.Resources;
 using System.Windows.Forms;
 using Autodesk.REX.Framework;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 namespace REX.Common {
     public static class REXAccessibility {
@@ -80,15 +81,24 @@ namespace REX.Common {
                 string extension = Path.GetExtension(iconPath).ToLower();
                 if(extension == ".ico") return new Icon(iconPath);
                 else {
-                    Bitmap bitmap = new Bitmap(iconPath);
-                    if(bitmap != null) {
-                        if(extension != ".png") bitmap.MakeTransparent(System.Drawing.Color.FromArgb(212, 208, 200));
-                        return Icon.FromHandle(bitmap.GetHicon());
+                    using(Bitmap bitmap = new Bitmap(iconPath)) {
+                        if(bitmap != null) {
+                            if(extension != ".png") bitmap.MakeTransparent(System.Drawing.Color.FromArgb(212, 208, 200));
+                            IntPtr hIcon = bitmap.GetHicon();
+                            try {
+                                using(Icon tmp = Icon.FromHandle(hIcon)) return (Icon)tmp.Clone();
+                            } finally {
+                                try { DestroyIcon(hIcon); } catch(DllNotFoundException) { } catch(EntryPointNotFoundException) { }
+                            }
+                        }
                     }
                 }
             }
             return null;
         }
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         public static string GetModuleImagePath(string ModuleName, string ProductName, bool Small, bool Icon) {
             return GetModuleImagePath(ModuleName, ProductName, Small ? "small" : null, Icon, false);
