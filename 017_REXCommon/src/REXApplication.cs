@@ -187,12 +187,14 @@ namespace REX.Common
 			{
 				if (this.Create(ref AppContext) == false)
 				{
+					Application.ThreadException -= Application_ThreadException;
 					return false;
 				}
 				return this.Show();
 			}
 			catch (Exception ex)
 			{
+				Application.ThreadException -= Application_ThreadException;
 				REXLogger.Set(String.Empty);
 				REXLogger.Log(REXLogger.Level.Critical, "Modal method exception." + " \nAssembly name: " + this.GetType().Assembly.GetName().Name, ex);
 				return false;
