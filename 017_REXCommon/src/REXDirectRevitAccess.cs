@@ -78,7 +78,8 @@ namespace REX.Common
             Context.Control.Language = Manager.GetLanguage(CultureInfoName);
             Context.Control.CultureInfoName = CultureInfoName;
 
-            if (commandData.Application.ActiveUIDocument.Document.DisplayUnitSystem == DisplayUnit.METRIC)
+            if (commandData != null && commandData.Application != null && commandData.Application.ActiveUIDocument != null && commandData.Application.ActiveUIDocument.Document != null
+                && commandData.Application.ActiveUIDocument.Document.DisplayUnitSystem == DisplayUnit.METRIC)
                 Context.Control.UnitsSystem = REXUnitsSystemType.REX_METRIC;
             else
                 Context.Control.UnitsSystem = REXUnitsSystemType.REX_USA;
