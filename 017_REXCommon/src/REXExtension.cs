@@ -905,6 +905,7 @@ namespace REX.Common
             catch
             {
                 //Couldn't create - this dll is not registered correctly
+                DocumentClassRef = null;
                 return null;
             }
 		}
