@@ -135,6 +135,8 @@ namespace REX.Common
                             LoadedProductType = (REXInterfaceType)Data.ReadInt32();
                             LoadedStandardRunContext = (REXExtensionContext.REXStandardRunContext)Data.ReadInt32();
                             LoadedRunContext = Data.ReadString();
+                            RegionalSettingsLoaded = null;
+                            RegionalSettingsLoadedXML = null;
                             if (Data.ReadBoolean())
                             {
                                 RegionalSettingsLoadedXML = Data.ReadString();
@@ -348,13 +350,13 @@ namespace REX.Common
 
             header.EnableDynamicUpdate = this.EnableDynamicUpdate;
             header.DataSerialized = this.DataSerialized;
-            header.DateTimeCreation = this.DateTimeCreation.ToOADate();
+            header.DateTimeCreation = this.DateTimeCreation.ToUniversalTime().ToOADate();
             header.InternalVersion = ( int )InternalVersionCurrent;
-            header.InterfaceType = ( int )ProductType;
+            header.InterfaceType = ( int )ThisContext.Product.Type;
             header.Name = this.S(this.ThisExtension.OnGetExtensionName(REXExtensionNameContext.DataSerialization));
             header.Guid = this.S(this.ThisApplication.GetUniqueId().ToString());
-            header.RunContext = S(RunContext);
-            header.StandardRunContext = ( int )StandardRunContext;
+            header.RunContext = S(ThisExtension.ExtensionContext.Control.RunContext);
+            header.StandardRunContext = ( int )ThisExtension.ExtensionContext.Control.StandardRunContext;
             header.IsRegionalSettings = ThisExtension.ExtensionContext.Control.RegionalSettingsSupport;
             if ( ThisExtension.ExtensionContext.Control.RegionalSettingsSupport )
             {
@@ -373,12 +375,14 @@ namespace REX.Common
             this.InternalVersionLoaded = header.InternalVersion;
             this.DataSerialized = header.DataSerialized;
             this.EnableDynamicUpdate = header.EnableDynamicUpdate;
-            this.DateTimeCreation = DateTime.FromOADate( header.DateTimeCreation );
+            this.DateTimeCreation = DateTime.FromOADate( header.DateTimeCreation ).ToLocalTime();
             this.LoadedProductType = (REXInterfaceType)header.InterfaceType;
             header.Name = ThisExtension.OnGetExtensionName( REXExtensionNameContext.DataSerialization );
             header.Guid = ThisApplication.GetUniqueId().ToString();
             this.LoadedRunContext = header.RunContext;
             this.LoadedStandardRunContext = ( REXExtensionContext.REXStandardRunContext )header.StandardRunContext;
+            this.RegionalSettingsLoaded = null;
+            this.RegionalSettingsLoadedXML = null;
             if ( header.IsRegionalSettings )
             {
                 this.RegionalSettingsLoadedXML = header.RegionalSettingsXML;
@@ -459,7 +463,7 @@ namespace REX.Common
             // --------------------------
             {
                 bool status = OnLoad(ref Data);
-                if (this.InternalVersionLoaded > 1)
+                if (this.NoHeader == true || this.InternalVersionLoaded > 1)
                 {
                     long count = Data.ReadInt64();
                     if (count > 0)
