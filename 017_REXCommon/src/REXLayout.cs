@@ -279,7 +279,7 @@ namespace REX.Common
         public void AddLayout(REXLayoutItem LayoutItem, string PreviousLayoutName)
         {
             int LayoutIndex = GetLayoutIndex(PreviousLayoutName);
-            if(LayoutIndex > 0 && LayoutIndex < LayoutItems.Count - 1)
+            if(LayoutIndex >= 0 && LayoutIndex < LayoutItems.Count - 1)
             {
                LayoutItems.Insert(LayoutIndex + 1, LayoutItem);
                return;
@@ -501,7 +501,7 @@ namespace REX.Common
 
                 Control[] AC = new Control[2];
 
-                if ((SumOptions & 16L) == 0)
+                if (((LI.Options | this.ConstOptions) & 16L) == 0)
                 {
                     AC[0] = LI.Dialog;
                 }
