@@ -214,7 +214,7 @@ namespace REX.Common
                 if (AppRef.ContextProduct2.Objects.TryGetValue("Message", out obj))
                     return (string)obj;
                 // Compatibility code
-                else if (AppRef.ContextProduct2.Objects.TryGetValue("0", out obj))
+                else if (AppRef.ContextProduct2.Objects.TryGetValue("0", out obj) && obj is string)
                     return (string)obj;
                 else if (AppRef.ContextProduct.Data != null && AppRef.ContextProduct.Data.Length > 0)
                     return AppRef.ContextProduct.Data[0];
