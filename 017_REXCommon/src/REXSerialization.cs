@@ -105,7 +105,7 @@ public class REXSerialization
 	{
 		if( ListData == null) ListData = new Dictionary<int, string>();
 		BinaryReader Reader = CreateBinaryReader(ref FromString);
-		if( Reader == null ) return( true );
+		if( Reader == null ) return( false );
 
 		Int32 Count = Reader.ReadInt32();
 		for( Int32 i = 0; i < Count; i++ ) 
@@ -135,7 +135,7 @@ public class REXSerialization
 	{
 		if( ListData == null) ListData = new List<int>();
 		BinaryReader Reader = CreateBinaryReader(ref FromString);
-		if( Reader == null ) return( true );
+		if( Reader == null ) return( false );
 
 		Int32 Count = Reader.ReadInt32();
 		for( Int32 i = 0; i < Count; i++ ) 
