@@ -934,13 +934,13 @@ namespace REX.Common
 		/// </summary>
 		public Control GetDialog() 
 		{
-			Control ctrl = GetControl(NameDialog);
+			Control ctrl = DialogRef ?? GetControl(NameDialog);
 			return GetControl(ctrl, "");
 		}
 
 		public Control GetNote()
 		{
-			Control ctrl = GetControl(NameNote);
+			Control ctrl = NoteRef ?? GetControl(NameNote);
 			return GetControl(ctrl, "");
 		}
         /// <summary>
@@ -989,7 +989,7 @@ namespace REX.Common
 
 		public Control GetViewer()
 		{
-			Panel view = (Panel)GetControl(NameView);
+			Panel view = ViewRef ?? (Panel)GetControl(NameView);
 			return GetControl(view, "");
 		}
 
