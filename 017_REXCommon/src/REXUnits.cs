@@ -51,6 +51,10 @@ namespace REX.Common
 		public string DisplayText(double DisplayValue, string UnitName, int Power, bool Unit)
 		{
 			string text = DisplayValue.ToString();
+			if (UnitsBaseRef == null)
+			{
+				return text;
+			}
 			UnitsBase.DisplayType(UnitName);
 			text = FormatDisplayValue(UnitName, DisplayValue, Power);
 			if (Unit)
