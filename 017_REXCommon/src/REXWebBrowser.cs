@@ -20,7 +20,10 @@ namespace REX.Common
         }
         public void StartThread()
         {
-            this.WB.Navigate(this.URL);
+            if (this.WB.InvokeRequired)
+                this.WB.BeginInvoke(new MethodInvoker(delegate { this.WB.Navigate(this.URL); }));
+            else
+                this.WB.Navigate(this.URL);
         }
         #endregion
     }
