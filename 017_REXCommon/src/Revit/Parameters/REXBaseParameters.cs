@@ -451,6 +451,7 @@ namespace REX.Common.Revit.Parameters
             this.RevitApp = RevitApp;
             this.AppRef = RevitApp;
             this.GetExtensionName = GetExtensionName;
+            this.ListCategory = ListCategory;
 
             if (ActiveDocument == null)
                 return false;
@@ -559,6 +560,9 @@ namespace REX.Common.Revit.Parameters
             IList<ElementFilter> LElements = new List<ElementFilter>();
             foreach (BuiltInCategory Cat in ListCategory)
                 LElements.Add(new ElementCategoryFilter(Cat));
+
+            if (LElements.Count == 0)
+                return fec.WhereElementIsNotElementType().ToElements();
 
             return fec.WherePasses(new LogicalOrFilter(LElements)).ToElements();
         }
@@ -935,7 +939,7 @@ namespace REX.Common.Revit.Parameters
 
         private void RestoreRevitParametersFile()
         {
-            if (OldParametersFileVal != null && OldParametersFileVal != "")
+            if (OldParametersFileVal != null)
             {
                 RevitApp.SharedParametersFilename = OldParametersFileVal;
                 OldParametersFileVal = null;
@@ -1142,6 +1146,8 @@ namespace REX.Common.Revit.Parameters
             catch (Exception ex)
             {
                 REXLogger.Log(REXLogger.Level.Error, "Error storing parameters data!", ex);
+                UpdateParametersCache = null;
+                throw;
             }
         }
 
