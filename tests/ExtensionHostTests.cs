@@ -98,6 +98,24 @@ namespace REX.Tests
             Assert.Equal(extension.OnGetExtensionName(REXExtensionNameContext.DataSerialization), parameters.GetExtensionIdFromElement(level, ref host));
         }
 
+        // J23: an object saved again under its name in an element replaces the one saved before.
+        [Fact]
+        public void AnObjectSavedAgainUnderItsNameReplacesTheOldOne()
+        {
+            Extension extension = Ran(out Data data);
+            var storage = new REX.Common.Revit.Storage.REXStorage(extension);
+            Document document = extension.Revit.ActiveDocument;
+            Element level = document.GetElement(new ElementId(2));
+            using (var transaction = new Transaction(document, "storage"))
+            {
+                transaction.Start();
+                Assert.True(storage.SaveToHost(level, "note", "first"));
+                Assert.True(storage.SaveToHost(level, "note", "second"));
+                transaction.Commit();
+            }
+            Assert.Equal("second", storage.LoadFromHost(level, "note"));
+        }
+
         // J24: the events asked for arrive in order with the changed element; after Detach nothing more arrives.
         [Fact]
         public void HostEventsReachTheExtensionUntilItDetaches()

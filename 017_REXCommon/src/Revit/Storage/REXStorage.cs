@@ -346,17 +346,20 @@ namespace REX.Common.Revit.Storage
       if (REXSerialization.SaveToString(ref Strings, writer))
       {
         Guid guid = REXGuid.NewGuid(Guid.NewGuid());
+        string guidId = guid.ToString();
 
         if (Strings != null && Strings.Length > 0)
         {
           using (var extensions = new REXStorageExtensions(element) { ReadOnly = false })
             if (!extensions.Extensions.ContainsKey(name))
-              extensions.Extensions.Add(name, guid.ToString());
+              extensions.Extensions.Add(name, guidId);
+            else
+              guidId = extensions.Extensions[name];
 
-          using (var extension = new REXStorageExtensionData(element, guid.ToString()) { ReadOnly = false })
+          using (var extension = new REXStorageExtensionData(element, guidId) { ReadOnly = false })
             extension.Buffer = Strings[0];
 
-          using (var header = new REXStorageExtensionHeader(element, guid.ToString(), false, false) { ReadOnly = false }) { }
+          using (var header = new REXStorageExtensionHeader(element, guidId, false, false) { ReadOnly = false }) { }
 
           return true;
         }
