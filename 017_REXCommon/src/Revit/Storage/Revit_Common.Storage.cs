@@ -224,7 +224,7 @@ namespace REX.Common.Revit.Storage
                 state == REXParameter.ParameterState.Copied)
             {
                 List<Element> hostElementsRet = new List<Element>();
-                List<string> extensions = GetExtensionsIdFromElement(element, ref hostElementsRet);
+                List<string> extensions = GetExtensionsIdFromElement(element, ref hostElementsRet, recognizeHost);
                 if (extensions != null && extensions.Count > 0)
                 {
                     hostElementRet = hostElementsRet[0] as Element;
@@ -636,6 +636,8 @@ namespace REX.Common.Revit.Storage
         }
         public void EnableGlobalDynamicUpdate(bool enable, Document document = null)
         {
+            if (document == null && !Valid())
+                return;
             Element element = GetProjectInformation(document);
             if (element == null)
                 return;
