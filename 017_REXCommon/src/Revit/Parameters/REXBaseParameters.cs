@@ -306,7 +306,7 @@ namespace REX.Common.Revit.Parameters
                             else if (!Result.Contains(ExtIds[i]))
                             {
                                 Result.Add(ExtIds[i]);
-                                HostElementsRet.Add(subelements[i]);
+                                if (HostElementsRet != null) HostElementsRet.Add(subelements[i]);
                             }
                         }
                     }

@@ -345,7 +345,7 @@ namespace REX.Common.Revit.Storage
                                 if (extensionsIdRet.Contains(retIds[i]) == false)
                                 {
                                     extensionsIdRet.Add(retIds[i]);
-                                    hostElementsRet.Add(subelements[i]);
+                                    if (hostElementsRet != null) hostElementsRet.Add(subelements[i]);
                                 }
                             }
                         }

@@ -298,7 +298,7 @@ namespace REX.Common.Robot.Parameters
 							if (!ExtensionsList.Contains(ExtList[e]))
 							{
 								ExtensionsList.Add(ExtList[e]);
-								HostElementsRet.Add(HostElementsRet2[e]);
+								if (HostElementsRet != null) HostElementsRet.Add(HostElementsRet2[e]);
 							}
 						}
 					}
