@@ -170,13 +170,13 @@ namespace REX.Common {
         public static string GetCurrentASDPath(string VersionName) {
             string res;
             RegistryKey ASD = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Autodesk\\Structural\\ASD\\RBCT");
-            if(ASD != null) {
+            if(ASD != null) using(ASD) {
                 string[] lInstalledVersions = ASD.GetSubKeyNames();
                 if(lInstalledVersions != null) {
                     foreach(string lVersion in lInstalledVersions) {
                         if(lVersion.IndexOf(VersionName) >= 0) {
                             RegistryKey lData = ASD.OpenSubKey(lVersion + "\\Directories");
-                            if(lData != null) {
+                            if(lData != null) using(lData) {
                                 try { res = (string)lData.GetValue("PATHBIN"); } catch { break; }
                                 return res;
                             }
@@ -205,7 +205,7 @@ namespace REX.Common {
             RegistryKey key = Microsoft.Win32.Registry.LocalMachine;
             if(key != null) {
                 RegistryKey rkey = key.OpenSubKey("SOFTWARE\\Autodesk\\Structural\\RSA\\" + Version + "\\RobotDirectories");
-                if(rkey != null) {
+                if(rkey != null) using(rkey) {
                     string res = (string)rkey.GetValue("BinPath");
                     if(!string.IsNullOrEmpty(res) && res.Length > 1 && !res.EndsWith("\\")) res += "\\";
                     return res;
@@ -241,7 +241,7 @@ namespace REX.Common {
                 Version = "R" + Version;
                 string ver = "";
                 RegistryKey rkey = key.OpenSubKey("SOFTWARE\\Autodesk\\AutoCAD\\" + Version);
-                if(rkey != null) {
+                if(rkey != null) using(rkey) {
                     string[] sr = rkey.GetSubKeyNames();
                     if(sr != null) foreach(string s in sr) if(s.IndexOf(ProductVersion) >= 0) if(s.Split(new char[] { ':' }).Length > 1) {
                                         ver = s;
@@ -250,7 +250,7 @@ namespace REX.Common {
                 }
                 if(!string.IsNullOrEmpty(ver)) {
                     RegistryKey sSettings = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Autodesk\\AutoCAD\\" + Version + "\\" + ver);
-                    if(sSettings != null) {
+                    if(sSettings != null) using(sSettings) {
                         string res = (string)sSettings.GetValue("AcadLocation");
                         if(!string.IsNullOrEmpty(res) && res.Length > 1 && !res.EndsWith("\\")) res += "\\";
                         return res;
