@@ -123,7 +123,7 @@ namespace Win32
                             Marshal.WriteInt32(e.lParam, (int)Marshal.OffsetOf(typeof(User32.MSG), "lParam"), 0);
                         }
                     }
-                    else
+                    else if (Msg == 0x100 && IsFormWindow(Marshal.ReadIntPtr(e.lParam, 0)))
                     {
                         // wParam holds the key code, so it is compared with Keys values directly,
                         // for example 27 for Escape.
@@ -140,6 +140,12 @@ namespace Win32
                     }
                 }
             }
+        }
+
+        bool IsFormWindow(IntPtr hwnd)
+        {
+            Control target = Control.FromChildHandle(hwnd);
+            return target != null && (target == FormRef || FormRef.Contains(target));
         }
 
         static bool IsFilteredType(Control c)
