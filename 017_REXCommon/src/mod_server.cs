@@ -147,8 +147,8 @@ namespace REX.Common
 				if( !AREXAppRef.CreateClassId("{6ABAD803-7346-4A0F-B7A9-320B103C3DF8}") )
 				{
           string ApplicationPath = System.IO.Path.Combine(new REXEnvironment(REXConst.ENG_DedicatedVersionName).GetPath(REXEnvironment.PathType.Engine), @"REX.exe");
-          System.Diagnostics.Process Proc = System.Diagnostics.Process.Start(ApplicationPath, @"/regserver");
-          Proc.WaitForExit();
+          using( System.Diagnostics.Process Proc = System.Diagnostics.Process.Start(ApplicationPath, @"/regserver") )
+            Proc.WaitForExit();
           if( !AREXAppRef.CreateClassId("{6ABAD803-7346-4A0F-B7A9-320B103C3DF8}") )
           {
             REXLogger.Set("Engine");
@@ -172,8 +172,8 @@ namespace REX.Common
 				if (!AREXAppRef.CreateClassId("{BAB78A1C-56DF-430E-A3EF-E31C887F175E}"))
 				{
 					string ApplicationPath = System.IO.Path.Combine(new REXEnvironment("2015").GetPath(REXEnvironment.PathType.Engine).Replace(REXConst.ENG_DedicatedVersionName, "2015"), @"REX.exe");
-					Process Proc = System.Diagnostics.Process.Start(ApplicationPath, @"/regserver");
-					Proc.WaitForExit();
+					using (Process Proc = System.Diagnostics.Process.Start(ApplicationPath, @"/regserver"))
+						Proc.WaitForExit();
 					if (!AREXAppRef.CreateClassId("{BAB78A1C-56DF-430E-A3EF-E31C887F175E}"))
 					{
 						REXLogger.Set("Engine");
