@@ -231,7 +231,7 @@ public class REXExtensionBaseSettings
 					var osOperator = "=";
 
 					if (operatingVersion.Length > 0) osOperator = operatingVersion[0];
-					if (operatingVersion.Length <= 1) break;
+					if (operatingVersion.Length <= 1) continue;
 					osVersion = new Version(operatingVersion[1]);
 					if (operatingVersion.Length > 2) osArchitecture = operatingVersion[2];
 					bool osCheck = false;
