@@ -174,7 +174,7 @@ public class REXUISupport
 				{
 					// Check that exists any item right until the end
 					bool bFinded = false;
-					for (int i = iIndex + 1; i < Controls.Count; i++)
+					for (int i = iIndex; i < Controls.Count; i++)
 					{
 						if (HideCommands.Contains(Controls[i].Name) || 
 							Controls[i] is ToolStripSeparator) continue;
