@@ -59,7 +59,7 @@ class Program
                     return 1;
                 Console.WriteLine("system: " + context.Engine.System.GetType().Name + ", units: " + context.Engine.Units.GetType().Name
                     + ", preferences: " + context.Engine.Preferences.GetType().Name + ", manager: " + context.Engine.Manager.GetType().Name);
-                Console.WriteLine("culture: " + context.Control.CultureInfoName + ", version: " + context.Product.VersionName + ", parent: " + context.Control.References["REX_Parent"]);
+                Console.WriteLine("culture: " + context.Control.CultureInfoName + ", version: " + context.Product.VersionName + ", parent: " + (context.Control.References.TryGetValue("REX_Parent", out object parent) ? parent : "none"));
                 foreach (var data in context.Product.Data)
                     Console.WriteLine("product data " + data.Key + " = " + data.Value);
                 Console.WriteLine("licence level: " + context.Engine.System.Modules.Level("1\tExample"));
