@@ -8,7 +8,7 @@ using Autodesk.Revit.Proxy.DB;
 using Autodesk.Revit.Proxy.DB.ExternalService;
 using Autodesk.Revit.Proxy.DB.IFC;
 
-internal class Module1
+internal partial class Module1
 {
 	/// <summary>
 	/// This drops one reference; the move-assign helpers below rely on it, each calling it once for
