@@ -12,7 +12,7 @@ using Application = Autodesk.Revit.ApplicationServices.Application;
 
 namespace REX.Tests
 {
-    // 011: J13 elements as linear elements, J14 slabs, J15 neighbours, J16 SAT export, J17 walls with their openings and
+    // 011: elements as linear elements, slabs, neighbours, SAT export, walls with their openings and
     // the polygon booleans, on data/analysis.rvt (lengths in feet; in metres: columns 300x400 at (1, 1) and (5, 1)
     // from 0 to 3.5, a beam HE 200 A on them, a wall at y = 4 with two overlapping openings, a floor 6 x 5 at 3.5 with a
     // 1 x 1 hole).

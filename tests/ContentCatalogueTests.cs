@@ -9,7 +9,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 014: J30 catalogues of sections and materials read as families, J35 the MS-Access path.
+    // 014: catalogues of sections and materials read as families, the MS-Access path.
     public class ContentCatalogueTests
     {
         static string Dir(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);

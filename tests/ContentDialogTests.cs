@@ -11,7 +11,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 014: J31 the content selection dialog, J32 the defaults of a map.
+    // 014: the content selection dialog, the defaults of a map.
     public class ContentDialogTests
     {
         static REXContext Engine()

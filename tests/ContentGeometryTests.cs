@@ -8,7 +8,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 014: J34 section outlines, their properties and their recognition.
+    // 014: section outlines, their properties and their recognition.
     public class ContentGeometryTests
     {
         // area, centre (y, z), inertia about the centre (horizontal, vertical axis)

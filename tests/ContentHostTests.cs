@@ -8,7 +8,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 014: J33 host content from catalogues, made (in the host's units: feet, kg/ft/s2) and read back (in SI) by
+    // 014: host content from catalogues, made (in the host's units: feet, kg/ft/s2) and read back (in SI) by
     // RVTFamilyConverter in a stand-in project.
     public class ContentHostTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 008: J05 the four controls on a form (run under Xvfb).
+    // 008: the four controls on a form (run under Xvfb).
     public class ControlsFormsTests
     {
         [Fact]

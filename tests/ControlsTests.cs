@@ -9,7 +9,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 009: J04 unit fields, J06 resource and culture managers, J07 report documents.
+    // 009: unit fields, resource and culture managers, report documents.
     public class ControlsTests
     {
         static REXEditControlEngine<string> Field(EControlType type, string unit = null)

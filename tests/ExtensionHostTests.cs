@@ -15,7 +15,7 @@ using Application = REX.Example.Application;
 
 namespace REX.Tests
 {
-    // 017: J23-J25 through the example extension: its data stored in host elements, the host's events it follows,
+    // 017: through the example extension: its data stored in host elements, the host's events it follows,
     // and its run in the analysis host's context.
     public class ExtensionHostTests
     {
@@ -34,7 +34,7 @@ namespace REX.Tests
             return path;
         }
 
-        // J23: a run with an element picked stores the data in it; the saved document gives them back to a new run;
+        // A run with an element picked stores the data in it; the saved document gives them back to a new run;
         // the clear run context removes them.
         [Fact]
         public void DataStoredInThePickedElementComeBackAndAreCleared()
@@ -58,7 +58,7 @@ namespace REX.Tests
             Assert.Contains("B1: 1 x 6 m = 6 m", cleared.Output);
         }
 
-        // J23: an element whose first parameter is text stores, loads back and clears like any other and keeps the text.
+        // An element whose first parameter is text stores, loads back and clears like any other and keeps the text.
         [Fact]
         public void AnElementWhoseFirstParameterIsTextKeepsIt()
         {
@@ -73,7 +73,7 @@ namespace REX.Tests
             Assert.Equal("keep me", reopened.GetElement(new ElementId(90)).LookupParameter("Comments").AsString());
         }
 
-        // J23: the shared parameters of the installed parameter file are bound to the project's elements and hold
+        // The shared parameters of the installed parameter file are bound to the project's elements and hold
         // an extension's data, as projects of older versions keep them.
         [Fact]
         public void SharedParametersHoldTheDataOfOlderProjects()
@@ -98,7 +98,7 @@ namespace REX.Tests
             Assert.Equal(extension.OnGetExtensionName(REXExtensionNameContext.DataSerialization), parameters.GetExtensionIdFromElement(level, ref host));
         }
 
-        // J23: an object saved again under its name in an element replaces the one saved before.
+        // An object saved again under its name in an element replaces the one saved before.
         [Fact]
         public void AnObjectSavedAgainUnderItsNameReplacesTheOldOne()
         {
@@ -116,7 +116,7 @@ namespace REX.Tests
             Assert.Equal("second", storage.LoadFromHost(level, "note"));
         }
 
-        // J24: the events asked for arrive in order with the changed element; after Detach nothing more arrives.
+        // The events asked for arrive in order with the changed element; after Detach nothing more arrives.
         [Fact]
         public void HostEventsReachTheExtensionUntilItDetaches()
         {
@@ -133,7 +133,7 @@ namespace REX.Tests
             Assert.Equal("", Pump(() => { Saved(document); return Result.Succeeded; }).Output);
         }
 
-        // J24: an event asked for in one document does not come from another, and comes once.
+        // An event asked for in one document does not come from another, and comes once.
         [Fact]
         public void EventsAskedForInADocumentComeFromItAlone()
         {
@@ -149,7 +149,7 @@ namespace REX.Tests
             Assert.Equal("event RevitDocumentSavedAs\n", Pump(() => { Saved(asked); return Result.Succeeded; }).Output.Replace("\r", ""));
         }
 
-        // J25: in the analysis host's context the extension takes that host's language and units, and its data go into
+        // In the analysis host's context the extension takes that host's language and units, and its data go into
         // and out of an object's parameters of that host.
         [Fact]
         public void AnalysisHostHandsItsLanguageUnitsAndParameters()

@@ -18,7 +18,7 @@ using Control = System.Windows.Forms.Control;
 
 namespace REX.Tests
 {
-    // 017: J19-J22, J26 and J28 through the example extension (examples/Extension), started by its host commands
+    // 017: through the example extension (examples/Extension), started by its host commands
     // through REXDirectRevitExecute on a stand-in document, as the host runner joins them.
     public class ExtensionTests
     {
@@ -92,7 +92,7 @@ namespace REX.Tests
 
         internal static void Press(Form form, string button) => Find<Button>(form, button).PerformClick();
 
-        // J19: the form opens with its pages in the toolbox; picking one switches the page; OK runs the extension
+        // The form opens with its pages in the toolbox; picking one switches the page; OK runs the extension
         // and succeeds, Cancel gives Cancelled.
         [Fact]
         public void FormShowsItsPagesAndOkRunsIt()
@@ -117,7 +117,7 @@ namespace REX.Tests
             Assert.DoesNotContain("B1:", cancel.Output);
         }
 
-        // J19: Cancel after a run gives Cancelled, and the host's events no longer reach the extension.
+        // Cancel after a run gives Cancelled, and the host's events no longer reach the extension.
         [Fact]
         public void CancelAfterARunIsCancelled()
         {
@@ -139,7 +139,7 @@ namespace REX.Tests
             Assert.DoesNotContain("event", run.Output);
         }
 
-        // J19: the run context of the host runs the extension without its form.
+        // The run context of the host runs the extension without its form.
         [Fact]
         public void HostRunContextRunsWithoutTheForm()
         {
@@ -149,7 +149,7 @@ namespace REX.Tests
             Assert.Contains("B1: 1 x 6 m = 6 m", run.Output);
         }
 
-        // J22: the host's unit feeder sets the engine's length unit from the document's display units.
+        // The host's unit feeder sets the engine's length unit from the document's display units.
         [Theory]
         [InlineData(true, "6.00 m")]
         [InlineData(false, "20' - 0\"")]
@@ -176,7 +176,7 @@ namespace REX.Tests
             return extension;
         }
 
-        // J20: the data file holds the data, then the results, each behind its versioned header; the values come
+        // The data file holds the data, then the results, each behind its versioned header; the values come
         // back from the file, from a string, from a template and from the data stack.
         [Fact]
         public void DataComeBackFromFileStringTemplateAndStack()
@@ -214,7 +214,7 @@ namespace REX.Tests
             Assert.False(system.DataStackPop(REXSystem.DataOperationType.All, REXExtensionData.DataMode.ModeObject));
         }
 
-        // J20: a file of another extension, or of a newer version of this one, is refused with the engine's text.
+        // A file of another extension, or of a newer version of this one, is refused with the engine's text.
         [Theory]
         [InlineData("other", REXExtensionData.OperationStatus.OperationStatusBadExtension, "The file is not a file of this extension.")]
         [InlineData("newer", REXExtensionData.OperationStatus.OperationStatusNewExtension, "The data were saved by a newer version of this extension.")]
@@ -237,7 +237,7 @@ namespace REX.Tests
             Assert.Equal(new[] { message }, load.Messages);
         }
 
-        // J21: the settings decide whether the extension runs in this host and whether it shows its form.
+        // The settings decide whether the extension runs in this host and whether it shows its form.
         [Theory]
         [InlineData("<context name=\"REX_REVIT\" supported=\"false\" />", false, "Cancelled", "This extension does not run in this program.")]
         [InlineData("<userinterface supported=\"false\" /><context name=\"REX_REVIT\" supported=\"true\" />", false, "Succeeded", null)]
@@ -258,7 +258,7 @@ namespace REX.Tests
             }
         }
 
-        // J21: a context's attributes: form mode, parameters, architecture and languages.
+        // A context's attributes: form mode, parameters, architecture and languages.
         [Fact]
         public void SettingsContextsAreParsed()
         {
@@ -286,7 +286,7 @@ namespace REX.Tests
             Assert.Null(settings.FindContext("REX_REVIT"));
         }
 
-        // J26 and J28: an assembly in a folder the extension adds is resolved; the helper proxies reach the
+        // An assembly in a folder the extension adds is resolved; the helper proxies reach the
         // catalogue database, the system paths and the report document.
         [Fact]
         public void ResolverAndHelperProxiesReachTheirLibraries()

@@ -13,8 +13,8 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // The engine (Framework) and 004: J26 logger, GUIDs, XML helpers and assembly resolve; J27 catalogue and
-    // database paths and validation; the engine loaded for a context; J04 unit fields on the engine's units;
+    // The engine (Framework) and 004: logger, GUIDs, XML helpers and assembly resolve; catalogue and
+    // database paths and validation; the engine loaded for a context; unit fields on the engine's units;
     // unit conversions, product feeders and the enum aliases.
     [Collection("engine")]
     public class FrameworkTests
@@ -42,7 +42,7 @@ namespace REX.Tests
             return (IREXLocalRegionalSettings2)REXController.GetREXLocalCommon(ref context).RegionalSettings;
         }
 
-        // J26: entries at or above the file's level reach it, in its format; critical ones too.
+        // Entries at or above the file's level reach it, in its format; critical ones too.
         [Fact]
         public void LoggerWritesEntriesAtItsLevelToTheFile()
         {
@@ -56,7 +56,7 @@ namespace REX.Tests
                 File.ReadAllLines(file));
         }
 
-        // J26: a GUID carries type, major, minor and version in its first group; fields too large are refused.
+        // A GUID carries type, major, minor and version in its first group; fields too large are refused.
         [Fact]
         public void GuidsCarryTheirDataAndRefuseTooLargeFields()
         {
@@ -68,7 +68,7 @@ namespace REX.Tests
             Assert.Throws<Exception>(() => REXGuid.SetDataToGuid(guid, 1, 0, 0, 0x1000));
         }
 
-        // J26: attributes are read as given or in lower case, with fallbacks instead of errors.
+        // Attributes are read as given or in lower case, with fallbacks instead of errors.
         [Fact]
         public void XmlHelpersReadAttributesWithFallbacks()
         {
@@ -85,7 +85,7 @@ namespace REX.Tests
             Assert.False(REXXML.CompareObjectsValues(5, "5"));
         }
 
-        // J26: the requesting assembly answers for itself; others come from the engine's folders.
+        // The requesting assembly answers for itself; others come from the engine's folders.
         [Fact]
         public void AssembliesResolveFromTheEngineFolders()
         {
@@ -96,7 +96,7 @@ namespace REX.Tests
             Assert.Null(REXAssemblies.Resolve(null, new ResolveEventArgs("No.Such.Module"), "2021", requesting));
         }
 
-        // J27: the selected regional's catalogues and databases resolve to this machine's folders and files.
+        // The selected regional's catalogues and databases resolve to this machine's folders and files.
         [Fact]
         public void RegionalSettingsResolveCatalogueAndDatabasePaths()
         {
@@ -116,7 +116,7 @@ namespace REX.Tests
             Assert.Equal("en-GB", settings.Selected.Name);
         }
 
-        // J27: a missing database is logged and left empty; a folder type the system paths lack is an error.
+        // A missing database is logged and left empty; a folder type the system paths lack is an error.
         [Fact]
         public void MissingDatabasesAreEmptiedAndUnknownFolderTypesRefused()
         {
@@ -127,7 +127,7 @@ namespace REX.Tests
             Assert.Throws<ArgumentException>(() => local.SetDataBasePath(new REXCatalogue { Name = "SECTIONS", FullPath = "UM_BRIDGES" }));
         }
 
-        // J27: a section and a material catalogue file pass only as what they are, with all their fields.
+        // A section and a material catalogue file pass only as what they are, with all their fields.
         [Fact]
         public void CatalogueFilesAreValidatedAgainstTheirCatalogue()
         {
@@ -194,7 +194,7 @@ namespace REX.Tests
             return new REXEditControlEngine<string>(null) { UnitType = EUnitType.UT_Length, UnitEngine = context.Engine.Units };
         }
 
-        // J04 on the engine's units: 250 cm typed in a metre field shows 2.5 m.
+        // On the engine's units: 250 cm typed in a metre field shows 2.5 m.
         [Fact]
         public void MetreFieldOnTheEngineReadsCentimetres()
         {
@@ -205,7 +205,7 @@ namespace REX.Tests
             Assert.Equal(2.5, field.GetDataBaseValue(), 10);
         }
 
-        // J04 on the engine's units: an imperial length field shows feet and inches to 1/16".
+        // On the engine's units: an imperial length field shows feet and inches to 1/16".
         [Fact]
         public void ImperialFieldOnTheEngineShowsFeetAndInches()
         {

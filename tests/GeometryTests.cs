@@ -5,7 +5,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 002 and 006: J08 vector, transform and polygon maths, J09 sections, J10 slab topology, J11 solids.
+    // 002 and 006: vector, transform and polygon maths, sections, slab topology, solids.
     public class GeometryTests
     {
         static List<REXxyz> Points(params double[] xy)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 002: J12 the host-point, parameter and filter helpers of REXGeometryRvt on a stand-in document.
+    // 002: the host-point, parameter and filter helpers of REXGeometryRvt on a stand-in document.
     public class HostGeometryTests
     {
         static readonly Document doc = new Application().OpenDocumentFile(Path.Combine("data", "frame.rvt"));

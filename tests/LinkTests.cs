@@ -13,7 +13,7 @@ using Application = Autodesk.Revit.ApplicationServices.Application;
 
 namespace REX.Tests
 {
-    // 016: J37 import of a JSON model file into a new project, J36 export of a project's analytical model, the
+    // 016: import of a JSON model file into a new project, export of a project's analytical model, the
     // readers and the unit factors. The commands run as Execute joins them, without their file and confirm dialogs.
     [Collection("link")]
     public class LinkTests
@@ -157,7 +157,7 @@ namespace REX.Tests
             Assert.True(ImptDatabase.RevisedThicknesses.ContainsKey((int)model["THICKNESS"][1]["iTHK"]));
         }
 
-        // J36: a material added among others of other types is found again, and writing the command twice writes the
+        // A material added among others of other types is found again, and writing the command twice writes the
         // same values (converted once).
         [Fact]
         public void MaterialsAreFoundAmongOthersAndWrittenTheSameTwice()

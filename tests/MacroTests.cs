@@ -16,8 +16,8 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 001 and 007: J39 macro methods, J40 macro helpers, J41 build logger, J42 the macro IDE driven by the
-    // example, J43 script engines, J44 assembly resolve scopes, J45 the headless workbench.
+    // 001 and 007: macro methods, macro helpers, build logger, the macro IDE driven by the
+    // example, script engines, assembly resolve scopes, the headless workbench.
     public class MacroTests
     {
         static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", ".."));

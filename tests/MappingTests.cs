@@ -14,7 +14,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 016: J38 the section and material mapping rules (MappingRule, AutoMappingConfig), their files and the dialogs
+    // 016: the section and material mapping rules (MappingRule, AutoMappingConfig), their files and the dialogs
     // that edit them, on a document made by the import (LinkTests.Import).
     [Collection("link")]
     public class MappingTests

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 003: J01 expressions, J02 rounding, formatting and conversion, J03 feet-inch-fraction text.
+    // 003: expressions, rounding, formatting and conversion, feet-inch-fraction text.
     public class MathematicsTests
     {
         [Theory]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace REX.Tests
 {
-    // 012: J18 reinforcement settings written to a stream and read back, also through a context.
+    // 012: reinforcement settings written to a stream and read back, also through a context.
     public class ReinforcementTests
     {
         static ReinforcementSettings Sample()
