@@ -64,9 +64,9 @@ namespace DALVITIX
         /// </summary>
         public static bool mathNormalize(double[] xyz, double[] xyzn)
         {
-            double D2R = 1e-15;
+            double epsilon = 1e-15;
             double len = mathLength(xyz[0], xyz[1], xyz[2]);            
-            if (len < D2R)
+            if (len < epsilon)
             {
                 return false;
             }
@@ -123,9 +123,9 @@ namespace DALVITIX
 
         public static bool XYZNormalize(XYZ xyz, out XYZ xyzn)
         {
-            double D2R = 1e-15;
+            double epsilon = 1e-15;
             double len = MathFunction.mathLength(xyz.X, xyz.Y, xyz.Z);
-            if (len < D2R)
+            if (len < epsilon)
             {
                 xyzn = xyz;
                 return false;

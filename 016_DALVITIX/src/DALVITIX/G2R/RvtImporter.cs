@@ -950,8 +950,8 @@ namespace DALVITIX.G2R
                 sectentry.shape = gsec.shape;
                 sectentry.secname = gsec.name;
 
-                foreach (DictionaryEntry jjj in ImptDatabase.GeomMembers.Originals) {
-                    var memb = (MGeometryMember)jjj.Value;
+                foreach (DictionaryEntry entry in ImptDatabase.GeomMembers.Originals) {
+                    var memb = (MGeometryMember)entry.Value;
                     if (memb.PropKey == key) {
                         SectionMappingKey keys = new SectionMappingKey();
                         keys.GenSectionKey = key;

@@ -429,7 +429,7 @@ namespace DALVITIX.R2G
 
         private void gridControl1_CurrentCellKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 70 && e.KeyCode == Keys.F)
+            if (e.KeyValue == (int)Keys.F && e.KeyCode == Keys.F)
             {
                 buttonFind_Click(null, null);
             }

@@ -56,13 +56,13 @@ namespace Rvt.Query
             if (ListMember.Count == 0)
                 return 10;
 
-            var wvfts = new FilteredElementCollector(DALVITIX.RvtManager.Instance.RvtDoc)
+            var viewFamilyTypes3D = new FilteredElementCollector(DALVITIX.RvtManager.Instance.RvtDoc)
                           .OfClass(typeof(ViewFamilyType))
                           .Select(elem => new { elem, vftype = elem as ViewFamilyType })
                           .Where(a => a.vftype.ViewFamily == ViewFamily.ThreeDimensional)
                           .Select(a => a.vftype);
 
-            View3D view = View3D.CreateIsometric(DALVITIX.RvtManager.Instance.RvtDoc, wvfts.First().Id);
+            View3D view = View3D.CreateIsometric(DALVITIX.RvtManager.Instance.RvtDoc, viewFamilyTypes3D.First().Id);
 
             double[] minmax = new double[6] { double.MaxValue, double.MaxValue, double.MaxValue, double.MinValue, double.MinValue, double.MinValue };
             foreach (var member in ListMember)
