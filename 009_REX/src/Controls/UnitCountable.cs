@@ -55,7 +55,7 @@ namespace REX.Controls
                 // The configured separator becomes the culture's separator. For example, with
                 // Separator "," and a culture separator of ".", the input "3,5" becomes "3.5" and
                 // parses as 3.5.
-                string fooStr_Dec = Separator.Length == 0 ? str : str.Replace(Separator, _coma);
+                string fooStr_Dec = str.Replace(Separator, _coma);
                 
                 // Leading and trailing spaces were trimmed, so any space left is inside the
                 // number. Replacing it with "?" makes double.Parse fail, which reports eUNKNOWN.

@@ -28,8 +28,8 @@ namespace REX.Controls
 			else result = String.Format("{0:D}' {1:F}\"", (long)Design.Feet, Design.Inches);
 			
 			string sep = Separator;
-			if (string.IsNullOrEmpty(sep))
-				sep = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+			if (sep == null)
+				sep = "";
 
 			string dec = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
 
