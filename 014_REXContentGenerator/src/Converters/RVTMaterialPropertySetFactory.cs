@@ -150,6 +150,8 @@ namespace REX.ContentGenerator.Converters
                 {
                     description.DBName = dBName.ToString();
                 }
+                REXMaterialProperties MatProp = GetMaterialProperties(el);
+                description.Description = MatProp;
                 foreach (REX.Common.ADO.DTableDataObject dto in source.ParamsCollection.DataList)
                 {
                     description.Description.SetValue(dto.column, dto.data);
@@ -157,8 +159,6 @@ namespace REX.ContentGenerator.Converters
                 REXMaterialCharacteristics MatChar = GetMaterialParams(el);
                 description.Characteristics = MatChar;
 
-                REXMaterialProperties MatProp = GetMaterialProperties(el);
-                description.Description = MatProp;
                 return description;
             }
             return null;
