@@ -817,7 +817,7 @@ namespace REX.ContentGenerator.Converters
             }
             if (ParamName == "RE_TRCOMPR")
             {
-                return WoodAxialTensionParameter;
+                return InvalidParameter;
             }
             if (ParamName == "RE_SHEAR")
             {
