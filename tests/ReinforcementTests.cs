@@ -10,7 +10,7 @@ namespace REX.Tests
     {
         static ReinforcementSettings Sample()
         {
-            var settings = new ReinforcementSettings { ReinfCode = "EN1992", LongSteelName = "B500B", LongSteelStrength = 500, TranSteelName = "B500A", FormworkOnly = true };
+            var settings = new ReinforcementSettings { ReinfCode = "EN1992", LongSteelName = "B500B", LongSteelStrength = 500, TranSteelName = "B500A", FormworkOnly = true, ClosestDiam = true };
             settings.Levels.Add("Level 1");
             settings.REXdiams.AddRange(new[] { 8.0, 12.0 });
             settings.RsaBarSteel.Add("B500");
@@ -39,6 +39,7 @@ namespace REX.Tests
             copy.Set(Sample());
             Assert.Equal("B500B", copy.LongSteelName);
             Assert.Equal(500, copy.LongSteelStrength);
+            Assert.True(copy.ClosestDiam);
 
             var context = new REXContext();
             Assert.False(new ReinforcementSettings().Read(ref context));

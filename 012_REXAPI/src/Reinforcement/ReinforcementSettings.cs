@@ -131,6 +131,7 @@ namespace REX.API.Reinforcement
             MemoryStream S = new MemoryStream();
             Data.Write(ref S);
             Read(ref S);
+            ClosestDiam = Data.ClosestDiam;
         }
 
         public bool Write(ref MemoryStream Stream)
