@@ -159,6 +159,7 @@ namespace REX.Tests
             var units = (RobotUnitsClass)robot.Project.Preferences.Units;
             units.Set(new RobotUnitDataClass(IRobotUnitType.I_UT_LENGTH) { Name = "cm", Precision = 1 });
             units.Set(new RobotUnitDataClass(IRobotUnitType.I_UT_FORCE) { Name = "kN", Precision = 2 });
+            units.UseMetricAsDefault = true;
             var context = new REXContext();
             context.Product.Type = REXInterfaceType.REX_ROBOT;
             context.Product.Objects["RobotApplication"] = robot;
@@ -175,6 +176,7 @@ namespace REX.Tests
             Assert.Equal("kN*cm", context.Engine.Units.DisplayName("UC_Moment"));
 
             var extension = (Extension)application.GetExtension();
+            Assert.Equal(REXUnitsSystemType.REX_METRIC, extension.ThisContext.Control.UnitsSystem);
             var data = (Data)extension.GetData();
             var parameters = new REX.Common.Robot.Parameters.REXParameters();
             Assert.True(parameters.Setup(extension));

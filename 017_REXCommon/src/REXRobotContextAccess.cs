@@ -46,9 +46,9 @@ namespace REX.Common
                 ContextAccessRef.ThisContext.Control.Language = robApp.Preferences.GetLanguage(IRobotLanguage.I_RL_ENGLISH);
                 ContextAccessRef.ThisContext.Control.CultureInfoName = Autodesk.Common.AResourcesControl.Manager.GetCultureInfoName((Int64)ContextAccessRef.ThisContext.Control.Language);
                 if (robApp.Project.Preferences.Units.UseMetricAsDefault)
-                    ContextAccessRef.ThisContext.Control.UnitsSystem = REXUnitsSystemType.REX_USA;
-                else
                     ContextAccessRef.ThisContext.Control.UnitsSystem = REXUnitsSystemType.REX_METRIC;
+                else
+                    ContextAccessRef.ThisContext.Control.UnitsSystem = REXUnitsSystemType.REX_USA;
             }
         }
 
