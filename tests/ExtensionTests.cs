@@ -200,6 +200,9 @@ namespace REX.Tests
             data.Count = 9;
             Assert.True(system.LoadFromStringEx(ref text, REXSystem.DataOperationType.All));
             Assert.Equal(3, data.Count);
+            string[] added = { "a" }, empty = null;
+            Assert.True(system.MergeStrings(ref added, ref empty));
+            Assert.Equal(new[] { "<@#SEP#@>a" }, empty);
 
             Assert.True(extension.OnSaveTemplate());
             Assert.True(File.Exists((string)extension.Context.Extension.References["REX_TemplatePath"]));

@@ -645,6 +645,11 @@ namespace REX.Common
                 }
             }
 
+            if (toStrings.Count == 0)
+            {
+                toStrings.Add("");
+            }
+
             nSpace = 0;
             for (int iAdd = 0; iAdd < AddString.Length; iAdd++)
             {
