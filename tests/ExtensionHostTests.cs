@@ -114,6 +114,9 @@ namespace REX.Tests
                 transaction.Commit();
             }
             Assert.Equal("second", storage.LoadFromHost(level, "note"));
+            Element other = document.GetElement(new ElementId(1));
+            Assert.True(new REX.Common.Revit.Storage.REXStorageExtensions(other, true).Exists(level));
+            Assert.False(new REX.Common.Revit.Storage.REXStorageExtensions(level).Exists(other));
         }
 
         // The events asked for arrive in order with the changed element; after Detach nothing more arrives.

@@ -66,13 +66,13 @@ namespace REX.Common.Revit.Storage
 
 		public virtual bool Exists(Autodesk.Revit.DB.Element element)
 		{
-			return this.Exists(element, this.schemaID.Value);
+			return this.Exists(element, this.schemaID);
 		}
 
 		public bool Exists(Autodesk.Revit.DB.Element element, Guid? schemaID)
 		{
 			Schema schema = REXSchemaMaker.GenerateSchema(GetType(), ref schemaID);
-			if (schema != null && element.GetEntity(schema) != null)
+			if (schema != null && element.GetEntity(schema)?.Schema != null)
 				return true;
 			return false;
 		}
@@ -259,7 +259,7 @@ namespace REX.Common.Revit.Storage
 				if (field.ContainerType == ContainerType.Map)
 					valueType = CreateGeneric(typeof(IDictionary<,>), field.KeyType, field.ValueType);
 
-				if (schemaPropertyAttribute == null)
+				if (schemaPropertyAttribute == null || schemaPropertyAttribute.Unit == UnitType.UT_Undefined)
 				{
 					propertyValue = entityType.GetMethod("Get", new Type[] { typeof(Field) })
 						.MakeGenericMethod(valueType)
