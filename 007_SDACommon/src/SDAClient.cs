@@ -50,13 +50,11 @@ namespace SDACommon
             if (channel != null)
                 ChannelServices.UnregisterChannel(channel);
 
-            //.net framework 4.0 reset the .TypeFilterLevel to low
-            //This changed the .net behavior,  this cause the invoke callback not
-            //executed properly.
-            //It has to be changed to Full in work to make .net 4.0 work.
+            //The IDE's callbacks (the event wrapper's methods) carry only plain values,
+            //so the low .TypeFilterLevel (no delegates or object references) serves them.
             BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
             BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider();
-            serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+            serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
 
             //Create a new channel (look to client configuration...)
             System.Collections.IDictionary httpProperties =
