@@ -175,6 +175,15 @@ namespace REX.Tests
             Assert.Equal(first.ToString(), second.ToString());
         }
 
+        // The dot product of vectors longer than one is not cut to -1..1; the angle between them stays right.
+        [Fact]
+        public void DotProductOfLongVectorsIsNotClamped()
+        {
+            Assert.Equal(32, MathFunction.mathDot(new[] { 1.0, 2, 3 }, new[] { 4.0, 5, 6 }));
+            Assert.Equal(-4, MathFunction.mathDot(new[] { 2.0, 0, 0 }, new[] { -2.0, 0, 0 }));
+            Assert.Equal(0, MathFunction.mathCrossAngle(new[] { 1.0, 1, 1 }, new[] { 3.0, 3, 3 }), 6);
+        }
+
         [Theory]
         [InlineData("m", "kn", 0.3048, 1 / 0.3048 / 1000)]
         [InlineData("MM", "N", 304.8, 1 / 0.3048 / 1e6)]

@@ -89,9 +89,6 @@ namespace DALVITIX
         {
             double temp = (xyz1[0] * xyz2[0]) + (xyz1[1] * xyz2[1]) + (xyz1[2] * xyz2[2]);
 
-            if (temp > +1) temp = +1;
-            if (temp < -1) temp = -1;
-
             return temp;
         }
 
