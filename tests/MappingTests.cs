@@ -345,6 +345,36 @@ namespace REX.Tests
             }
         }
 
+        // A row left blank is not saved, and the rows after it still are.
+        [Fact]
+        public void SectionRuleDialogSavesTheRowsAfterABlankOne()
+        {
+            using (var files = new RuleFiles())
+            {
+                ExCmdRvt2DALVITIX.myMappingRule = new MappingRule();
+                ExCmdRvt2DALVITIX.myMappingRule.CustomSectMappings.Add(Rule("NAME | " + H + " | HE 300 A | EN10365 | H | HE 300 A"));
+                using (var dialog = new DALVITIX.R2G.DlgSectionCustomMappingRule(DALVITIX.R2G.DlgSectionCustomMappingRule.SCM_MODE.R2G))
+                {
+                    dialog.Show();
+                    Application.DoEvents();
+                    var grid = Field<GridControl>(dialog, "gridControl1");
+                    Click(dialog, "buttonAdd_Click");
+                    Click(dialog, "buttonAdd_Click");
+                    int row = grid.RowCount;
+                    grid[row, 2].CellValue = H;
+                    grid[row, 3].CellValue = "HE 200 A";
+                    grid[row, 4].CellValue = "EN10365";
+                    grid[row, 5].CellValue = "H-Section";
+                    grid[row, 6].CellValue = "HE 200 A";
+                    Click(dialog, "buttonOK_Click");
+
+                    var saved = new SectionMappings();
+                    saved.Load(files.Sect);
+                    Assert.Equal(new[] { "HE 300 A", "HE 200 A" }, saved.Select(m => m.RevitTypeName));
+                }
+            }
+        }
+
         // Up and Down in the section mapping file dialog move the selected row on screen and in the saved file.
         [Fact]
         public void SectionRuleDialogMovesTheSelectedRow()

@@ -184,9 +184,10 @@ namespace DALVITIX.R2G
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
+            int count = TempMappings.Count;
             TempMappings.Clear();
 
-            for (int i = 0; i < gridControl1.RowCount; i++)
+            for (int i = 0; i < count; i++)
             {
                 int row = i + HEADER_ROW_COUNT;
                 SectionMapping sm = MakeSectMappingFromGrid(row);
