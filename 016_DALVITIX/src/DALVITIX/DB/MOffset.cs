@@ -32,7 +32,7 @@ namespace DALVITIX.DB
         public double dDist;         /// 인덱스 번호에 따라 오프셋 된 길이가 달라진다.
         public double[] dAddOff;
 
-        T_SE_OFFSET()
+        public T_SE_OFFSET()
         {
             enOffset = SEOFFSET_STATE.NONE;
             dDist = 0.0;
@@ -53,7 +53,7 @@ namespace DALVITIX.DB
             CrossOffY = 0.0;
             Angle = 0.0;
             AddOffYZ = 0.0;
-            SeOffset = new T_SE_OFFSET[2];
+            SeOffset = new T_SE_OFFSET[2] { new T_SE_OFFSET(), new T_SE_OFFSET() };
         }
 
         public int                         Key;
