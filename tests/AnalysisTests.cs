@@ -160,6 +160,17 @@ namespace REX.Tests
             Assert.Equal(EGeomResult.Ok, REXGeomShape.ProductShapes(Square(0, 0, 2), Square(1, 1, 2), out var product));
             Assert.Equal(new[] { 1.0 }, Areas(product));
         }
+
+        static REXGeomShape Polygon(params double[] xy) => new REXGeomShape(Enumerable.Range(0, xy.Length / 2).Select(i => new REXxyz(xy[2 * i], xy[2 * i + 1])).ToList());
+
+        [Fact]
+        public void ShapesMeetingAtACornerAreAdded()
+        {
+            // the square's first edge ends at the triangle's corner (2, 0)
+            Assert.Equal(EGeomResult.Ok, REXGeomShape.AddShapes(Polygon(0, 0, 2, 0, 1, 2), Square(1, 0, 1), out var union));
+            Assert.Equal(new[] { 2.25 }, Areas(union));
+        }
+
     
         // The rules below: how sections are cut, which elements support a slab, how neighbours are narrowed, the
         // booleans' branches.

@@ -85,7 +85,7 @@ namespace REX.Common.Geometry
                 }
             }
 
-            if (j > 0) CurrentEdIndex = j;
+            if (j >= 0) CurrentEdIndex = j;
             return false;
         }
         public bool SetCurrentEdgeOfIntPoint4Devide(REXxyz in_pt, REXGeomEdge in_ed)
