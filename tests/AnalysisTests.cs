@@ -171,6 +171,14 @@ namespace REX.Tests
             Assert.Equal(new[] { 2.25 }, Areas(union));
         }
 
+        [Fact]
+        public void ShapeCrossingAtItsCornerIsDividedIntoItsLoops()
+        {
+            // the first edge ends at (2, 1), inside the third; the loops meet where the fifth edge crosses the first
+            List<REXGeomShape> loops = REXGeomShape.DevideShapesWhereIntersect(Polygon(0, 0, 2, 1, 1, 1, 3, 1, 0, 2, 2, 0));
+            Assert.Equal(new[] { Math.Round(2.0 / 3, 9), Math.Round(7.0 / 6, 9) }, Areas(loops));
+        }
+
     
         // The rules below: how sections are cut, which elements support a slab, how neighbours are narrowed, the
         // booleans' branches.

@@ -117,7 +117,7 @@ namespace REX.Common.Geometry
                 }
             }
 
-            if (j > 0) CurrentEdIndex = j;
+            if (j >= 0) CurrentEdIndex = j;
             return false;
         }
         public bool SetCurrentEdgeOfStartPoint(REXxyz in_pt)
