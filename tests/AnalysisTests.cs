@@ -179,6 +179,13 @@ namespace REX.Tests
             Assert.Equal(new[] { Math.Round(2.0 / 3, 9), Math.Round(7.0 / 6, 9) }, Areas(loops));
         }
 
+        [Fact]
+        public void TriangleOverASquareIsIntersected()
+        {
+            // the triangle's first edge ends at (2, 1), on the square's side
+            Assert.Equal(EGeomResult.Ok, REXGeomShape.ProductShapes(Square(0, 0, 2), Polygon(0, 1, 2, 1, 0, 3), out var product));
+            Assert.Equal(new[] { 1.5 }, Areas(product));
+        }
     
         // The rules below: how sections are cut, which elements support a slab, how neighbours are narrowed, the
         // booleans' branches.

@@ -1098,7 +1098,7 @@ namespace REX.Common.Geometry
 
                                 REXGeomEdge anotherEdge2;
 
-                                if (in_Shape2.CurrentEdge.IsEndPoint(int1Pt))
+                                if (in_Shape2.CurrentEdge.IsEndPoint(int2Pt))
                                 {
                                     anotherEdge2 = in_Shape2.GetEdgeOfIndex(in_Shape2.CurrentEdIndex + 1);
                                 }
