@@ -255,6 +255,19 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void DiagonalWallSupportsTheSlabAlongItsLine()
+        {
+            Document document = Open();
+            XYZ a = new XYZ(0.5, 2, 0) / Foot, b = new XYZ(2, 0.5, 0) / Foot, up = new XYZ(0, 0, 3.5) / Foot;
+            Wall wall = Wall.Create(document, new Curve[] { Line.CreateBound(a, b), Line.CreateBound(b, b + up), Line.CreateBound(b + up, a + up), Line.CreateBound(a + up, a) }, new ElementId(20), new ElementId(2), true);
+
+            REXSlabModel slab = new REXRevitSlabAnalyzer(Host(document)).GetSlabModel(Get<Floor>(document, 60), out var error);
+
+            REXSlabContour support = slab.ContourList.Single(c => c.ContextId == wall.Id.IntegerValue);
+            Assert.Equal(new double[] { 2, 0.5, 0.5, 2 }, support.NodesList.SelectMany(n => new[] { n.Coords2D.x, n.Coords2D.y }).Select(v => Math.Round(v, 6)));
+        }
+
+        [Fact]
         public void FloorWithoutAnalyticalModelGivesNoSlab()
         {
             Document document = Open();

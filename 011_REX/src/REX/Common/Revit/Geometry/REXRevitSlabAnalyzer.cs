@@ -820,6 +820,14 @@ namespace REX.Common.Revit.Geometry
             BoundingBoxREXxyz boundingBox = GetWallBoundingBox(wall);
             if (boundingBox.Intersects(SlabGeometry.GlobalBoundingBox, REXGeometry.EpsilonLength))
             {
+                // the box keeps no direction: a wall whose y falls as its x grows runs from (min x, max y) to (max x, min y)
+                Curve wallLine = ((LocationCurve)wall.Location).Curve;
+                if ((wallLine.GetEndPoint(1).X - wallLine.GetEndPoint(0).X) * (wallLine.GetEndPoint(1).Y - wallLine.GetEndPoint(0).Y) < 0)
+                {
+                    double minY = boundingBox.Min.y;
+                    boundingBox.Min.y = boundingBox.Max.y;
+                    boundingBox.Max.y = minY;
+                }
                 List<REXxyz> wallContour = GetWallContour(boundingBox);
                 List<REXxyz> points = GetContourIntersectWithSlabPlane(wallContour);
                 if (points.Count > 1)
