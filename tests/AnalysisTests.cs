@@ -268,6 +268,18 @@ namespace REX.Tests
         }
 
         [Fact]
+        public void ColumnWithoutAnalyticalModelGivesNoSupport()
+        {
+            Document document = Open();
+            document.Delete(new ElementId(41));
+
+            REXSlabModel slab = new REXRevitSlabAnalyzer(Host(document)).GetSlabModel(Get<Floor>(document, 60), out var error);
+
+            Assert.Equal(REXRevitSlabAnalyzer.ESlabDetectionError.Ok, error);
+            Assert.Equal(new[] { 42 }, slab.NodesList.Where(n => n.ContextId == 40 || n.ContextId == 42).Select(n => n.ContextId));
+        }
+
+        [Fact]
         public void FloorWithoutAnalyticalModelGivesNoSlab()
         {
             Document document = Open();

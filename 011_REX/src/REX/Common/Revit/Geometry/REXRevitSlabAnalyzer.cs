@@ -735,9 +735,13 @@ namespace REX.Common.Revit.Geometry
             List<REXxyz> lstPoints = new List<REXxyz>();
             if (m_analytical)
             {
-                XYZArray arrayPoints = new XYZArray(FamInstElement.GetAnalyticalModel().GetCurve().Tessellate());
-                foreach (XYZ point in arrayPoints)
-                    lstPoints.Add(GetNewREXxyz(point, true, true, false));
+                AnalyticalModel famInstAnalyticalModel = FamInstElement.GetAnalyticalModel();
+                if (famInstAnalyticalModel != null)
+                {
+                    XYZArray arrayPoints = new XYZArray(famInstAnalyticalModel.GetCurve().Tessellate());
+                    foreach (XYZ point in arrayPoints)
+                        lstPoints.Add(GetNewREXxyz(point, true, true, false));
+                }
             }
             else
             {
